@@ -1,0 +1,31 @@
+using UnityEngine;
+using System;
+
+public class DetectDevice : MonoBehaviour
+{
+    public static bool IsPhone()
+    {
+		try
+		{
+        float ResX = Screen.width / Screen.dpi;
+        float ResY = Screen.height / Screen.dpi;
+
+        double DiagonalDevice = Math.Sqrt (Math.Pow (ResX, 2) + Math.Pow (ResY, 2));
+        // Dpi cancels out: a 1080x1920 portrait screen gives 1.78 and counts as a phone, while any
+        // landscape screen gives less than 1.
+        float ProportionDevice = ResY / ResX;
+		
+		//1.4 XCode = 4.5 / 3.21
+        if (ProportionDevice < 1.4f)
+        return false;
+			else
+				return true;
+				
+			
+		}
+		catch(Exception)
+		{
+			return false;
+		}
+    }
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+
+public class Fps : MonoBehaviour
+{
+    float deltaTime;
+
+    void Update()
+    {
+        // Exponential moving average of the frame time, moving 10% toward each new sample.
+        deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
+    }
+
+    void OnGUI()
+    {
+        // The counter is drawn only in development builds.
+        if (!DEBUGmanager.isDevelopmentBuild)
+            return;
+
+        int w = Screen.width, h = Screen.height;
+
+        GUIStyle style = new GUIStyle();
+
+        Rect rect = new Rect(0, 0, w, h * 2 / 100);
+
+        style.alignment = TextAnchor.UpperLeft;
+
+        style.fontSize = h * 3 / 100;
+        style.normal.textColor = new Color(0.0f, 0.0f, 1.0f, 1.0f);
+
+        float msec = deltaTime * 1000.0f;
+
+        float fps = 1.0f / deltaTime;
+
+        string text = string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps);
+
+        GUI.Label(rect, text, style);
+    }
+
+}
