@@ -230,7 +230,7 @@ public class AchivementChecker : MonoBehaviour
         //usando i metodi SetValue.
         foreach (AchievementData AD in AchievementData.objectList.Values)
         {
-            if (AD.state == AchievementData.State.locked)
+            if (AD.state == AchievementState.LOCKED)
             {
                 // Keys are built as category + "_" + weaponcat, so an achievement with an empty
                 // weaponcat matches "LevelUp_" or "Tutorial_". A category/weaponcat pair with no

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Numerics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Vector2 = UnityEngine.Vector2;
 
 // Inizializza il pnl ed il suo contenuto sulla base dei parametri assegnati

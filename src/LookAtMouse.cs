@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 //XAxis => orizzontale 360
 //YAxis => Verticale 60

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 /// <summary>
 /// Drives the main menu scene: shows one main panel at a time, layers pop-ups over it, routes the
 /// Back key and starts the two tutorial steps.

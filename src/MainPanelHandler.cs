@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 /// <summary>
 /// Main menu page: category buttons, tutorial gating and the free-coin button with its countdown.
 /// </summary>

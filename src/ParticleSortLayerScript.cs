@@ -2,11 +2,11 @@ using UnityEngine;
 
 public class ParticleSortLayerScript : MonoBehaviour {
 
-	public RenderQueueModifier.RenderType rendertype;
+	public RenderQueueModifierAnimation.RenderType rendertype;
 	public UIWidget widgetRender;
 	void Start () {
 		// The modifier is added at runtime and given the inspector-set widget and order.
-		RenderQueueModifier com = gameObject.AddComponent<RenderQueueModifier>();
+		RenderQueueModifierAnimation com = gameObject.AddComponent<RenderQueueModifierAnimation>();
 		com.m_target = widgetRender;
 		com.m_type = rendertype;
 	}

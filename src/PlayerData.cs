@@ -1,8 +1,6 @@
 using UnityEngine;
 using PlayFab;
 using PlayFab.ClientModels;
-using PlayFab.MultiplayerModels;
-using SimpleJSON;
 
 /// <summary>
 /// Local player's profile, currencies, XP and stats; the last one built becomes Instance.

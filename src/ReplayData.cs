@@ -1,7 +1,6 @@
 using UnityEngine;
 using PlayFab;
 using PlayFab.ClientModels;
-using PlayFab.MultiplayerModels;
 using System.Collections.Generic;
 
 /// <summary>

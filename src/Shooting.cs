@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Runs one shot: Shoot sets the state, calcolaTempoSparo schedules colpisce after the flight time,

@@ -171,7 +171,7 @@ public class ShowOpponentHandler : MonoBehaviour
         lbl_vs.gameObject.SetActive(true);
         priceholder.SetActive(true);
         creatOpponentObject();
-        if (GameManager.gameMode == GameManager.GameMode.online)
+        if (GameManager.gameMode == GameMode.online)
         {
             GameManager.useReplay = true;
             LoadReplay();

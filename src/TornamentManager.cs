@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using PlayFab.ClientModels;
-using PlayFab.GroupsModels;
 using System;
 using PlayFab;
 using SA.Common.Pattern;

@@ -187,6 +187,7 @@ public class WeaponData
     public int bucksfullrecharge;
 
     public int basicweapon;
+    public int isInGameMenu;
     public string trajectoryId;
     public string speedDataId;
     public int bulletOffset = 0;

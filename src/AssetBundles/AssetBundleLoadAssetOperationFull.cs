@@ -1,0 +1,55 @@
+using UnityEngine;
+
+namespace AssetBundles
+{
+    /// <summary>
+    /// Loads one asset from a bundle that AssetBundleManager has loaded. It is done when the asset
+    /// request is, or at once with no asset when the bundle failed to download.
+    /// </summary>
+    public class AssetBundleLoadAssetOperationFull : AssetBundleLoadAssetOperation
+    {
+        protected string m_AssetBundleName;
+        protected string m_AssetName;
+        protected System.Type m_Type;
+        protected string m_DownloadingError;
+        protected AssetBundleRequest m_Request = null;
+
+        public AssetBundleLoadAssetOperationFull(string bundleName, string assetName, System.Type type)
+        {
+            m_AssetBundleName = bundleName;
+            m_AssetName = assetName;
+            m_Type = type;
+        }
+
+        public override T GetAsset<T>()
+        {
+            if (m_Request != null && m_Request.isDone)
+                return m_Request.asset as T;
+            return null;
+        }
+
+        /// <summary>
+        /// Starts the asset request once the bundle is there; true while it still waits for it.
+        /// </summary>
+        public override bool Update()
+        {
+            if (m_Request != null)
+                return false;
+
+            LoadedAssetBundle bundle = AssetBundleManager.GetLoadedAssetBundle(m_AssetBundleName, out m_DownloadingError);
+            if (bundle != null)
+            {
+                m_Request = bundle.m_AssetBundle.LoadAssetAsync(m_AssetName, m_Type);
+                return false;
+            }
+            return m_DownloadingError == null;
+        }
+
+        public override bool IsDone()
+        {
+            if (m_Request == null)
+                return m_DownloadingError != null;
+            return m_Request.isDone;
+        }
+    }
+}

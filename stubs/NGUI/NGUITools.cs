@@ -1,0 +1,31 @@
+// Stand-in for NGUI's NGUITools (UI library, small working replacement).
+using UnityEngine;
+
+public static class NGUITools
+{
+    public static GameObject AddChild(GameObject parent, GameObject prefab)
+    {
+        GameObject go = (GameObject)Object.Instantiate(prefab);
+        Transform t = go.transform;
+        t.SetParent(parent.transform, false);
+        t.localPosition = Vector3.zero;
+        t.localRotation = Quaternion.identity;
+        t.localScale = Vector3.one;
+        return go;
+    }
+
+    // The object leaves its parent at once, so a grid repositioned before the end of the frame no longer counts it.
+    public static void Destroy(Object obj)
+    {
+        if (obj == null)
+        {
+            return;
+        }
+        GameObject go = obj as GameObject;
+        if (go != null)
+        {
+            go.transform.parent = null;
+        }
+        Object.Destroy(obj);
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for NGUI's UIInput (UI library, small working replacement).
+using UnityEngine;
+
+public class UIInput : MonoBehaviour
+{
+}

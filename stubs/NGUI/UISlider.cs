@@ -1,0 +1,4 @@
+// Stand-in for NGUI's UISlider (UI library, small working replacement).
+public class UISlider : UIProgressBar
+{
+}

@@ -1,0 +1,124 @@
+// The start's settings (stand-in for the Unity player): where the stand-ins find their data, the device they run on, and a phone's fresh start.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Text.Json;
+using Facebook.Unity;
+using PlayFab;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+    public class Options
+    {
+        public bool Development;
+        public string Device = "standin-device-0001";
+        public string ServerFile;
+        public string FacebookUser = "1000001";
+    }
+
+    public static class Game
+    {
+        static readonly Dictionary<string, Dictionary<string, string>> devices = new Dictionary<string, Dictionary<string, string>>();
+        static Options current;
+
+        public static string Resources
+        {
+            get
+            {
+                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
+                {
+                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+                    {
+                        string path = Path.Combine(d.FullName, "src", "Resources");
+                        if (File.Exists(Path.Combine(path, "titledata.json")))
+                        {
+                            return path;
+                        }
+                    }
+                }
+                throw new DirectoryNotFoundException("src/Resources not found");
+            }
+        }
+
+        // A phone starts the game: fresh memory, the device's stored preferences, then build index 0.
+        public static void Start(Options options)
+        {
+            Stop();
+            current = options;
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            Engine.Reset();
+            FreshStatics();
+            Engine.ResourcesPath = Resources;
+            Engine.DeviceId = options.Device;
+            Engine.Reachable("google.com");
+            PlayFabServer.TitleDataPath = Path.Combine(Engine.ResourcesPath, "titledata.json");
+            if (options.ServerFile != null)
+            {
+                PlayFabServer.Load(options.ServerFile);
+                if (File.Exists(PrefsFile(options)))
+                {
+                    devices[options.Device] = JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(PrefsFile(options)));
+                }
+            }
+            Dictionary<string, string> prefs;
+            PlayerPrefs.All = devices.TryGetValue(options.Device, out prefs) ? prefs : new Dictionary<string, string>();
+            FacebookStandIn.UserId = options.FacebookUser;
+            FacebookStandIn.UserName = "Facebook User " + options.FacebookUser;
+            FacebookStandIn.Email = "user" + options.FacebookUser + "@example.com";
+            FacebookStandIn.AccessToken = "token-" + options.FacebookUser;
+            DEBUGmanager.isDevelopmentBuild = options.Development;
+            Scenes.Register();
+            SceneManager.LoadScene(0);
+            Engine.Run(0.5f);
+        }
+
+        // The game is closed: the device keeps its preferences, the server its state.
+        public static void Stop()
+        {
+            if (current == null)
+            {
+                return;
+            }
+            devices[current.Device] = new Dictionary<string, string>(PlayerPrefs.All);
+            if (current.ServerFile != null)
+            {
+                PlayFabServer.Save(current.ServerFile);
+                File.WriteAllText(PrefsFile(current), JsonSerializer.Serialize(PlayerPrefs.All));
+            }
+            current = null;
+        }
+
+        static string PrefsFile(Options options)
+        {
+            return options.ServerFile + "." + options.Device + ".prefs";
+        }
+
+        // A new process starts with the game's static fields at their first values.
+        static void FreshStatics()
+        {
+            foreach (Type t in typeof(DataManager).Assembly.GetTypes())
+            {
+                if (t.ContainsGenericParameters)
+                {
+                    continue;
+                }
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                    {
+                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    }
+                }
+                if (t.TypeInitializer != null)
+                {
+                    t.TypeInitializer.Invoke(null, null);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for Unity's Camera (engine, plain stand-in holding its settings).
+namespace UnityEngine
+{
+    public class Camera : Behaviour
+    {
+        public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+
+        // The first enabled camera of an active object tagged "MainCamera".
+        public static Camera main
+        {
+            get
+            {
+                foreach (Camera camera in FindObjectsOfType<Camera>())
+                {
+                    if (camera.enabled && camera.gameObject.activeInHierarchy && camera.gameObject.tag == "MainCamera")
+                    {
+                        return camera;
+                    }
+                }
+                return null;
+            }
+        }
+    }
+}
