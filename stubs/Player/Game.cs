@@ -3,7 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.Json;
 using Facebook.Unity;
 using PlayFab;
@@ -25,22 +27,12 @@ namespace Player
         static readonly Dictionary<string, Dictionary<string, string>> devices = new Dictionary<string, Dictionary<string, string>>();
         static Options current;
 
+        // src/Resources, where the build found it.
         public static string Resources
         {
             get
             {
-                foreach (string start in new[] { AppContext.BaseDirectory, Directory.GetCurrentDirectory() })
-                {
-                    for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
-                    {
-                        string path = Path.Combine(d.FullName, "src", "Resources");
-                        if (File.Exists(Path.Combine(path, "titledata.json")))
-                        {
-                            return path;
-                        }
-                    }
-                }
-                throw new DirectoryNotFoundException("src/Resources not found");
+                return Path.GetFullPath(typeof(Game).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().First(a => a.Key == "Resources").Value);
             }
         }
 
@@ -98,27 +90,64 @@ namespace Player
             return options.ServerFile + "." + options.Device + ".prefs";
         }
 
-        // A new process starts with the game's static fields at their first values.
+        // A new process starts with the game's static fields at their first values: kept at the first start, given back at the next.
+        static Dictionary<FieldInfo, object> firstValues;
+
         static void FreshStatics()
         {
-            foreach (Type t in typeof(DataManager).Assembly.GetTypes())
+            if (firstValues == null)
             {
-                if (t.ContainsGenericParameters)
+                firstValues = new Dictionary<FieldInfo, object>();
+                foreach (Type t in typeof(DataManager).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
                 {
-                    continue;
-                }
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (!f.IsLiteral && !f.IsInitOnly)
+                    RuntimeHelpers.RunClassConstructor(t.TypeHandle);
+                    foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {
-                        f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                        if (!f.IsLiteral && !f.IsInitOnly)
+                        {
+                            firstValues[f] = Copy(f.GetValue(null), new Dictionary<object, object>());
+                        }
                     }
                 }
-                if (t.TypeInitializer != null)
+            }
+            foreach (KeyValuePair<FieldInfo, object> first in firstValues)
+            {
+                first.Key.SetValue(null, Copy(first.Value, new Dictionary<object, object>()));
+            }
+        }
+
+        static object Copy(object value, Dictionary<object, object> copies)
+        {
+            if (value == null || value is string || value.GetType().IsValueType || value is Delegate || value is Type)
+            {
+                return value;
+            }
+            object copy;
+            if (copies.TryGetValue(value, out copy))
+            {
+                return copy;
+            }
+            Array array = value as Array;
+            if (array != null)
+            {
+                Array a = (Array)array.Clone();
+                copies[value] = a;
+                for (int i = 0; i < a.Length; i++)
                 {
-                    t.TypeInitializer.Invoke(null, null);
+                    a.SetValue(Copy(array.GetValue(i), copies), i);
+                }
+                return a;
+            }
+            copy = RuntimeHelpers.GetUninitializedObject(value.GetType());
+            copies[value] = copy;
+            for (Type t = value.GetType(); t != null; t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    f.SetValue(copy, Copy(f.GetValue(value), copies));
                 }
             }
+            return copy;
         }
     }
 }

@@ -1,0 +1,41 @@
+using PlayFab;
+using Xunit;
+
+namespace Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void GuestLoginReachesTheMainMenuWithTheServersBalances()
+        {
+            Run run = new Run();
+            PlayFabServer.StartingCoins = 750;
+            try
+            {
+                string shown = run.Do("show", "click StartMenuManager.onLoginGuestClick", "wait 5", "scene", "show");
+                Assert.Contains("lblVersion: v: 0.1.1", shown);
+                Assert.Contains("MainMenu", shown);
+                Assert.Contains("lblCoin: 750", shown);
+                Assert.Contains("lblBucks: " + PlayFabServer.StartingBucks, shown);
+                Assert.Equal("Weap01_Iron", PlayerData.ecquippedWeaponData.weaponData.id);
+                Assert.Contains("playerweapon", PlayFabServer.LoggedIn.Data.Keys);
+                Assert.Contains("achievement", PlayFabServer.LoggedIn.Data.Keys);
+            }
+            finally
+            {
+                PlayFabServer.StartingCoins = 500;
+            }
+        }
+
+        [Fact]
+        public void AClientOlderThanTheServersVersionGetsTheVersionPopUp()
+        {
+            Run run = new Run();
+            PlayFabServer.SetTitleData("ClientVersion", "{\"android\":\"0.2.0\"}");
+            string shown = run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "scene", "show");
+            Assert.Contains("StartMenu", shown);
+            Assert.Contains("title: " + LocalizedString.GetText("lbl_title_error_version"), shown);
+            Assert.False(DataManager.Instance.isDatabaseLoaded);
+        }
+    }
+}
