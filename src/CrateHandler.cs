@@ -106,6 +106,7 @@ public class CrateHandler : MonoBehaviour
     /// </summary>
     public void BuyClick()
     {
+        provaARifarechiamata = 0;
 
         if (CrateData.objectList[_ID].coins > 0)
         {

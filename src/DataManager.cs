@@ -1145,7 +1145,10 @@ public class DataManager : MonoBehaviour
             {
                 data.tryable = int.Parse( data_array["try"]as string);
             }
-            if (data_array.ContainsKey("isingamemenu")) data.isInGameMenu = int.Parse(data_array["isingamemenu"] as string);
+            if(data_array.ContainsKey("isingamemenu"))
+            {
+                data.isInGameMenu = int.Parse(data_array["isingamemenu"] as string);
+            }
             if(data_array["trajectory"] != null)
             {
                 data.trajectoryId =  data_array["trajectory"] as string;

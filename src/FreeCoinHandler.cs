@@ -234,6 +234,6 @@ public class FreeCoinHandler : MonoBehaviour
         }
         PlayerPrefs.SetInt(_ID,tmpSequ);	
         Debug.Log("Sequnza " + tmpSequ);
-        PlayerPrefs.SetString(_ID + "_frequency",TimerManager.instance.getTime(_ID).ToString());	
+        PlayerPrefs.SetString(_ID + "_frequency",System.DateTime.Now.AddSeconds(TimerManager.instance.getDuration(_ID) - AdsData.objectList[_ID].frequency).ToString());	
     }
 }

@@ -44,12 +44,11 @@ public class OptionMenuManager : MonoBehaviour
 		
 		if(PlayerPrefs.GetInt("Metri")==0)
 		{
-			// These are raw key strings, not passed through LocalizedString like the other labels.
-			MetricBtn.text = "btn_opt06_meter";
+			MetricBtn.text = LocalizedString.GetText("btn_opt06_meter");
 		}
 		else
 		{
-			MetricBtn.text = "btn_opt06_yard";
+			MetricBtn.text = LocalizedString.GetText("btn_opt06_yard");
 		}
 	}
 
@@ -88,12 +87,12 @@ public class OptionMenuManager : MonoBehaviour
 		if(PlayerPrefs.GetInt("Metri")== 0)
 		{
 			PlayerPrefs.SetInt("Metri",1);
-			MetricBtn.text = "btn_opt06_yard";
+			MetricBtn.text = LocalizedString.GetText("btn_opt06_yard");
 		}
 		else
 		{
 			PlayerPrefs.SetInt("Metri",0);
-			MetricBtn.text = "btn_opt06_meter";
+			MetricBtn.text = LocalizedString.GetText("btn_opt06_meter");
 		}
 	}
 	public void BackClick()
@@ -116,6 +115,12 @@ public class OptionMenuManager : MonoBehaviour
         SPFacebook.Instance.Logout();
 		
 	}
+
+    public void onUnlink()
+    {
+        MainMenuManager.instance.pnl_Loading.SetActive(true);
+        PlayfabManager.Instance.UnlinkFbAccount(onUnlinked);
+    }
 
     public void onUnlinked(bool results)
     {

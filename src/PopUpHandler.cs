@@ -18,8 +18,8 @@ public class PopUpHandler : MonoBehaviour {
 	}
 
     public void setTitle(string _Title, string _Text) {
-        Title.text = _Title;
-        Text.text = _Text;
+        Title.text = LocalizedString.GetText(_Title);
+        Text.text = LocalizedString.GetText(_Text);
         btn1.gameObject.SetActive(false);
     }
 

@@ -103,7 +103,6 @@ public class PushPopUpManager : MonoBehaviour
 	
 	public void showPushMessage ()
 	{
-		isRegisteredForPush = 1;
 		if (isRegisteredForPush == 0) {
 			if (posticipatePushMessage == 0) {
 				showPopUp1 ();
@@ -129,10 +128,10 @@ public class PushPopUpManager : MonoBehaviour
 		// Both counters restart here so the next reprompt needs a full new 50 or 20.
 		freeForPush = 0;
 		tournamentForPush = 0;
-		lblTitle.text = "lbl_push1_title";
-		lblMessage.text = "lbl_push1_msg";
-		lblBtn1.text = "lbl_push1_btn1";
-		lblBtn2.text = "lbl_push1_btn2";
+		lblTitle.text = LocalizedString.GetText ("lbl_push1_title");
+		lblMessage.text = LocalizedString.GetText ("lbl_push1_msg");
+		lblBtn1.text = LocalizedString.GetText ("lbl_push1_btn1");
+		lblBtn2.text = LocalizedString.GetText ("lbl_push1_btn2");
 		
 		// Clearing before adding keeps repeated showings from stacking handlers on the shared
 		// buttons.

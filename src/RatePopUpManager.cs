@@ -62,10 +62,10 @@ public class RatePopUpManager : MonoBehaviour
 	public void showPopUp1 ()
 	{
 		AnaliticsManager.SendDesignEvent ("INTERACTIVEPOPUP:Rating:RatingFirst:View");
-		lblTitle.text = "lbl_rate1_title";
-		lblMessage.text = "lbl_rate1_msg";
-		lblBtn1.text = "lbl_rate1_btn1";
-		lblBtn2.text = "lbl_rate1_btn2";
+		lblTitle.text = LocalizedString.GetText ("lbl_rate1_title");
+		lblMessage.text = LocalizedString.GetText ("lbl_rate1_msg");
+		lblBtn1.text = LocalizedString.GetText ("lbl_rate1_btn1");
+		lblBtn2.text = LocalizedString.GetText ("lbl_rate1_btn2");
         
 		// The same two buttons serve both rating steps, so their handlers are swapped on every
 		// showing.
@@ -96,10 +96,10 @@ public class RatePopUpManager : MonoBehaviour
 	public void showPopUp2 ()
 	{
 		AnaliticsManager.SendDesignEvent ("INTERACTIVEPOPUP:Rating:RatingSecond:View");
-		lblTitle.text = "lbl_rate2_title";
-		lblMessage.text = "lbl_rate2_msg";
-		lblBtn1.text = "lbl_rate2_btn1";
-		lblBtn2.text = "lbl_rate2_btn2";
+		lblTitle.text = LocalizedString.GetText ("lbl_rate2_title");
+		lblMessage.text = LocalizedString.GetText ("lbl_rate2_msg");
+		lblBtn1.text = LocalizedString.GetText ("lbl_rate2_btn1");
+		lblBtn2.text = LocalizedString.GetText ("lbl_rate2_btn2");
         
 		btn1.onClick.Clear ();
 		btn2.onClick.Clear ();

@@ -238,7 +238,7 @@ public class StartMenuManager : MonoBehaviour
     public void executeLoginFacebook()
     {
         pnl_Popup_fbLogin.SetActive(false);
-		PlayfabManager.Instance.loginWithfacebook (Singleton<SPFacebook>.Instance.FB.AccessToken);
+		PlayfabManager.Instance.executeloginWithfacebook (Singleton<SPFacebook>.Instance.FB.AccessToken);
     }
 
 	    public void ShowAdsNetworkClick(){

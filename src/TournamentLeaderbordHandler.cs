@@ -161,7 +161,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             string sr = LocalizedString.GetText("lbl_tr_s");
 
 
-            int giorni = TimerManager.instance.getTime("tournamentTimer").Day;
+            int giorni = TimerManager.instance.getTime("tournamentTimer").Day - 1;
             string ore = string.Empty + TimerManager.instance.getTime("tournamentTimer").Hour;
             string minuti = string.Empty + TimerManager.instance.getTime("tournamentTimer").Minute;
             string secondi = string.Empty + TimerManager.instance.getTime("tournamentTimer").Second;

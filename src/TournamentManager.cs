@@ -314,7 +314,8 @@ public class TournamentManager : MonoBehaviour
 
             if (books.ContainsKey("TournamentId"))
             {
-                TournamentData.TournamentId = int.Parse(books["TournamentId"].ToString());
+                // A first visit is in the current tournament, whose end the countdown needs.
+                TournamentData.currentTurnamentId = TournamentData.TournamentId = int.Parse(books["TournamentId"].ToString());
             }
             if (books.ContainsKey("TournamentCurrentDAU"))
             {
@@ -440,10 +441,10 @@ public class TournamentManager : MonoBehaviour
                         {
                             // Each zone covers players percent of the previous tournament's player
                             // count, rounded up. For example, 10% of 95 players with a multiplier
-                            // of 1 gives 10 ranks, so the first zone covers positions up to 10.
+                            // of 1 gives 10 ranks, so the first zone covers the 0-based positions 0 to 9.
                             CheckHalfPlayers += Mathf.CeilToInt(premio2.players * (TournamentData.LastPlayerDau * TournamentData.daumultiplier) / 100f);
 
-                            if (PlayerPosizione <= CheckHalfPlayers)
+                            if (PlayerPosizione < CheckHalfPlayers)
                             {
                                 Debug.Log("trovato  premio "+ premio2.players);
                                 premio = premio2;

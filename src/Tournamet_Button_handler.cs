@@ -34,7 +34,7 @@ public class Tournamet_Button_Handler : MonoBehaviour
 			string testoTime__03 = LocalizedString.GetText("lbl_tr_m");
 			string testoTime__04 = LocalizedString.GetText("lbl_tr_s");
 
-			int	days =	TimerManager.instance.getTime("tournamentTimer").Day;
+			int	days =	TimerManager.instance.getTime("tournamentTimer").Day - 1;
 
 
 			string hourTournament = "" + TimerManager.instance.getTime("tournamentTimer").Hour;

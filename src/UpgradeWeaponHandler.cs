@@ -81,7 +81,7 @@ public class UpgradeWeaponHandler : MonoBehaviour
 		weaponPrefab.GetComponent<Weapon_shop_Table>().iconRepair.gameObject.SetActive(false);
 		// A weapon that is currently equipped keeps that fact through the upgrade by moving to
 		// lvlupCurrent rather than plain lvlup.
-		if (playerWeaponData.state != Weapon_shop_Table.State.current)
+		if (playerWeaponData.state != Weapon_shop_Table.State.current && playerWeaponData.state != Weapon_shop_Table.State.lvlupCurrent)
 		{
 			playerWeaponData.state = Weapon_shop_Table.State.lvlup;
 		}
@@ -208,7 +208,7 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				playerWeaponData.reliabilityStep++;
 				A = playerWeaponData.reliabilityPercentage / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
 				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Reliability, temp, A));
-				if (playerWeaponData.reliabilityPercentage == WeaponReliabilityData.objectList[playerWeaponData.weaponData.reliabilitymax].value)
+				if (playerWeaponData.reliabilityPercentage == WeaponReliabilityData.objectList[playerWeaponData.weaponData.reliabilitymax].percentage)
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Reliability.color = new Color(1.0f, 0.0f, 0.0f);
 				}

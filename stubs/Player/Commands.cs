@@ -136,9 +136,13 @@ namespace Player
             return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
         }
 
+        // "name#N": the Nth active button of that name or path, in `show` order (copies that the code makes share a name).
         void Tap(string name)
         {
-            GameObject go = GameObject.Find(name);
+            int hash = name.LastIndexOf('#');
+            GameObject go = hash < 0 ? GameObject.Find(name) : Engine.AllObjects()
+                .Where(g => g.activeInHierarchy && g.GetComponent<UIButton>() != null && ("/" + Path(g.transform)).EndsWith("/" + name.Substring(0, hash).Trim('/')))
+                .Skip(int.Parse(name.Substring(hash + 1)) - 1).FirstOrDefault();
             UIButton button = go == null ? null : go.GetComponent<UIButton>();
             if (button == null)
             {
@@ -170,6 +174,10 @@ namespace Player
                     }
                 }
             }
+            foreach (string text in GUI.Drawn)
+            {
+                output.WriteLine("GUI: " + text.Replace("\n", "\\n"));
+            }
         }
 
         public static string Path(Transform t)
@@ -177,7 +185,7 @@ namespace Player
             return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
         }
 
-        // The stand-ins' settings that a run changes on the way: the network, the server's clock.
+        // The stand-ins' settings that a run changes on the way: the network, the server's clock, how the next Facebook login ends.
         void Set(string[] args)
         {
             switch (args[0])
@@ -187,6 +195,9 @@ namespace Player
                     break;
                 case "clock":
                     PlayFabServer.ClockOffset += TimeSpan.FromHours(Number(args[1]));
+                    break;
+                case "facebook":
+                    Facebook.Unity.FacebookStandIn.Outcome = (Facebook.Unity.LoginOutcome)Enum.Parse(typeof(Facebook.Unity.LoginOutcome), args[1], true);
                     break;
                 default:
                     output.WriteLine("error: unknown setting " + args[0]);

@@ -43,6 +43,8 @@ namespace Player
             current = options;
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            // The player's runtime has the legacy code pages (the zip library names its entries in IBM437).
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             Engine.Reset();
             FreshStatics();
             Engine.ResourcesPath = Resources;

@@ -15,6 +15,12 @@ namespace Player
             Engine.BuildScenes.Clear();
             Add("StartMenu", StartMenu);
             Add("MainMenu", MainMenu);
+            Add("Game", Game);
+            Add("End", End);
+            foreach (string scene in ScenarioScenes())
+            {
+                Add(scene, Scenario);
+            }
             Engine.Build(Prefabs);
         }
 
@@ -95,6 +101,8 @@ namespace Player
             GameObject error = Prefab("Prefab/pnl_Error_Allert", typeof(UIPanel), typeof(PopUpErrorHandler));
             error.SetActive(false);
             Button("btnAction", error.transform, error.GetComponent<PopUpErrorHandler>(), "btnActionClick");
+            CoinPrefabs();
+            TargetPrefab();
         }
     }
 }

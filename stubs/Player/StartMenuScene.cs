@@ -52,8 +52,16 @@ namespace Player
             start.pnl_GenericPopUp = Obj("pnl_GenericPopUp", ui, false);
             start.pnl_GenericPopUp.AddComponent<PopUpHandler>();
             start.pnl_Popup_fbLogin = Obj("pnl_Popup_fbLogin", ui, false);
-            start.pnl_Popup_fbLogin.AddComponent<PopUpFacebookHandler>();
-            Obj("pnl_Loading2", ui);
+            PopUpFacebookHandler fbLogin = start.pnl_Popup_fbLogin.AddComponent<PopUpFacebookHandler>();
+            fbLogin.Title = Obj<UILabel>("Title", fbLogin.transform);
+            fbLogin.Title.text = "Facebook";
+            fbLogin.Text = Obj<UILabel>("Text", fbLogin.transform);
+            fbLogin.Text.text = "This device last played with another Facebook account. Continue with this one?";
+            fbLogin.btn1 = Obj<UIButton>("btn1", fbLogin.transform);
+            fbLogin.btnText = Obj<UILabel>("btnText", fbLogin.btn1.transform);
+            fbLogin.btnText.text = "OK";
+            fbLogin.close = Button("close", fbLogin.transform, fbLogin, "closeBtn");
+            StartMenuDevTools(start, managers.transform);
         }
     }
 }

@@ -6,6 +6,8 @@ namespace UnityEngine
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
         public float farClipPlane = 1000f;
+        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
+        public RenderTexture targetTexture;
 
         // The first enabled camera of an active object tagged "MainCamera".
         public static Camera main

@@ -141,10 +141,45 @@ namespace UnityEngine
             RunInvokes();
             RunCoroutines(false);
             Broadcast("LateUpdate");
+            RenderCameras();
+            GUI.Drawn.Clear();
+            Broadcast("OnGUI");
             RunCoroutines(true);
             RunDestroys();
             RunLoads();
             Input.EndFrame();
+        }
+
+        // Cameras render after LateUpdate. The stand-in draws no geometry, so a camera's picture is its background colour;
+        // a camera whose scripts take OnRenderImage hands it through them into its target texture, or the screen's.
+        static void RenderCameras()
+        {
+            foreach (Camera camera in FindObjects(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToList())
+            {
+                RenderTexture source = null;
+                foreach (MonoBehaviour mb in camera.gameObject.LiveComponents.OfType<MonoBehaviour>().Where(Runs).ToList())
+                {
+                    MethodInfo effect = mb.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                    if (effect == null)
+                    {
+                        continue;
+                    }
+                    RenderTexture dest = camera.targetTexture ?? RenderTexture.GetTemporary(Screen.width, Screen.height);
+                    if (source == null)
+                    {
+                        source = RenderTexture.GetTemporary(dest.width, dest.height);
+                        Array.Fill(source.pixels, camera.backgroundColor);
+                    }
+                    RenderTexture from = source;
+                    Guard(() => effect.Invoke(mb, new object[] { from, dest }));
+                    RenderTexture.ReleaseTemporary(source);
+                    source = dest;
+                }
+                if (source != null && source != camera.targetTexture)
+                {
+                    RenderTexture.ReleaseTemporary(source);
+                }
+            }
         }
 
         // The app goes to the background for that many seconds of real time, then comes back.

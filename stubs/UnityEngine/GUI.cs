@@ -1,4 +1,6 @@
-// Stand-in for Unity's immediate-mode GUI: GUI.Label, GUIStyle and TextAnchor (engine, plain stand-in; nothing is drawn).
+// Stand-in for Unity's immediate-mode GUI: GUI.Label, GUIStyle and TextAnchor (engine, plain stand-in; labels are kept as text).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor
@@ -29,9 +31,15 @@ namespace UnityEngine
 
     public static class GUI
     {
+        // The texts drawn by the last frame's OnGUI calls (stand-in only: the Player's show prints them).
+        public static readonly List<string> Drawn = new List<string>();
+
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            // There is no screen to draw on; OnGUI is never called by the engine stand-in.
+            if (!string.IsNullOrEmpty(text))
+            {
+                Drawn.Add(text);
+            }
         }
     }
 }

@@ -1,0 +1,65 @@
+using System.Linq;
+using PlayFab;
+using PlayFab.ClientModels;
+using PlayFab.Json;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class CrateTests
+    {
+        static Run InCrateShop()
+        {
+            Run run = new Run();
+            TutorialManager.completeTutorial();
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "click MainPanelHandler.OnCrateClick", "wait 1");
+            return run;
+        }
+
+        // Each weapon's id, upkeep and upgrade steps, from a "playerweapon" record.
+        static string Weapons(string saved)
+        {
+            return string.Join(";", (SimpleJson.DeserializeObject<JsonObject>(saved)["playerweapon"] as JsonArray).Cast<JsonObject>()
+                .Select(w => string.Join(",", new[] { "weaponId", "maintenance", "precisionStep", "rangeStep", "zoomStep", "reliabilityStep", "timeStep" }.Select(k => w[k]))));
+        }
+
+        [Fact]
+        public void ABoughtCratesResultReachesThePlayersWeaponsOnTheServer()
+        {
+            Run run = InCrateShop();
+            string before = Weapons(PlayFabServer.LoggedIn.Data["playerweapon"]);
+            run.Do("tap btn_Buy", "wait 3");
+            Assert.Equal(200, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.True(MainMenuManager.instance.pnl_NewWeapon.activeSelf || MainMenuManager.instance.pnl_UpGradeWeapon.activeSelf);
+            string after = Weapons(PlayFabServer.LoggedIn.Data["playerweapon"]);
+            Assert.NotEqual(before, after);
+            Assert.Equal(Weapons(DataManager.Instance.getWeapondataString()), after);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ACrateTheServerRefusesIsRefunded()
+        {
+            Run run = InCrateShop();
+            PlayFabServer.SetTitleData("Crate", "[]");
+            string shown = run.Do("tap btn_Buy", "wait 3", "show");
+            Assert.Contains("pnl_GenericPopUp/Title: " + LocalizedString.GetText("lbl_ho_tutto"), shown);
+            Assert.Equal(500, PlayerData.Instance.curr1);
+            Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Single(DataManager.Instance.PlayerWaponDataList);
+        }
+
+        [Fact]
+        public void EachPaidCrateRetriesAMissingAnswerBeforeRefunding()
+        {
+            Run run = InCrateShop();
+            PlayFabServer.FailNext(5, 503, PlayFabErrorCode.ServiceUnavailable, "CrateCloud");
+            run.Do("tap btn_Buy", "wait 3");
+            Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
+            PlayFabServer.FailNext(1, 503, PlayFabErrorCode.ServiceUnavailable, "CrateCloud");
+            run.Do("tap btn_Buy", "wait 3");
+            Assert.Equal(200, PlayFabServer.LoggedIn.Currency["01"]);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+using System;
+using PlayFab;
+using Xunit;
+
+namespace Tests
+{
+    public class TournamentTests
+    {
+        // A returning player past the tutorial, on the main menu.
+        static Run Player(string device)
+        {
+            new Run(device, false).Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            TutorialManager.completeTutorial();
+            Run run = new Run(device, false);
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            return run;
+        }
+
+        [Fact]
+        public void PointsAreRankedAndTheFinishedTournamentsPrizeIsPaidOnce()
+        {
+            PlayFabServer.Reset();
+            try
+            {
+                Player("tournament-b").Do("click TournamentManager.saveTournamentStats 100", "wait 1");
+                Run a = Player("tournament-a");
+                string name = PlayerData.Instance.name;
+                string shown = a.Do("click TournamentManager.saveTournamentStats 300", "wait 1", "click MainPanelHandler.OnTournamentClick", "wait 3", "show");
+                Assert.Contains("_Grid/0000/lblPlayerName: " + name, shown);
+                Assert.Contains("_Grid/0000/lblPlayerScore: 300", shown);
+                Assert.Contains("_Grid/0001/lblPlayerScore: 100", shown);
+
+                a.Do("set clock 24");
+                a = new Run("tournament-a", false);
+                shown = a.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "show");
+                Assert.Contains("pnl_PopUp_Tournament/coinsReward: +2000", shown);
+                Assert.Contains("pnl_PopUp_Tournament/bucksReward: +20", shown);
+                a.Do("click TournamentPopUpHandler.ProceedBtn", "wait 3", "click MainPanelHandler.OnTournamentClick", "wait 3");
+                shown = a.Do("tap btn_Back", "wait 1", "show");
+                Assert.DoesNotContain("pnl_PopUp_Tournament", shown);
+                Assert.Contains("lblCoin: " + (PlayFabServer.StartingCoins + 2000), shown);
+                Assert.Equal(PlayFabServer.StartingBucks + 20, PlayFabServer.LoggedIn.Currency["02"]);
+            }
+            finally
+            {
+                PlayFabServer.ClockOffset = TimeSpan.Zero;
+            }
+        }
+
+        [Fact]
+        public void ThePrizeZoneIsChosenByTheRankAmongTheLastTournamentsPlayers()
+        {
+            new Run("tournament-zone").Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            TournamentRewardZone premio = null;
+            TournamentManager.OnLoadedTournemant += p => premio = p;
+            // 20 players: zone 1 is rank 1, zone 2 ranks 2-4, zone 3 ranks 5-10, zone 4 ranks 11-20.
+            int[] positions = { 0, 1, 4, 10, 19, 20 };
+            string[] zones = { "Zone01", "Zone02", "Zone03", "Zone04", "Zone04", "none" };
+            for (int i = 0; i < positions.Length; i++)
+            {
+                TournamentManager.Instance.loadTournamentResults("{\"currentTurnamentId\": 1, \"TournamentId\": 0, \"servertime\": 0, "
+                    + "\"playerDataStast\": \"{\\\"statCurrent\\\": 0, \\\"LastPlayerDau\\\": 20}\", "
+                    + "\"playerposition\": [{\"Position\": " + positions[i] + ", \"StatValue\": 50}]}");
+                Assert.Equal(zones[i], premio.score == -1 ? "none" : premio.id);
+            }
+        }
+    }
+}

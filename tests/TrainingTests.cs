@@ -1,0 +1,66 @@
+using System.Linq;
+using Heyzap;
+using PlayFab;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TrainingTests
+    {
+        // A player past the tutorial on the weapon chooser of training.
+        static Run AtTheChooser()
+        {
+            Run run = new Run("training-device");
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            TutorialManager.completeTutorial();
+            run.Do("click MainPanelHandler.OnTrainingClick", "wait 1");
+            return run;
+        }
+
+        [Fact]
+        public void TryingAWeaponShootsAloneInItsCategorysTrainingAndComesBackWithTheWalletUnchanged()
+        {
+            Run run = AtTheChooser();
+            Object.FindObjectsOfType<Weapon_shop_Table>().First(r => r.weaponData.id == "Weap03_Acog").btn_state.OnClick();
+            string shown = run.Do("wait 4", "scene");
+            Assert.Contains("Scenario01", shown);
+            Assert.Equal("ScenarioTrainAcog", DataManager.Instance.CurrentScenarioData.id);
+            Assert.Equal("TRAINING", DataManager.Instance.CurrentOpponentData.name);
+            int turns = 0;
+            for (int i = 0; i < 100 && GameManager.gamestate != GameState.ended; i++)
+            {
+                if (GameManager.gamestate != GameState.play || !GameManager.Instance.canShoot)
+                {
+                    run.Do("wait 0.5");
+                    continue;
+                }
+                Assert.True(GameManager.Instance.playerTurn);
+                Assert.Equal("Weap03_Acog", WeaponManager.Instance.playerWeapon.weaponId);
+                run.Do("click GameUiManager.onShootClick", "wait 1");
+                turns++;
+            }
+            Assert.Equal(GameManager.Instance.TotalTurn, turns);
+            shown = run.Do("wait 4", "scene", "show");
+            Assert.Contains("MainMenu", shown);
+            Assert.Contains("pnl_Choose_Weapon/", shown);
+            Assert.Equal(new[] { "interstitial:training_in", "interstitial:training_out" }, HeyzapAds.Shown);
+            Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Equal(10, PlayFabServer.LoggedIn.Currency["02"]);
+            Assert.Equal("Weap01_Iron", PlayerData.Instance.ecquippedWeaponId);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void ABrokenWeaponAsksForARepairInsteadOfStarting()
+        {
+            Run run = AtTheChooser();
+            PlayerData.ecquippedWeaponData.maintenance = 0;
+            string shown = run.Do("click ChooseWeaponHandler.nextBtn", "wait 2", "scene", "show");
+            System.IO.File.WriteAllText("/tmp/htr.probe", shown);
+            Assert.DoesNotContain("Scenario01", shown);
+            Assert.Contains("pnl_GenericPopUp/Text: " + LocalizedString.GetText("lbl_allert_weapon_broken_text"), shown);
+            Assert.Empty(Engine.Exceptions);
+        }
+    }
+}
