@@ -74,7 +74,7 @@ public class LevelManager : MonoBehaviour
 						targetDic.Add ("scaleX", string.Empty + go.transform.localScale.x.ToString ("F2"));
 						targetDic.Add ("scaleY", string.Empty + go.transform.localScale.y.ToString ("F2"));
 						targetDic.Add ("scaleZ", string.Empty + go.transform.localScale.z.ToString ("F2"));
-						targetDic.Add ("type", target.type);
+						targetDic.Add ("type", string.Empty + (int)target.type);
 			if(target.type==targetType.movimento){
 						targetDic.Add ("tox", string.Empty + target.moveToObj.transform.position.x.ToString ("F3"));
 						targetDic.Add ("toy", string.Empty + target.moveToObj.transform.position.y.ToString ("F3"));
@@ -94,9 +94,10 @@ public class LevelManager : MonoBehaviour
 				Debug.Log (lvlString);
 				DebugUiManager.log("SAVE LEVEL");
 				DebugUiManager.log(lvlString);
-				// The file is named "targetset" plus the level label, so two levels with the same
-				// label overwrite each other.
+				// The file and the title-data key are named "targetset" plus the level label, so two
+				// levels with the same label overwrite each other.
 				saveLocalFile ("targetset" + labelLevelName.text, lvlString);
+				DataManager.Instance.serializeLevelData ("targetset" + labelLevelName.text, lvlString);
 		}
 
 		/// <summary>

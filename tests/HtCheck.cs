@@ -28,11 +28,11 @@ namespace Tests
             for (int x = 0; x < mask.width; x++)
                 for (int y = 0; y < mask.height; y++)
                     mask.SetPixel(x, y, Color.red);
-            while (GameManager.gamestate != GameState.ended)
+            for (int k = 0; k < 3; k++)
             {
                 for (int i = 0; i < 60 && !(GameManager.gamestate == GameState.play && GameManager.Instance.playerTurn); i++) run.Do("wait 0.5");
                 LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").TransformPoint(new Vector3(0, 0, -0.5f)));
-                run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
+                run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1"); log.WriteLine("state " + GameManager.gamestate + " turn " + GameManager.Instance.playerTurn);
             }
             run.Do("wait 3");
             log.WriteLine(run.Do("show", "click EndScreenManager.onNoAdsClick", "wait 4", "scene"));

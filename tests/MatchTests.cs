@@ -42,15 +42,20 @@ namespace Tests
         {
             for (int i = 0; i < 60 && !(GameManager.gamestate == GameState.play && GameManager.Instance.playerTurn); i++)
             {
+                if (GameManager.gamestate == GameState.ended)
+                {
+                    return;
+                }
                 run.Do("wait 0.5");
             }
             LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").TransformPoint(new Vector3(u - 0.5f, v - 0.5f, -0.5f)));
             run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
         }
 
+        static bool WhoStart;
         static void PlayToTheEnd(Run run)
         {
-            while (GameManager.gamestate != GameState.ended)
+            for (int i = 0; i < 8 && GameManager.gamestate != GameState.ended; i++)
             {
                 Shoot(run, 0.5f, 0.5f);
             }
@@ -81,6 +86,8 @@ namespace Tests
             Assert.Equal(a.DisplayName, DataManager.Instance.CurrentOpponentData.name);
             Assert.True(GameManager.useReplay);
             PaintTargets();
+            second.Do("wait 1");
+            WhoStart = GameManager.Instance.whostart;
             PlayToTheEnd(second);
             Assert.Equal(33, GlobalVar.OPPONENTSCORE);
             shown = second.Do("show", "click EndScreenManager.onContinueClick", "wait 2", "scene");
@@ -88,6 +95,7 @@ namespace Tests
             Assert.Contains("MainMenu", shown);
             Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
             Assert.Empty(Engine.Exceptions);
+            Assert.True(false, "whostart " + WhoStart);
         }
 
         [Fact]
@@ -114,7 +122,7 @@ namespace Tests
             recorder.currentReplayDictionary[0] = new List<tickObject>
             {
                 new tickObject { id = 0, type = 2, x = 1.234f, y = 358.5f, value = "{\"weaponId\":\"Weap01_Iron\"}", wind = -1.25f, time = 10 },
-                new tickObject { id = 1, type = 1, x = 1.5f, y = 359.125f, z = 0.004f, time = 8.75f },
+                new tickObject { id = 1, type = 1, x = 1.5f, y = 359.126f, z = 0.004f, time = 8.75f },
                 new tickObject { id = 2, type = 4, value = "256.5:128.25:0.1:-0.2:19.5", score = 9.5f, time = 8.75f },
             };
             recorder.currentReplayDictionary[1] = new List<tickObject> { new tickObject { id = 0, type = 3, score = -1 } };

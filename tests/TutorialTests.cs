@@ -1,4 +1,3 @@
-using System.Linq;
 using AssetBundles;
 using PlayFab;
 using UnityEngine;
@@ -8,40 +7,66 @@ namespace Tests
 {
     public class TutorialTests
     {
-        static void P(string s) { System.IO.File.AppendAllText("/tmp/htr.probe", s + "\n"); }
-
-        static void Paint()
+        // Paints the targets' art (a blank placeholder here) in the centre zone's red, then shoots at the centre on each of the player's turns.
+        static void ShootToTheEnd(Run run, int shots)
         {
             string error;
             Texture2D mask = AssetBundleManager.GetLoadedAssetBundle("targets", out error).m_AssetBundle.LoadAsset<Texture2D>("target01_mask");
-            for (int x = 0; x < mask.width; x++)
-                for (int y = 0; y < mask.height; y++)
-                    mask.SetPixel(x, y, Color.red);
-        }
-
-        static void Shoot(Run run)
-        {
-            for (int i = 0; i < 60 && !(GameManager.gamestate == GameState.play && GameManager.Instance.playerTurn && GameManager.Instance.canShoot); i++) run.Do("wait 0.5");
-            LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").TransformPoint(new Vector3(0, 0, -0.5f)));
-            run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
+            for (int i = 0; i < mask.width * mask.height; i++)
+            {
+                mask.SetPixel(i % mask.width, i / mask.width, Color.red);
+            }
+            for (int i = 0; i < 60 && shots > 0 && GameManager.gamestate != GameState.ended; i++)
+            {
+                if (GameManager.gamestate == GameState.play && GameManager.Instance.canShoot)
+                {
+                    LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").position);
+                    run.Do("wait 0.3", "click GameUiManager.onShootClick");
+                    shots--;
+                }
+                run.Do("wait 0.5");
+            }
         }
 
         [Fact]
-        public void Probe()
+        public void ANewPlayerIsLedThroughBothTutorialMatchesToTheMainMenuAndKeepsItDone()
         {
-            Run run = new Run("tut-device-1");
-            P(run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "show") + TutorialManager.state);
-            P(run.Do("tap btn_Iron", "wait 3", "tap btnStart", "wait 1", "scene") + TutorialManager.state + GameManager.gameMode);
-            Paint();
-            Shoot(run);
-            P(run.Do("wait 5", "show", "tap btnNext", "wait 1", "scene", "show") + TutorialManager.state);
-            P(run.Do("wait 8", "scene", "show") + TutorialManager.state + GameManager.useReplay);
-            Paint();
-            for (int i = 0; i < 10 && GameManager.gamestate != GameState.ended; i++) Shoot(run);
-            P(run.Do("wait 4", "scene", "show") + TutorialManager.state);
-            P(run.Do("tap btnNoAds", "wait 8", "scene", "show") + TutorialManager.state);
-            P(run.Do("tap btn_EndTutorial", "wait 2", "show") + TutorialManager.state + " " + AchievementData.objectList["Ach029"].state);
-            foreach (var e in Engine.Exceptions) P(e.ToString());
+            Run run = new Run("tutorial-device");
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "tap btn_Iron", "wait 3", "tap btnStart", "wait 1");
+            Assert.Equal(GameMode.tutorial1, GameManager.gameMode);
+            ShootToTheEnd(run, 1);
+            string shown = run.Do("wait 3", "tap btnNext", "wait 1", "scene", "show");
+            Assert.Contains("MainMenu", shown);
+            Assert.Contains("pnl_ShowOpponent/lbl_OpponentName: Guest-012345678901", shown);
+            Assert.Equal(tutorialState.tut2, TutorialManager.state);
+
+            run.Do("wait 5");
+            Assert.False(GameManager.useReplay);
+            ShootToTheEnd(run, 3);
+            shown = run.Do("wait 8", "show", "tap btnNoAds", "wait 8", "scene");
+            Assert.Contains("lblResults: " + LocalizedString.GetText("lbl_end_Win"), shown);
+            Assert.Contains("MainMenu", shown);
+            Assert.Equal(tutorialState.tut3, TutorialManager.state);
+            Assert.True(LoadAssetBundles.LoadedAsset);
+
+            run.Do("tap btn_EndTutorial", "wait 1");
+            Assert.Equal(tutorialState.noTut, TutorialManager.state);
+            Assert.Equal(AchievementState.unlocked, AchievementData.objectList["Ach029"].state);
+            Assert.Empty(Engine.Exceptions);
+            new Run("tutorial-device", false).Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            Assert.Equal(tutorialState.noTut, TutorialManager.state);
+        }
+
+        [Fact]
+        public void WithTheServerSkippingTutorialTwoTheFirstMatchLeadsStraightToTheLastStep()
+        {
+            Run run = new Run("tutorial-skip-device");
+            PlayFabServer.SetTitleData("TutorialConfig", "{\"android\":2}");
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "tap btn_Iron", "wait 3", "tap btnStart", "wait 1");
+            ShootToTheEnd(run, 1);
+            Assert.Equal("MainMenu\n", run.Do("wait 3", "tap btnNext", "wait 5", "scene"));
+            Assert.Equal(tutorialState.tut3, TutorialManager.state);
+            Assert.Empty(Engine.Exceptions);
         }
     }
 }

@@ -53,11 +53,13 @@ namespace PlayFab
             List<JsonObject> worn = mine.Where(p => weapons[p["weaponId"] as string]["basicweapon"] as string != "1"
                 && Number(p, "maintenance") < Number(weapons[p["weaponId"] as string], "maintenance")).ToList();
 
-            int weaponChance = lacking.Count == 0 ? 0 : Math.Max(Number(crate, "minchanceweapon"), Number(crate, "chanceweapon") * lacking.Count / weapons.Count);
-            int upgradeChance = steps.Count == 0 ? 0 : Number(crate, "chanceupgrade");
-            int rechargeChance = worn.Count == 0 ? 0 : Number(crate, "chancerecharge") + Number(crate, "chancefullrecharge");
-            string action = Pick(new List<string> { "weapon", "upgrade", "recharge" }.Where(a => (a == "weapon" ? weaponChance : a == "upgrade" ? upgradeChance : rechargeChance) > 0).ToList(),
-                a => a == "weapon" ? weaponChance : a == "upgrade" ? upgradeChance : rechargeChance);
+            Dictionary<string, int> chances = new Dictionary<string, int>
+            {
+                { "weapon", lacking.Count == 0 ? 0 : Math.Max(Number(crate, "minchanceweapon"), Number(crate, "chanceweapon") * lacking.Count / weapons.Count) },
+                { "upgrade", steps.Count == 0 ? 0 : Number(crate, "chanceupgrade") },
+                { "recharge", worn.Count == 0 ? 0 : Number(crate, "chancerecharge") + Number(crate, "chancefullrecharge") }
+            };
+            string action = Pick(chances.Keys.Where(a => chances[a] > 0).ToList(), a => chances[a]);
             if (action == null)
             {
                 return new JsonObject { { "code", "401" } };

@@ -45,6 +45,54 @@ namespace Player
             loading.obj.AddComponent<UIPanel>();
         }
 
+        // The match's developer tools: the debug and settings buttons (shown in a development build's training), the level
+        // editor's panel and the settings sliders; then the match's small view helpers.
+        static void GameDevTools(GameManager game, Transform main, Transform ui)
+        {
+            GameUiManager gui = ui.GetComponentInChildren<GameUiManager>();
+            PnlSettingsHandler settings = Obj<PnlSettingsHandler>("DevButtons", ui);
+            settings.btnDebug = Button("btnDebug", settings.transform, gui, "toggleDebugPanel").gameObject;
+            settings.btnDebug.SetActive(false);
+            settings.btnsett = Button("btnsett", settings.transform, gui, "toggleSettingsPanel").gameObject;
+            settings.btnsett.SetActive(false);
+            Transform panel = gui.pnlSettings.transform;
+            settings.lblCurrentWeapon = Obj<UILabel>("lblCurrentWeapon", panel);
+            settings.windSlider = Slider("windSlider", panel, settings, "onWindSliderChange");
+            settings.windLbl = Obj<UILabel>("windLbl", settings.windSlider.transform);
+            settings.targetScaleSlider = Slider("targetScaleSlider", panel, settings, "onTargetScaleSliderChange");
+            settings.lblTargetScale = Obj<UILabel>("lblTargetScale", settings.targetScaleSlider.transform);
+            settings.sliRespiro = Slider("sliRespiro", panel, settings, "OnChangeBreathe");
+            settings.lblrespiro = Obj<UILabel>("lblrespiro", settings.sliRespiro.transform);
+            settings.slispeed = Slider("slispeed", panel, settings, "OnChangeSpeed");
+            settings.lblspeed = Obj<UILabel>("lblspeed", settings.slispeed.transform);
+            settings.sliinerzia = Slider("sliinerzia", panel, settings, "OnChangeInerzia");
+            settings.lblinerzia = Obj<UILabel>("lblinerzia", settings.sliinerzia.transform);
+
+            game.transform.parent.GetComponentInChildren<LevelManager>().labelLevelName = Label(gui.pnldebug.transform, "labelLevelName", "1");
+            Label(Button("btnSaveLevel", gui.pnldebug.transform, game, "onSaveLevelClick").transform, "Label", "Save level");
+
+            main.gameObject.AddComponent<ShakEffect>();
+            HitCamera hit = Obj<HitCamera>("HitCamera", main, false);
+            hit.gameObject.AddComponent<Camera>();
+            hit.mainCamera = main;
+            Transform gun = main.GetComponentInChildren<Gun>().transform;
+            gun.Find("scope").gameObject.AddComponent<Breathe>();
+            gun.Find("scopeSprite").gameObject.AddComponent<RenderOrder>();
+            gun.GetComponentInChildren<MyMuzzleEffect>().sprite.gameObject.AddComponent<RenderOrder>().renderOrder = 1;
+            foreach (HitPointUi view in ui.GetComponentsInChildren<HitPointUi>())
+            {
+                view.lbl_scoreObj.AddComponent<HitText>();
+                view.spr_targetObj.gameObject.AddComponent<TargetHitValue>();
+            }
+        }
+
+        static UISlider Slider(string name, Transform parent, MonoBehaviour target, string method)
+        {
+            UISlider slider = Obj<UISlider>(name, parent);
+            slider.onChange.Add(new EventDelegate(target, method));
+            return slider;
+        }
+
         static UILabel Label(Transform parent, string name, string text)
         {
             UILabel label = Obj<UILabel>(name, parent);
@@ -67,7 +115,7 @@ namespace Player
             }
             foreach (string name in new[] { "coinParticle", "bucksParticle" })
             {
-                Prefab("Prefab/" + name, typeof(ParticleSystem), typeof(MeshRenderer), typeof(ParticleSortLayerScript), typeof(DestroyParticles))
+                Prefab("Prefab/" + name, typeof(ParticleSystem), typeof(MeshRenderer), typeof(ParticleSortLayerScript), typeof(ParticleRenderOrder), typeof(DestroyParticles))
                     .GetComponent<ParticleSystem>().duration = 1.5f;
             }
         }

@@ -70,6 +70,7 @@ namespace Player
             game.PnlLoadingReplay = Obj("PnlLoadingReplay", ui, false);
             GameUi(ui);
             HitPoints(ui);
+            GameDevTools(game, main.transform, ui);
         }
 
         static void GameUi(Transform ui)
@@ -92,7 +93,7 @@ namespace Player
             Button("btnNext", endTutorial.transform, endTutorial, "onclick");
             gui.pnlEndTut1 = endTutorial.gameObject;
             gui.pnldebug = Obj("pnldebug", ui, false);
-            gui.pnlSettings = Obj<PnlSettingsHandler>("pnlSettings", ui, false).gameObject;
+            gui.pnlSettings = Obj("pnlSettings", ui, false);
             gui.timerBar = Obj("timerBar", ui);
             gui.timerBarFill = Obj<UI2DSprite>("timerBarFill", gui.timerBar.transform);
             gui.lblTime = Obj<UILabel>("lblTime", gui.timerBar.transform);
@@ -158,7 +159,7 @@ namespace Player
             view.spr_targetObj = Obj<UI2DSprite>("spr_target", view.transform);
             foreach (string label in new[] { "lbl_score", "lbl_miss" })
             {
-                GameObject go = Obj(label, view.transform, false);
+                GameObject go = Obj(label, view.transform);
                 go.AddComponent<UILabel>();
                 go.AddComponent<TweenAlpha>().enabled = false;
                 go.AddComponent<TweenPosition>().enabled = false;
@@ -185,6 +186,12 @@ namespace Player
             LevelUpPnl levelUp = Obj<LevelUpPnl>("levelUpPanel", ui, false);
             Button("btnContinue", levelUp.transform, levelUp, "onContinueClick");
             end.levelUpPanel = levelUp.gameObject;
+
+            // The achievements the match unlocks are announced here: the notice, and the player's badge that it marks.
+            AchivementEffectHandler notice = Obj<AchivementEffectHandler>("AchivementEffect", ui);
+            notice.ScaleHandler = notice.gameObject.AddComponent<TweenScale>();
+            notice.ScaleHandler.enabled = false;
+            Obj<UI2DSprite>("img", Obj("Icon", Obj<ProfileHandler>("btn_Profile", ui).transform).transform);
         }
 
         // The target that LevelManager places for each of the level's targets: the face that is hit (its textures and collider) and the point it moves to.

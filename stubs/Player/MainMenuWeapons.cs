@@ -42,14 +42,9 @@ namespace Player
             Button("btn_Ecquip", recharge.transform, recharge, "useClick");
 
             // The panels' rows belong to no list: the shop and the chooser stay unset on them.
-            Engine.Later(() =>
-            {
-                foreach (Weapon_shop_Table row in new[] { newRow, upgradeRow, rechargeRow })
-                {
-                    row.stroreHandler = null;
-                    row.chooseHandler = null;
-                }
-            });
+            Unwired.Add(newRow);
+            Unwired.Add(upgradeRow);
+            Unwired.Add(rechargeRow);
         }
 
         // A weapon row (the Weapon_shop_Table cell prefab when parent is null): its button and price with their labels,

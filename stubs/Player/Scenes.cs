@@ -70,12 +70,15 @@ namespace Player
             return go;
         }
 
+        // Scripts whose fields of the game's own types a scene leaves unset.
+        static readonly HashSet<MonoBehaviour> Unwired = new HashSet<MonoBehaviour>();
+
         // The scene's script fields of the game's own types, wired to the one object of that type, as a scene does.
         static void Wire()
         {
             Assembly game = typeof(DataManager).Assembly;
             List<MonoBehaviour> all = Engine.AllObjects().SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour mb in all.Where(m => m.GetType().Assembly == game))
+            foreach (MonoBehaviour mb in all.Where(m => m.GetType().Assembly == game && !Unwired.Contains(m)))
             {
                 for (Type t = mb.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
                 {
@@ -93,6 +96,7 @@ namespace Player
                     }
                 }
             }
+            Unwired.Clear();
         }
 
         // What Resources.Load asks for.
