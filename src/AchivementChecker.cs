@@ -156,16 +156,17 @@ public class AchivementChecker : MonoBehaviour
             case AchievementTipe.Centri_X_acog:
                 // Perfect-centre counts, the level and the tutorial flag are overwritten, not
                 // added to, so callers pass the running total. A lower value can lower the stored
-                // count.
-                Centri_X_acog = _Quanto;
+                // count. A category's count adds what the total gained since Centri_X was last
+                // set, so it is set before Centri_X.
+                Centri_X_acog += _Quanto - Centri_X;
                 break;
 
             case AchievementTipe.Centri_X_tele:
-                Centri_X_tele = _Quanto;
+                Centri_X_tele += _Quanto - Centri_X;
                 break;
             
             case AchievementTipe.Centri_X_iron:
-                 Centri_X_iron = _Quanto;
+                 Centri_X_iron += _Quanto - Centri_X;
                 break;
             
             case AchievementTipe.Sblocca_X_Armi_acog:

@@ -412,8 +412,7 @@ Debug.Log ("REPLAY FILE LOADED");
 
 
         // Perfect hits count toward both the overall achievement and the one for the current
-        // weapon category.
-        AchivementChecker.instance.SetValue(AchievementTipe.Centri_X, PlayerData.Instance.perfectHit, string.Empty);
+        // weapon category, which is counted first.
         switch (GameManager.categoryMode)
         {
             case CategoryMode.acog:
@@ -428,6 +427,7 @@ Debug.Log ("REPLAY FILE LOADED");
             default:
                 break;
         }
+        AchivementChecker.instance.SetValue(AchievementTipe.Centri_X, PlayerData.Instance.perfectHit, string.Empty);
         AchivementChecker.instance.SaveAchivementStats();
     }
     

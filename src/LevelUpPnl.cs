@@ -31,7 +31,7 @@ public class LevelUpPnl : MonoBehaviour
         livelloCorrente = PlayerData.Instance.level+1;
         xpPerIlprossimoLivello = PlayerData.XpForLEvelUp();
         lblLvlVal.text = livelloPrecedente.ToString();
-        AchivementChecker.instance.SetValue(AchievementTipe.Raggiungi_Il_Livello_X, PlayerData.Instance.level);
+        AchivementChecker.instance.SetValue(AchievementTipe.Raggiungi_Il_Livello_X, livelloCorrente);
 
         // Experience left over after the current level is filled, used as the target of the second
         // fill. With 100 needed, 70 already held and 50 gained, 50 - (100 - 70) = 20.

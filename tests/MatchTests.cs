@@ -52,7 +52,6 @@ namespace Tests
             run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
         }
 
-        static bool WhoStart;
         static void PlayToTheEnd(Run run)
         {
             for (int i = 0; i < 8 && GameManager.gamestate != GameState.ended; i++)
@@ -86,8 +85,6 @@ namespace Tests
             Assert.Equal(a.DisplayName, DataManager.Instance.CurrentOpponentData.name);
             Assert.True(GameManager.useReplay);
             PaintTargets();
-            second.Do("wait 1");
-            WhoStart = GameManager.Instance.whostart;
             PlayToTheEnd(second);
             Assert.Equal(33, GlobalVar.OPPONENTSCORE);
             shown = second.Do("show", "click EndScreenManager.onContinueClick", "wait 2", "scene");
@@ -95,7 +92,6 @@ namespace Tests
             Assert.Contains("MainMenu", shown);
             Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
             Assert.Empty(Engine.Exceptions);
-            Assert.True(false, "whostart " + WhoStart);
         }
 
         [Fact]

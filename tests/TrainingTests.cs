@@ -45,8 +45,8 @@ namespace Tests
             Assert.Contains("MainMenu", shown);
             Assert.Contains("pnl_Choose_Weapon/", shown);
             Assert.Equal(new[] { "interstitial:training_in", "interstitial:training_out" }, HeyzapAds.Shown);
-            Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
-            Assert.Equal(10, PlayFabServer.LoggedIn.Currency["02"]);
+            Assert.Equal(PlayFabServer.StartingCoins, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Equal(PlayFabServer.StartingBucks, PlayFabServer.LoggedIn.Currency["02"]);
             Assert.Equal("Weap01_Iron", PlayerData.Instance.ecquippedWeaponId);
             Assert.Empty(Engine.Exceptions);
         }
@@ -57,7 +57,6 @@ namespace Tests
             Run run = AtTheChooser();
             PlayerData.ecquippedWeaponData.maintenance = 0;
             string shown = run.Do("click ChooseWeaponHandler.nextBtn", "wait 2", "scene", "show");
-            System.IO.File.WriteAllText("/tmp/htr.probe", shown);
             Assert.DoesNotContain("Scenario01", shown);
             Assert.Contains("pnl_GenericPopUp/Text: " + LocalizedString.GetText("lbl_allert_weapon_broken_text"), shown);
             Assert.Empty(Engine.Exceptions);

@@ -42,7 +42,7 @@ namespace PlayFab
                     account.Statistics.Remove(StatName((int)(n % count)));
                 }
             }
-            PlayFabServer.InternalData["TournamentNumber"] = number.ToString(CultureInfo.InvariantCulture);
+            PlayFabServer.InternalData["TournamentNumber"] = Math.Max(last, number).ToString(CultureInfo.InvariantCulture);
             return (int)(number % count);
         }
 

@@ -174,10 +174,6 @@ namespace Player
                     }
                 }
             }
-            foreach (string text in GUI.Drawn)
-            {
-                output.WriteLine("GUI: " + text.Replace("\n", "\\n"));
-            }
         }
 
         public static string Path(Transform t)

@@ -65,8 +65,10 @@ namespace Player
             Obj<ReplayManager>("ReplayManager", managers.transform).cameraPalyer = sight.transform;
 
             Transform ui = Obj<UIRoot>("UI Root", null).transform;
-            game.loadingPanel = Obj("pnlLoading", ui, false);
-            Obj<GameDataManager>("GameDataManager", ui).pnlLoading = game.loadingPanel;
+            GameDataManager data = Obj<GameDataManager>("GameDataManager", ui);
+            data.pnlLoading = game.loadingPanel = Obj("pnlLoading", ui, false);
+            data.barraLoading = Obj<UI2DSprite>("barraLoading", data.pnlLoading.transform);
+            data.lblLoadingLog = Obj<UILabel>("lblLoadingLog", data.pnlLoading.transform);
             game.PnlLoadingReplay = Obj("PnlLoadingReplay", ui, false);
             GameUi(ui);
             HitPoints(ui);

@@ -12,6 +12,7 @@ namespace Player
             pack.AddComponent<UIButton>();
             pack.AddComponent<UIDragScrollView>();
             ShopBtnHandler shop = pack.AddComponent<ShopBtnHandler>();
+            pack.AddComponent<StoreItemData>();
             shop.Sconto = Obj("Sconto", pack.transform);
             shop.lblSconto = Obj<UILabel>("lblSconto", shop.Sconto.transform);
 

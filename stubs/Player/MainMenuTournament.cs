@@ -31,6 +31,7 @@ namespace Player
 
             t._Scroll = Obj<UIScrollView>("_Scroll", t.transform);
             t._Grid = Obj<UIGrid>("_Grid", t._Scroll.transform);
+            t._Grid.sorting = UIGrid.Sorting.Alphabetic;
             t._Grid.gameObject.AddComponent<UICenterOnChild>();
             t.scrollBar = Obj<UIScrollBar>("scrollBar", t.transform);
             t.scrollBar.onChange.Add(new EventDelegate(t, "onBarDragged"));

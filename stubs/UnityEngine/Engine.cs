@@ -142,8 +142,6 @@ namespace UnityEngine
             RunCoroutines(false);
             Broadcast("LateUpdate");
             RenderCameras();
-            GUI.Drawn.Clear();
-            Broadcast("OnGUI");
             RunCoroutines(true);
             RunDestroys();
             RunLoads();

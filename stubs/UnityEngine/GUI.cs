@@ -1,6 +1,4 @@
-// Stand-in for Unity's immediate-mode GUI: GUI.Label, GUIStyle and TextAnchor (engine, plain stand-in; labels are kept as text).
-using System.Collections.Generic;
-
+// Stand-in for Unity's immediate-mode GUI: GUI.Label, GUIStyle and TextAnchor (engine, plain stand-in).
 namespace UnityEngine
 {
     public enum TextAnchor
@@ -29,17 +27,11 @@ namespace UnityEngine
         public GUIStyleState hover = new GUIStyleState();
     }
 
+    // Immediate-mode drawing: the stand-in draws nothing (OnGUI is never called).
     public static class GUI
     {
-        // The texts drawn by the last frame's OnGUI calls (stand-in only: the Player's show prints them).
-        public static readonly List<string> Drawn = new List<string>();
-
         public static void Label(Rect position, string text, GUIStyle style)
         {
-            if (!string.IsNullOrEmpty(text))
-            {
-                Drawn.Add(text);
-            }
         }
     }
 }
