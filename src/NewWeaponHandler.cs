@@ -98,9 +98,7 @@ public class NewWeaponHandler : MonoBehaviour
 		}
 		
 		AchivementChecker.instance.SetValue (AchievementTipe.Sblocca_X_Armi, 1);
-		// The category achievement follows GameManager.categoryMode, not the unlocked weapon's
-		// category.
-		switch (GameManager.categoryMode) {
+		switch (playerWeapon.weaponData.category) {
 		case CategoryMode.acog:
 			AchivementChecker.instance.SetValue (AchievementTipe.Sblocca_X_Armi_acog, 1);
 			break;

@@ -535,9 +535,7 @@ public class Weapon_shop_Table : MonoBehaviour
 				repairIconAnimation.enabled = false;
 				pwData.repairWeapon (weaponData.bucksfullrecharge, CurrencyType.Curr2);
 				AchivementChecker.instance.SetValue (AchievementTipe.Esegui_X_Manutenzioni, 1, "");
-				// The per-category achievement follows the game's current category mode, not this
-				// weapon's category.
-				switch (GameManager.categoryMode) {
+				switch (weaponData.category) {
 				case CategoryMode.acog:
 					AchivementChecker.instance.SetValue (AchievementTipe.Esegui_X_Manutenzioni_acog, 1, "");
 					break;
@@ -557,7 +555,7 @@ public class Weapon_shop_Table : MonoBehaviour
 				repairIconAnimation.enabled = false;
 				pwData.repairWeapon (weaponData.coinsfullrecharge, CurrencyType.Curr1);
 				AchivementChecker.instance.SetValue (AchievementTipe.Esegui_X_Manutenzioni, 1, "");
-				switch (GameManager.categoryMode) {
+				switch (weaponData.category) {
 				case CategoryMode.acog:
 					AchivementChecker.instance.SetValue (AchievementTipe.Esegui_X_Manutenzioni_acog, 1, "");
 					break;
