@@ -177,7 +177,7 @@ namespace Player
         static void End()
         {
             Transform ui = Obj<UIRoot>("UI Root", null).transform;
-            EndScreenManager end = Obj<EndScreenManager>("EndScreen", ui);
+            EndScreenManager end = Obj<EndScreenManager>("EndScreenManager", ui);
             end.mainPanel = Obj("mainPanel", ui, false);
             end.endTraining = Obj("endTraining", ui, false);
             end.pnlLoading = Obj("pnlLoading", ui, false);
