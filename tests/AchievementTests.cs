@@ -1,4 +1,3 @@
-using System.Linq;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -67,12 +66,10 @@ namespace Tests
         static void Win(Run run, string category, Color paint)
         {
             run.Do("click MainMenuManager.goToMain", "click MainPanelHandler.Category" + category + "Click", "wait 1", "click ScenarioHandler.onBtnPlayClick", "wait 8");
-            string error;
-            Texture2D mask = AssetBundles.AssetBundleManager.GetLoadedAssetBundle("targets", out error).m_AssetBundle.LoadAsset<Texture2D>("target01_mask");
-            mask.SetPixels(Enumerable.Repeat(paint, mask.width * mask.height).ToArray());
+            Run.PaintTargets(paint);
             while (GameManager.gamestate != GameState.ended && LookAtMouse.instance != null)
             {
-                LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").position);
+                Run.Aim();
                 run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 3");
             }
             run.Do("wait 3", "click EndScreenManager.onNoAdsClick", "wait 5", "click LevelUpPnl.onContinueClick", "wait 5");

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AssetBundles;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -25,8 +24,7 @@ namespace Tests
         // The targets' art (a blank placeholder here) painted: red centre (zone 1), yellow ring (zone 4), a transparent corner.
         static void PaintTargets()
         {
-            string error;
-            Texture2D mask = AssetBundleManager.GetLoadedAssetBundle("targets", out error).m_AssetBundle.LoadAsset<Texture2D>("target01_mask");
+            Texture2D mask = Run.PaintTargets(Color.red);
             for (int x = 0; x < mask.width; x++)
             {
                 for (int y = 0; y < mask.height; y++)
@@ -48,7 +46,7 @@ namespace Tests
                 }
                 run.Do("wait 0.5");
             }
-            LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").TransformPoint(new Vector3(u - 0.5f, v - 0.5f, -0.5f)));
+            Run.Aim(u, v);
             run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
         }
 

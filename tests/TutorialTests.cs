@@ -1,4 +1,3 @@
-using AssetBundles;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -10,17 +9,12 @@ namespace Tests
         // Paints the targets' art (a blank placeholder here) in the centre zone's red, then shoots at the centre on each of the player's turns.
         static void ShootToTheEnd(Run run, int shots)
         {
-            string error;
-            Texture2D mask = AssetBundleManager.GetLoadedAssetBundle("targets", out error).m_AssetBundle.LoadAsset<Texture2D>("target01_mask");
-            for (int i = 0; i < mask.width * mask.height; i++)
-            {
-                mask.SetPixel(i % mask.width, i / mask.width, Color.red);
-            }
+            Run.PaintTargets(Color.red);
             for (int i = 0; i < 60 && shots > 0 && GameManager.gamestate != GameState.ended; i++)
             {
                 if (GameManager.gamestate == GameState.play && GameManager.Instance.canShoot)
                 {
-                    LookAtMouse.instance.transform.LookAt(LevelManager.Instance.currentTarget.transform.Find("hitPoint").position);
+                    Run.Aim();
                     run.Do("wait 0.3", "click GameUiManager.onShootClick");
                     shots--;
                 }
