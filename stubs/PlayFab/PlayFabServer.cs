@@ -123,11 +123,6 @@ namespace PlayFab
             failCall = call;
         }
 
-        public static void FailAll(int httpCode, PlayFabErrorCode code, string call = null)
-        {
-            FailNext(-1, httpCode, code, call);
-        }
-
         public static void StopFailing()
         {
             failCount = 0;

@@ -34,17 +34,5 @@ namespace PlayFab
         public string ErrorMessage;
         public Dictionary<string, List<string>> ErrorDetails;
 
-        public string GenerateErrorReport()
-        {
-            StringBuilder report = new StringBuilder(ErrorMessage);
-            if (ErrorDetails != null)
-            {
-                foreach (KeyValuePair<string, List<string>> detail in ErrorDetails)
-                {
-                    report.Append("\n").Append(detail.Key).Append(": ").Append(string.Join(", ", detail.Value));
-                }
-            }
-            return report.ToString();
-        }
     }
 }

@@ -16,25 +16,11 @@ namespace UnityEngine
 
     public class AssetBundleManifest : Object
     {
-        public string[] GetAllAssetBundles()
-        {
-            return new string[0];
-        }
-
-        public string[] GetAllDependencies(string assetBundleName)
-        {
-            return new string[0];
-        }
     }
 
     public class AssetBundle : Object
     {
         readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
-
-        public bool isStreamedSceneAssetBundle
-        {
-            get { return false; }
-        }
 
         internal static AssetBundle Placeholder(string path)
         {
@@ -42,23 +28,6 @@ namespace UnityEngine
             AssetBundle bundle = new AssetBundle();
             bundle.name = last.Substring(Math.Max(last.LastIndexOf('/'), last.LastIndexOf('\\')) + 1);
             return bundle;
-        }
-
-        public static AssetBundle LoadFromFile(string path)
-        {
-            return Placeholder(path);
-        }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            AssetBundleCreateRequest request = new AssetBundleCreateRequest();
-            Engine.Later(() =>
-            {
-                request.assetBundle = Placeholder(path);
-                request.progress = 1f;
-                request.isDone = true;
-            });
-            return request;
         }
 
         public T LoadAsset<T>(string name) where T : Object
@@ -98,23 +67,6 @@ namespace UnityEngine
                 request.isDone = true;
             });
             return request;
-        }
-
-        public string[] GetAllScenePaths()
-        {
-            return new string[0];
-        }
-
-        public void Unload(bool unloadAllLoadedObjects)
-        {
-            if (unloadAllLoadedObjects)
-            {
-                foreach (Object asset in assets.Values)
-                {
-                    DestroyImmediate(asset);
-                }
-            }
-            assets.Clear();
         }
 
         internal static Object Blank(string name, Type type)

@@ -21,9 +21,6 @@ namespace UnityEngine
 
         public AudioClip clip;
         public bool loop;
-        public bool mute;
-        public bool playOnAwake = true;
-        public float volume = 1f;
 
         public bool isPlaying { get { return playing && !paused; } }
 

@@ -6,7 +6,6 @@ namespace UnityEngine
     public abstract class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
 
         internal abstract bool Intersect(Vector3 origin, Vector3 direction, out float distance, out Vector3 normal, out Vector2 textureCoord);
 

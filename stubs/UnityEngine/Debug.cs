@@ -45,11 +45,6 @@ namespace UnityEngine
             Write("Exception: ", exception);
         }
 
-        public static void LogFormat(string format, params object[] args)
-        {
-            Write("", string.Format(format, args));
-        }
-
         public static void DrawLine(Vector3 start, Vector3 end, Color color)
         {
         }

@@ -274,11 +274,6 @@ namespace UnityEngine
             roots.Remove(go);
         }
 
-        internal static int RootIndex(GameObject go)
-        {
-            return roots.IndexOf(go);
-        }
-
         static int SceneOrder(GameObject root)
         {
             SceneData s = root.sceneData;

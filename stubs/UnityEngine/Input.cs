@@ -6,25 +6,18 @@ namespace UnityEngine
     public enum KeyCode
     {
         None = 0,
-        Backspace = 8,
-        Return = 13,
-        Escape = 27,
-        Space = 32,
-        Mouse0 = 323
+        Escape = 27
     }
 
     public enum TouchPhase
     {
         Began,
         Moved,
-        Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public Vector2 deltaPosition;
         public TouchPhase phase;
@@ -32,8 +25,6 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> release = new HashSet<KeyCode>();
         static bool mouseHeld;
@@ -42,16 +33,6 @@ namespace UnityEngine
         static Vector2 lastMouse;
 
         public static Vector3 mousePosition { get; private set; }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return held.Contains(key);
-        }
-
-        public static bool GetKeyDown(KeyCode key)
-        {
-            return down.Contains(key);
-        }
 
         public static bool GetKeyUp(KeyCode key)
         {
@@ -68,11 +49,6 @@ namespace UnityEngine
             return button == 0 && mouseDown;
         }
 
-        public static bool GetMouseButtonUp(int button)
-        {
-            return button == 0 && mouseUp;
-        }
-
         public static int touchCount
         {
             get { return mouseHeld || mouseUp ? 1 : 0; }
@@ -87,8 +63,6 @@ namespace UnityEngine
         // The Player's `key` command: down for one frame, up the next.
         public static void PressKey(KeyCode key)
         {
-            held.Add(key);
-            down.Add(key);
             release.Add(key);
         }
 
@@ -110,13 +84,8 @@ namespace UnityEngine
 
         internal static void EndFrame()
         {
-            down.Clear();
             up.Clear();
-            foreach (KeyCode k in release)
-            {
-                held.Remove(k);
-                up.Add(k);
-            }
+            up.UnionWith(release);
             release.Clear();
             mouseDown = mouseUp = false;
             lastMouse = mousePosition;
@@ -124,8 +93,6 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            held.Clear();
-            down.Clear();
             up.Clear();
             release.Clear();
             mouseHeld = mouseDown = mouseUp = false;

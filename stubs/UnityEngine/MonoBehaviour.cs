@@ -9,8 +9,6 @@ namespace UnityEngine
         internal bool started;
         internal bool enableSent;
 
-        public bool useGUILayout = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine, null);

@@ -8,7 +8,6 @@ namespace UnityEngine
 
         public bool enabled = true;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public Material sharedMaterial
         {

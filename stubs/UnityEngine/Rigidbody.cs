@@ -4,7 +4,5 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool freezeRotation;
-        public bool isKinematic;
-        public bool useGravity = true;
     }
 }

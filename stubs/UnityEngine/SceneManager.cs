@@ -14,7 +14,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public bool allowSceneActivation = true;
         public int priority;
     }
 }
@@ -41,20 +40,11 @@ namespace UnityEngine.SceneManagement
             get { return data == null ? null : data.Name; }
         }
 
-        public int buildIndex
-        {
-            get { return data == null ? -1 : data.BuildIndex; }
-        }
-
         public bool isLoaded
         {
             get { return data != null && data.Loaded; }
         }
 
-        public bool IsValid()
-        {
-            return data != null;
-        }
     }
 
     public static class SceneManager
@@ -72,11 +62,6 @@ namespace UnityEngine.SceneManagement
         public static int sceneCount
         {
             get { return Engine.LoadedScenes.Count; }
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return new Scene(Engine.ActiveSceneData);
         }
 
         public static Scene GetSceneAt(int index)

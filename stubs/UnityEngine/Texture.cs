@@ -83,11 +83,6 @@ namespace UnityEngine
             }
         }
 
-        public Color[] GetPixels()
-        {
-            return (Color[])pixels.Clone();
-        }
-
         public void SetPixels(Color[] colors)
         {
             if (colors == null || colors.Length != pixels.Length)
@@ -95,11 +90,6 @@ namespace UnityEngine
                 throw new ArgumentException("Array size must be at least width*height");
             }
             Array.Copy(colors, pixels, pixels.Length);
-        }
-
-        public void Apply()
-        {
-            // The pixels live in memory only, so there is nothing to upload.
         }
 
         // Reads the size from a PNG header; the picture itself is not decoded, its pixels stay clear.

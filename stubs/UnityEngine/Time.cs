@@ -11,13 +11,7 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime = FrameLength;
         public static int frameCount { get; internal set; }
-
-        public static float realtimeSinceStartup
-        {
-            get { return unscaledTime; }
-        }
 
         public static float timeSinceLevelLoad
         {

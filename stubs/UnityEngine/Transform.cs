@@ -45,25 +45,6 @@ namespace UnityEngine
             return new List<Transform>(children).GetEnumerator();
         }
 
-        public int GetSiblingIndex()
-        {
-            return parentValue == null ? Engine.RootIndex(gameObject) : parentValue.children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentValue != null)
-            {
-                parentValue.children.Remove(this);
-                parentValue.children.Insert(Mathf.Clamp(index, 0, parentValue.children.Count), this);
-            }
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
         public void SetParent(Transform newParent)
         {
             SetParent(newParent, true);
@@ -145,18 +126,6 @@ namespace UnityEngine
         public Transform FindChild(string n)
         {
             return Find(n);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (Transform t = this; t != null; t = t.parentValue)
-            {
-                if (t == p)
-                {
-                    return true;
-                }
-            }
-            return false;
         }
 
         public Vector3 localPosition
@@ -262,16 +231,6 @@ namespace UnityEngine
             }
             Vector3 v = Quaternion.Inverse(localRotationValue) * (p - localPositionValue);
             return new Vector3(Div(v.x, localScaleValue.x), Div(v.y, localScaleValue.y), Div(v.z, localScaleValue.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 d)
-        {
-            return rotation * d;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 d)
-        {
-            return Quaternion.Inverse(rotation) * d;
         }
 
         public void LookAt(Transform target)

@@ -5,7 +5,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-    public class WWW : CustomYieldInstruction, IDisposable
+    public class WWW : CustomYieldInstruction
     {
         byte[] body = new byte[0];
         Texture2D publishedTexture;
@@ -81,10 +81,6 @@ namespace UnityEngine
                 }
                 return bundle;
             }
-        }
-
-        public void Dispose()
-        {
         }
 
         void Answer()
