@@ -16,7 +16,8 @@ namespace Tests
 
         static List<string> Targets(out List<Transform> objects)
         {
-            objects = LevelManager.Instance.targets.transform.Cast<Transform>().ToList();
+            Transform parent = LevelManager.Instance.targets.transform;
+            objects = Enumerable.Range(0, parent.childCount).Select(parent.GetChild).ToList();
             return objects.Select(t => t.GetComponent<TargetObj>()).Select(o => o.targetId + " " + o.type + " " + o.transform.position + " " + o.transform.localScale
                 + " " + o.speed + " " + o.waitTime + " " + o.moveToObj.transform.position + " " + o.timeUp + " " + o.timeDown).ToList();
         }

@@ -9,8 +9,6 @@ namespace Heyzap
     {
         public const int FLAG_NO_OPTIONS = 1;
 
-        public static string PublisherId;
-        public static bool WatchToEnd;
         public static readonly List<string> Shown = new List<string>();
         internal static readonly HashSet<string> Fetched = new HashSet<string>();
         internal static HZIncentivizedAd.AdDisplayListener incentivizedListener;
@@ -24,8 +22,6 @@ namespace Heyzap
 
         public static void Reset()
         {
-            PublisherId = null;
-            WatchToEnd = true;
             Shown.Clear();
             Fetched.Clear();
             incentivizedListener = null;
@@ -34,7 +30,6 @@ namespace Heyzap
 
         public static void Start(string publisherId, int flags)
         {
-            PublisherId = publisherId;
             Debug.Log("[Heyzap] Start " + publisherId + " flags " + flags);
         }
 
@@ -57,7 +52,7 @@ namespace Heyzap
                 states.Add("show");
                 if (rewarded)
                 {
-                    states.Add(WatchToEnd ? "incentivized_result_complete" : "incentivized_result_incomplete");
+                    states.Add("incentivized_result_complete");
                 }
                 states.Add("hide");
             }

@@ -6,23 +6,18 @@ public static class OneSignal
 {
     public delegate void NotificationReceived(string message, Dictionary<string, object> additionalData, bool isActive);
 
-    public static string AppId;
-    public static bool Registered;
     public static readonly Dictionary<string, string> Tags = new Dictionary<string, string>();
 
     static OneSignal()
     {
         Engine.OnReset += () =>
         {
-            AppId = null;
-            Registered = false;
             Tags.Clear();
         };
     }
 
     public static void Init(string appId, string googleProjectNumber, NotificationReceived handler)
     {
-        AppId = appId;
         Debug.Log("[OneSignal] Init " + appId + " " + googleProjectNumber);
     }
 
@@ -37,7 +32,6 @@ public static class OneSignal
 
     public static void RegisterForPushNotifications()
     {
-        Registered = true;
         Debug.Log("[OneSignal] RegisterForPushNotifications");
     }
 }

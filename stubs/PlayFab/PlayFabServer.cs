@@ -113,7 +113,7 @@ namespace PlayFab
             state.TitleData[key] = value;
         }
 
-        // The next count calls fail (count < 0: every call until StopFailing); call limits it to one
+        // The next count calls fail (count < 0: every call until Reset); call limits it to one
         // API method or CloudScript function name.
         public static void FailNext(int count, int httpCode, PlayFabErrorCode code, string call = null)
         {
@@ -121,11 +121,6 @@ namespace PlayFab
             failHttpCode = httpCode;
             failCode = code;
             failCall = call;
-        }
-
-        public static void StopFailing()
-        {
-            failCount = 0;
         }
 
         public static void Reset()

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static bool runInBackground;
         public static SystemLanguage systemLanguage = SystemLanguage.English;
         public static bool QuitRequested;
-        public static string OpenedUrl;
 
         public static string persistentDataPath
         {
@@ -47,7 +46,6 @@ namespace UnityEngine
 
         public static void OpenURL(string url)
         {
-            OpenedUrl = url;
             Debug.Log("Application.OpenURL " + url);
         }
     }

@@ -5,14 +5,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool Quiet;
-
         static void Write(string kind, object message)
         {
-            if (!Quiet)
-            {
-                Console.Error.WriteLine(kind + (message == null ? "Null" : message.ToString()));
-            }
+            Console.Error.WriteLine(kind + (message == null ? "Null" : message.ToString()));
         }
 
         public static void Log(object message)

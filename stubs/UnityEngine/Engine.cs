@@ -615,7 +615,7 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine c = new Coroutine { Owner = owner, Root = routine, MethodName = methodName };
+            Coroutine c = new Coroutine { Owner = owner };
             c.Stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -888,7 +888,6 @@ namespace UnityEngine
             }
             FinishBuild();
             BuildingScene = previous;
-            SceneManager.RaiseLoaded(scene, mode);
         }
     }
 }

@@ -49,16 +49,6 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        internal static void RaiseLoaded(SceneData scene, LoadSceneMode mode)
-        {
-            if (sceneLoaded != null)
-            {
-                sceneLoaded(new Scene(scene), mode);
-            }
-        }
-
         public static int sceneCount
         {
             get { return Engine.LoadedScenes.Count; }
