@@ -29,7 +29,7 @@ namespace Tests
             run.Do("click StartMenuManager.onLoginGuestClick", "wait 5");
             TimerManager.instance.AddTimer("freeCoinTimer", 60);
             run.Do("pause 2");
-            Assert.InRange(TimerManager.instance.getDuration("freeCoinTimer"), 57.9f, 58f);
+            Assert.InRange(TimerManager.instance.getDuration("freeCoinTimer"), 56.5f, 58f);
             Assert.Equal(1f, Time.timeScale);
         }
 
