@@ -293,7 +293,7 @@ public class ChooseWeaponHandler : MonoBehaviour
         }
         PlayerPrefs.SetInt(_ID,tmpSequ);	
         Debug.Log("Sequnza " + tmpSequ);
-        PlayerPrefs.SetString(_ID + "_frequency",TimerManager.instance.getTime(_ID).ToString());	
+        PlayerPrefs.SetString(_ID + "_frequency",System.DateTime.Now.AddSeconds(TimerManager.instance.getDuration(_ID) - AdsData.objectList[_ID].frequency).ToString());	
     }
 
     void GotoTraining()

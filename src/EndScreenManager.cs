@@ -514,7 +514,7 @@ Debug.Log ("REPLAY FILE LOADED");
                 if (frequencyCounter >= AdsData.objectList["Ads_Training_Exit"].sequence)
                     TimerManager.instance.AddTimer("Ads_Training_Exit", AdsData.objectList["Ads_Training_Exit"].frequency);
                 PlayerPrefs.SetInt("Ads_Training_Exit", frequencyCounter);
-                PlayerPrefs.SetString("Ads_Training_Exit_frequency", TimerManager.instance.getTime("Ads_Training_Exit").ToString());
+                PlayerPrefs.SetString("Ads_Training_Exit_frequency", System.DateTime.Now.AddSeconds(TimerManager.instance.getDuration("Ads_Training_Exit") - AdsData.objectList["Ads_Training_Exit"].frequency).ToString());
                 Heyzap.HZInterstitialAd.ShowWithOptions(new Heyzap.HZShowOptions() { Tag = "training_out" });
                 // Every final ad state (show, hide, click, failed) leads to exitTrainging, so
                 // training always returns to the menu; exitTrainging may run more than once.
@@ -824,7 +824,7 @@ Debug.Log ("REPLAY FILE LOADED");
         }
         PlayerPrefs.SetInt(_ID, times);
         Debug.Log("Sequnza " + times);
-        PlayerPrefs.SetString(_ID + "_frequency", TimerManager.instance.getTime(_ID).ToString());
+        PlayerPrefs.SetString(_ID + "_frequency", System.DateTime.Now.AddSeconds(TimerManager.instance.getDuration(_ID) - AdsData.objectList[_ID].frequency).ToString());
     }
     /// <summary>
     /// Fills the bar one XP every 10 ms from the start value. If the gain reaches the level

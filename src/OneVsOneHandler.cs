@@ -71,9 +71,7 @@ public class OneVsOneHandler : MonoBehaviour
             // last show 200 s ago, the timer restarts at 400.
             if (lasttime.AddSeconds(AdsData.objectList["Ads_Scenario"].frequency) > DateTime.Now)
             {
-                // TimeSpan.Seconds is only the 0-59 seconds component, not TotalSeconds, so a
-                // remaining 400 s becomes 40.
-                TimerManager.instance.AddTimer("Ads_Scenario", (lasttime.AddSeconds(AdsData.objectList["Ads_Scenario"].frequency) - DateTime.Now).Seconds);
+                TimerManager.instance.AddTimer("Ads_Scenario", (int)(lasttime.AddSeconds(AdsData.objectList["Ads_Scenario"].frequency) - DateTime.Now).TotalSeconds);
                 AdsCoolDown = true;
             }
         }
@@ -682,8 +680,8 @@ public class OneVsOneHandler : MonoBehaviour
         //salviamo temporaneamente i dati...resettando quando viene visualizzato l'ads
         PlayerPrefs.SetInt(_ID, sequenza);
         Debug.Log("Sequnza "+sequenza);
-        // Saves the timer time as a string that DateTime.Parse in OnEnable reads back.
-        PlayerPrefs.SetString(_ID + "_frequency", TimerManager.instance.getTime(_ID).ToString());
+        // Saves when the cooldown started, as a string that DateTime.Parse in OnEnable reads back.
+        PlayerPrefs.SetString(_ID + "_frequency", System.DateTime.Now.AddSeconds(TimerManager.instance.getDuration(_ID) - AdsData.objectList[_ID].frequency).ToString());
     }
     	
 
