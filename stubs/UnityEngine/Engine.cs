@@ -152,7 +152,7 @@ namespace UnityEngine
         // a camera whose scripts take OnRenderImage hands it through them into its target texture, or the screen's.
         static void RenderCameras()
         {
-            foreach (Camera camera in FindObjects(typeof(Camera), false).Cast<Camera>().Where(c => c.enabled).ToList())
+            foreach (Camera camera in components.OfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).ToList())
             {
                 RenderTexture source = null;
                 foreach (MonoBehaviour mb in camera.gameObject.LiveComponents.OfType<MonoBehaviour>().Where(Runs).ToList())
