@@ -162,9 +162,11 @@ public class StartMenuManager : MonoBehaviour
             Debug.Log("Failed to log in");
             Singleton<SPFacebook>.Instance.Logout();
             removeLoading();
-            // The panel is looked up by name, so it must exist and be active in the scene or Find
-            // returns null.
-            GameObject.Find ("pnl_Loading2").SetActive(false);
+            // Checked first because Find returns null once the panel is inactive.
+            if (GameObject.Find ("pnl_Loading2"))
+            {
+                GameObject.Find ("pnl_Loading2").SetActive(false);
+            }
         }
     }
 

@@ -33,6 +33,7 @@ namespace Tests
             Assert.NotNull(account.CustomId);
             Assert.Equal(FacebookStandIn.AccessToken, account.FacebookToken);
             Assert.Equal(FacebookStandIn.UserName, account.DisplayName);
+            Assert.Equal(FacebookStandIn.UserPictureUrl(), account.Data["profileImageUrl"]);
         }
 
         [Fact]
@@ -44,6 +45,19 @@ namespace Tests
             string shown = run.Do("tap UI Root/pnl_Popup_fbLogin/btn1", "wait 5", "scene", "show");
             Assert.Contains("MainMenu", shown);
             Assert.Contains("lblName: " + FacebookStandIn.UserName, shown);
+        }
+
+        [Fact]
+        public void ClosingTheAccountSwitchGoesOnWithThePhonesGuestAccount()
+        {
+            Run run = new Run();
+            PlayerPrefs.SetString("fbid", "another-user");
+            run.Do(Login, "wait 5");
+            string shown = run.Do("tap UI Root/pnl_Popup_fbLogin/close", "wait 5", "scene");
+            Assert.Contains("MainMenu", shown);
+            PlayFabServer.Account account = Assert.Single(PlayFabServer.Accounts);
+            Assert.Equal(Engine.DeviceId, account.CustomId);
+            Assert.Null(account.FacebookToken);
         }
     }
 }

@@ -60,7 +60,10 @@ namespace Player
             fbLogin.btn1 = Obj<UIButton>("btn1", fbLogin.transform);
             fbLogin.btnText = Obj<UILabel>("btnText", fbLogin.btn1.transform);
             fbLogin.btnText.text = "OK";
-            fbLogin.close = Button("close", fbLogin.transform, fbLogin, "closeBtn");
+            fbLogin.close = Button("close", fbLogin.transform, managers.GetComponentInChildren<PlayfabManager>(), "continueGuest");
+            // The scene leaves the profile picture empty until Facebook's is loaded.
+            FacebookManager facebook = managers.GetComponentInChildren<FacebookManager>();
+            Engine.Later(() => facebook.profileImage = null);
             StartMenuDevTools(start, managers.transform);
         }
     }
