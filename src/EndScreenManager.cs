@@ -172,6 +172,7 @@ Debug.Log("salva replay1");
             // ends in exitTrainging.
             mainPanel.SetActive(false);
             endTraining.SetActive(true);
+            TrainingEnd();
             ShowAds();
         }
     }

@@ -77,8 +77,7 @@ public class FreeCoinHandler : MonoBehaviour
             }
             else
             {
-                // This is a fixed string, not a localisation lookup.
-                lblFreeCoinTimeLbl.text = "lblTimerCollect";
+                lblFreeCoinTimeLbl.text = LocalizedString.GetText("lblTimerCollect");
 				btnFreeCoin.isEnabled =true;
             }
         }

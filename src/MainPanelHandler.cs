@@ -104,8 +104,7 @@ public class MainPanelHandler : MonoBehaviour
                 }
                 else
                 {
-                    // The text is a key name, not a localized string.
-                    lblFreeCoinTimeLbl.text = "lblTimerCollect";
+                    lblFreeCoinTimeLbl.text = LocalizedString.GetText("lblTimerCollect");
                     sprFree.sprite2D = Resources.Load<Sprite>("Img/Free_btn_Ready");
                     sprFree.GetComponent<TweenAlpha>().enabled = true;
 

@@ -63,19 +63,19 @@ public class NewWeaponHandler : MonoBehaviour
 		case CategoryMode.iron:
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("ironweapons", playerWeapon.weaponData.menuicon, weaponPrefab.GetComponent<Weapon_shop_Table> ().spr_Weapon));
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("icone", "Iron", CategoryInfo));
-			CategoryText.text = "lbl_Iron";
+			CategoryText.text = LocalizedString.GetText("lbl_Iron");
 			
 			break;
 		case CategoryMode.tele:
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("teleweapons", playerWeapon.weaponData.menuicon, weaponPrefab.GetComponent<Weapon_shop_Table> ().spr_Weapon));
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("icone", "Tele", CategoryInfo));
-			CategoryText.text = "lbl_Tele";
+			CategoryText.text = LocalizedString.GetText("lbl_Tele");
 			
 			break;
 		case CategoryMode.acog:
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("acogweapons", playerWeapon.weaponData.menuicon, weaponPrefab.GetComponent<Weapon_shop_Table> ().spr_Weapon));
 			StartCoroutine (LoadAssetBundles.insance.setSprite ("icone", "Acog", CategoryInfo));
-			CategoryText.text = "lbl_Acog";
+			CategoryText.text = LocalizedString.GetText("lbl_Acog");
 			
 			break;
 		}

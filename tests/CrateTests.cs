@@ -29,9 +29,11 @@ namespace Tests
         {
             Run run = InCrateShop();
             string before = Weapons(PlayFabServer.LoggedIn.Data["playerweapon"]);
-            run.Do("tap btn_Buy", "wait 3");
+            // This crate gives only weapons, and only Acog ones.
+            PlayFabServer.SetTitleData("Crate", PlayFabServer.TitleData["Crate"].Replace("\"chanceupgrade\":\"40\",\"chancerecharge\":\"10\",\"chancefullrecharge\":\"10\",", "").Replace("75;80-20;17-5;3", "75;80-20;0-5;0"));
+            string shown = run.Do("tap btn_Buy", "wait 3", "show");
             Assert.Equal(200, PlayFabServer.LoggedIn.Currency["01"]);
-            Assert.True(MainMenuManager.instance.pnl_NewWeapon.activeSelf || MainMenuManager.instance.pnl_UpGradeWeapon.activeSelf);
+            Assert.Contains("pnl_NewWeapon/CategoryText: Acog", shown);
             string after = Weapons(PlayFabServer.LoggedIn.Data["playerweapon"]);
             Assert.NotEqual(before, after);
             Assert.Equal(Weapons(DataManager.Instance.getWeapondataString()), after);

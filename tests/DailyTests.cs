@@ -35,7 +35,8 @@ namespace Tests
         {
             Run run = ShopTests.PastTheTutorial("free-device-1");
             int coins = PlayFabServer.LoggedIn.Currency["01"] + FreeCoins.freeCoin.quantity;
-            run.Do("click MainPanelHandler.OnFreeCoinClick", "click FreeCoinHandler.FreeCoinBtn", "wait 1", "click FreeCoinHandler.FreeCoinBtn", "wait 1");
+            Assert.Contains("pnl_Free_Coin/lblFreeCoinTimeLbl: Collect", run.Do("click MainPanelHandler.OnFreeCoinClick", "wait 1", "show"));
+            run.Do("click FreeCoinHandler.FreeCoinBtn", "wait 1", "click FreeCoinHandler.FreeCoinBtn", "wait 1");
             Assert.Equal(coins, PlayFabServer.LoggedIn.Currency["01"]);
 
             // The next game asks the server how long is left since that claim: an hour now.

@@ -41,6 +41,7 @@ namespace Tests
                 turns++;
             }
             Assert.Equal(GameManager.Instance.TotalTurn, turns);
+            Assert.Contains("endTraining/tr_Score: 0", run.Do("wait 1", "show"));
             shown = run.Do("wait 4", "scene", "show");
             Assert.Contains("MainMenu", shown);
             Assert.Contains("pnl_Choose_Weapon/", shown);

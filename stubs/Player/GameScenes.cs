@@ -180,6 +180,8 @@ namespace Player
             EndScreenManager end = Obj<EndScreenManager>("EndScreenManager", ui);
             end.mainPanel = Obj("mainPanel", ui, false);
             end.endTraining = Obj("endTraining", ui, false);
+            end.tr_PlayerName = Obj<UILabel>("tr_PlayerName", end.endTraining.transform);
+            end.tr_Score = Obj<UILabel>("tr_Score", end.endTraining.transform);
             end.pnlLoading = Obj("pnlLoading", ui, false);
             end.pnl_blockAds = Obj("pnl_blockAds", ui, false);
             end.btnContinue = Button("btnContinue", end.transform, end, "onContinueClick").gameObject;
