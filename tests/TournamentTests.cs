@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using PlayFab;
 using Xunit;
 
@@ -63,6 +65,35 @@ namespace Tests
                     + "\"playerposition\": [{\"Position\": " + positions[i] + ", \"StatValue\": 50}]}");
                 Assert.Equal(zones[i], premio.score == -1 ? "none" : premio.id);
             }
+        }
+
+        [Fact]
+        public void DraggingARankingToAnEndLoadsTheNextPageThatWay()
+        {
+            PlayFabServer.Reset();
+            Run run = Player("ranking-player");
+            string tournament = TournamentData.TurnemtStatName + TournamentData.TournamentId.ToString("D3");
+            PlayFabServer.LoggedIn.Statistics["globalChartPoint"] = 1;
+            PlayFabServer.LoggedIn.Statistics[tournament] = 1;
+            for (int i = 0; i < 24; i++)
+            {
+                PlayFabServer.Accounts.Add(new PlayFabServer.Account
+                {
+                    PlayFabId = "RANKED" + i,
+                    DisplayName = "Ranked " + i,
+                    Statistics = new Dictionary<string, int>(PlayFabServer.LoggedIn.Statistics) { ["globalChartPoint"] = 100 - i, [tournament] = 100 - i }
+                });
+            }
+            // The rows' ranks (0-based, as the rows are named), in the order they were added.
+            Func<string, string> rows = shown => string.Join(" ", shown.Split('\n').Where(l => l.Contains("_Grid/") && l.Contains("/lblPlayerName")).Select(l => l.Split('/')[4]));
+            Func<int, int, string> ranks = (from, count) => string.Join(" ", Enumerable.Range(from, count).Select(r => r.ToString("D4")));
+            Assert.Equal(ranks(15, 10), rows(run.Do("click MainPanelHandler.OnTournamentClick", "wait 3", "show")));
+            Assert.Equal(ranks(15, 10) + " " + ranks(5, 10), rows(run.Do("drag scrollBar 0", "wait 2", "show")));
+
+            Assert.Equal(ranks(0, 10), rows(run.Do("click TournamentLeaderbordHandler.btnLeaderClick", "wait 3", "show")));
+            Assert.Equal(ranks(0, 20), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
+            Assert.Equal(ranks(0, 25), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
+            Assert.Equal(ranks(0, 25), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
         }
     }
 }

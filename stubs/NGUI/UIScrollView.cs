@@ -4,6 +4,7 @@ using UnityEngine;
 public class UIScrollView : MonoBehaviour
 {
     public bool isDragging;
+    public UIProgressBar verticalScrollBar;
 
     // How far the content has been moved from its resting place.
     private Vector3 mScroll = Vector3.zero;

@@ -49,6 +49,9 @@ namespace Player
                         Mouse(rest.Split(' '));
                         Engine.Frame();
                         break;
+                    case "drag":
+                        Drag(rest);
+                        break;
                     case "wait":
                         Engine.Run(Number(rest));
                         break;
@@ -152,6 +155,35 @@ namespace Player
             button.OnClick();
         }
 
+        // "name value": a finger drags that slider or scroll bar to value; a scroll view with that bar is dragging for that frame.
+        void Drag(string rest)
+        {
+            int space = rest.LastIndexOf(' ');
+            GameObject go = GameObject.Find(rest.Substring(0, space));
+            UIProgressBar bar = go == null ? null : go.GetComponent<UIProgressBar>();
+            if (bar == null)
+            {
+                output.WriteLine("error: no active slider or scroll bar " + rest.Substring(0, space));
+                return;
+            }
+            UIScrollView[] views = UnityEngine.Object.FindObjectsOfType<UIScrollView>().Where(v => v.verticalScrollBar == bar).ToArray();
+            float value = Number(rest.Substring(space + 1));
+            // The finger's move is input: it comes at the start of the frame, before Update.
+            Engine.Later(() =>
+            {
+                foreach (UIScrollView view in views)
+                {
+                    view.isDragging = true;
+                }
+                bar.value = value;
+            });
+            Engine.Frame();
+            foreach (UIScrollView view in views)
+            {
+                view.isDragging = false;
+            }
+        }
+
         static void Mouse(string[] args)
         {
             bool? pressed = null;
@@ -173,6 +205,10 @@ namespace Player
                         output.WriteLine(Path(go.transform) + ": " + label.text.Replace("\n", "\\n"));
                     }
                 }
+            }
+            foreach (string text in GUI.Drawn.Where(t => !string.IsNullOrEmpty(t)))
+            {
+                output.WriteLine("GUI: " + text.Replace("\n", "\\n"));
             }
         }
 

@@ -35,6 +35,7 @@ namespace Player
             t._Grid.gameObject.AddComponent<UICenterOnChild>();
             t.scrollBar = Obj<UIScrollBar>("scrollBar", t.transform);
             t.scrollBar.onChange.Add(new EventDelegate(t, "onBarDragged"));
+            t._Scroll.verticalScrollBar = t.scrollBar;
             t.PrefabHolder = Row(Engine.Asset("PositionHolder"));
             t.PlayerHolder = Row(Obj("PlayerHolder", t.transform));
 

@@ -142,6 +142,8 @@ namespace UnityEngine
             RunCoroutines(false);
             Broadcast("LateUpdate");
             RenderCameras();
+            GUI.Drawn.Clear();
+            Broadcast("OnGUI");
             RunCoroutines(true);
             RunDestroys();
             RunLoads();

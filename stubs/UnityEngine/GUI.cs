@@ -1,4 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI: GUI.Label, GUIStyle and TextAnchor (engine, plain stand-in).
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
     public enum TextAnchor
@@ -27,11 +29,14 @@ namespace UnityEngine
         public GUIStyleState hover = new GUIStyleState();
     }
 
-    // Immediate-mode drawing: the stand-in draws nothing (OnGUI is never called).
+    // Immediate-mode drawing: no pixels; the texts that this frame's OnGUI labels draw are kept.
     public static class GUI
     {
+        public static readonly List<string> Drawn = new List<string>();
+
         public static void Label(Rect position, string text, GUIStyle style)
         {
+            Drawn.Add(text);
         }
     }
 }
