@@ -12,7 +12,7 @@ namespace Tests
             Run.PaintTargets(Color.red);
             for (int i = 0; i < 60 && shots > 0 && GameManager.gamestate != GameState.ended; i++)
             {
-                if (GameManager.gamestate == GameState.play && GameManager.Instance.canShoot)
+                if (GameManager.gamestate == GameState.play && GameManager.Instance.canShoot && GameManager.Instance.playerTurn)
                 {
                     Run.Aim();
                     run.Do("wait 0.3", "click GameUiManager.onShootClick");
@@ -34,10 +34,12 @@ namespace Tests
             Assert.Contains("pnl_ShowOpponent/lbl_OpponentName: Guest-012345678901", shown);
             Assert.Equal(tutorialState.tut2, TutorialManager.state);
 
+            // The opponent is the title's tutorial replay, three hits of 7 recorded on targets painted in the fourth zone's yellow.
             run.Do("wait 5");
-            Assert.False(GameManager.useReplay);
+            Assert.True(GameManager.useReplay);
             ShootToTheEnd(run, 3);
-            shown = run.Do("wait 8", "show", "tap btnNoAds", "wait 8", "scene");
+            shown = run.Do("wait 12", "show", "tap btnNoAds", "wait 8", "scene");
+            Assert.Contains("lblOpponentScore: 21", shown);
             Assert.Contains("lblResults: " + LocalizedString.GetText("lbl_end_Win"), shown);
             Assert.Contains("MainMenu", shown);
             Assert.Equal(tutorialState.tut3, TutorialManager.state);

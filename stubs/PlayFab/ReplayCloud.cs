@@ -1,6 +1,7 @@
 // Stand-in for the title's CloudScript replay store on the PlayFab game server: matches uploaded by scenario and level, handed to other players.
 using System;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
@@ -27,6 +28,13 @@ namespace PlayFab
             return PlayFabServer.InternalData.TryGetValue("replay:" + scenary + "_" + level, out json) ? SimpleJson.DeserializeObject<JsonArray>(json) : new JsonArray();
         }
 
+        // The title's own replay of a scenario and level (the tutorial's opponent), shipped beside the title data in the form WriteReplay takes.
+        static string Shipped(string scenary, string level)
+        {
+            string path = PlayFabServer.TitleDataPath == null ? null : Path.Combine(Path.GetDirectoryName(PlayFabServer.TitleDataPath), "replay_" + scenary + "_" + level + ".txt");
+            return path != null && File.Exists(path) ? File.ReadAllText(path).Trim() : null;
+        }
+
         // param1 scenario, param2 level (D3), param3 the packed replay, param4 its SHA-1 in hex; the player's earlier replay there is replaced.
         static object WriteReplay(CloudContext context)
         {
@@ -45,11 +53,16 @@ namespace PlayFab
             return new JsonObject { { "code", "ok" }, { "filename", scenary + "_" + level + "_" + context.PlayFabId } };
         }
 
-        // Another player's replay of that scenario and level; "300" when only a lower level has one (the game asks again one level down), "401" for none.
+        // The title's replay of that scenario and level, else another player's; "300" when only a lower level has one (the game asks again one level down), "401" for none.
         static object ReadReplay(CloudContext context)
         {
             string scenary = context.Args["scenary"] as string;
             string level = context.Args["level"] as string;
+            string shipped = Shipped(scenary, level);
+            if (shipped != null)
+            {
+                return new JsonObject { { "code", "ok" }, { "filestring", shipped }, { "filename", scenary + "_" + level } };
+            }
             JsonObject[] others = Stored(scenary, level).Cast<JsonObject>().Where(r => r["player"] as string != context.PlayFabId).ToArray();
             if (others.Length > 0)
             {
