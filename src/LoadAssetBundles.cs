@@ -66,52 +66,43 @@ public class LoadAssetBundles : MonoBehaviour
         return AssetBundleManager.LoadAssetBundle(bundle, version);
     }
 
-    public IEnumerator setSprite(string bundle, string asset, UI2DSprite target)
+    // Loads the bundle, then the asset of that type, and hands it on when the bundle has it.
+    IEnumerator loadAsset<T>(string bundle, string asset, System.Action<T> use) where T : Object
     {
         yield return loadBundle(bundle);
-        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(Sprite));
+        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(T));
         yield return request;
-        if (request.GetAsset<Sprite>() != null)
-            target.sprite2D = request.GetAsset<Sprite>();
+        if (request.GetAsset<T>() != null)
+            use(request.GetAsset<T>());
+    }
+
+    public IEnumerator setSprite(string bundle, string asset, UI2DSprite target)
+    {
+        return loadAsset<Sprite>(bundle, asset, sprite => target.sprite2D = sprite);
     }
 
     public IEnumerator setSprite(string bundle, string asset, SpriteRenderer target)
     {
-        yield return loadBundle(bundle);
-        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(Sprite));
-        yield return request;
-        if (request.GetAsset<Sprite>() != null)
-            target.sprite = request.GetAsset<Sprite>();
+        return loadAsset<Sprite>(bundle, asset, sprite => target.sprite = sprite);
     }
 
     public IEnumerator setTexture(string bundle, string asset, MeshRenderer target, string textureName)
     {
-        yield return loadBundle(bundle);
-        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(Texture2D));
-        yield return request;
-        if (request.GetAsset<Texture2D>() != null)
-            target.material.SetTexture(textureName, request.GetAsset<Texture2D>());
+        return loadAsset<Texture2D>(bundle, asset, texture => target.material.SetTexture(textureName, texture));
     }
 
     public IEnumerator setAudioEffect(string bundle, string asset, AudioSource target)
     {
-        yield return loadBundle(bundle);
-        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(AudioClip));
-        yield return request;
-        if (request.GetAsset<AudioClip>() != null)
-            target.clip = request.GetAsset<AudioClip>();
+        return loadAsset<AudioClip>(bundle, asset, clip => target.clip = clip);
     }
 
     public IEnumerator setAudioEffectAndPlay(string bundle, string asset, AudioSource target)
     {
-        yield return loadBundle(bundle);
-        AssetBundleLoadAssetOperation request = AssetBundleManager.LoadAssetAsync(bundle, asset, typeof(AudioClip));
-        yield return request;
-        if (request.GetAsset<AudioClip>() != null)
+        return loadAsset<AudioClip>(bundle, asset, clip =>
         {
-            target.clip = request.GetAsset<AudioClip>();
+            target.clip = clip;
             target.Play();
-        }
+        });
     }
 
     /// <summary>
