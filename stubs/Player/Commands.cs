@@ -159,11 +159,12 @@ namespace Player
         void Drag(string rest)
         {
             int space = rest.LastIndexOf(' ');
-            GameObject go = GameObject.Find(rest.Substring(0, space));
+            string name = rest.Substring(0, space);
+            GameObject go = GameObject.Find(name);
             UIProgressBar bar = go == null ? null : go.GetComponent<UIProgressBar>();
             if (bar == null)
             {
-                output.WriteLine("error: no active slider or scroll bar " + rest.Substring(0, space));
+                output.WriteLine("error: no active slider or scroll bar " + name);
                 return;
             }
             UIScrollView[] views = UnityEngine.Object.FindObjectsOfType<UIScrollView>().Where(v => v.verticalScrollBar == bar).ToArray();
