@@ -29,11 +29,14 @@ public class FacebookManager : MonoBehaviour
 
 
 		/// <summary>
-		/// Each Awake resets the static flags and overwrites instance, so a second copy restarts
-		/// sign-in from scratch.
+		/// Each Awake resets the static flags and takes over from an older copy, so a second copy
+		/// restarts sign-in from scratch.
 		/// </summary>
 		void Awake ()
 		{
+				if (instance != null && instance != this) {
+						Destroy (instance);
+				}
 				IsAuntificated = false;
 				IsUserInfoLoaded = false;
 				IsUserimage = false;
@@ -43,7 +46,7 @@ public class FacebookManager : MonoBehaviour
 						instance = this;
 						DontDestroyOnLoad (gameObject);
 						// Handlers are added on every Awake; OnInit, OnAuth and OnPost unsubscribe
-						// themselves on their first call.
+						// themselves on their first call, and OnDestroy removes what is left.
 						SPFacebook.OnInitCompleteAction += OnInit;
 						SPFacebook.OnAuthCompleteAction += OnAuth;
 
@@ -88,8 +91,9 @@ public class FacebookManager : MonoBehaviour
                         }
                         else
                         {
-                            // Adds OnAuth again on top of the Awake subscription; OnAuth removes
-                            // only one copy per call.
+                            // Removed first so OnAuth stays subscribed once, with or without the
+                            // Awake subscription.
+                            SPFacebook.OnAuthCompleteAction -= OnAuth;
                             SPFacebook.OnAuthCompleteAction += OnAuth;
                             SPFacebook.Instance.Login();
                         }
@@ -110,11 +114,11 @@ public class FacebookManager : MonoBehaviour
     }
 
 		/// <summary>
-		/// The handler is added on every call and never removed, so repeated calls stack
-		/// OnUserDataLoaded.
+		/// The handler is removed before it is added, so repeated calls keep one OnUserDataLoaded.
 		/// </summary>
 		public void LoadUserData ()
 		{
+				SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
 				SPFacebook.OnUserDataRequestCompleteAction += OnUserDataLoaded;
 				SPFacebook.Instance.LoadUserData ();
 
@@ -174,6 +178,14 @@ public class FacebookManager : MonoBehaviour
 					}
 		}
 
+		void OnDestroy ()
+		{
+				SPFacebook.OnInitCompleteAction -= OnInit;
+				SPFacebook.OnAuthCompleteAction -= OnAuth;
+				SPFacebook.OnPostingCompleteAction -= OnPost;
+				SPFacebook.OnUserDataRequestCompleteAction -= OnUserDataLoaded;
+		}
+
 		public void onFacebookError(){		
 			FindObjectOfType<StartMenuManager>().removeLoading();
 			Singleton<SPFacebook>.Instance.Logout();
@@ -212,6 +224,7 @@ public class FacebookManager : MonoBehaviour
                 PlayerData.Instance.email =  Singleton<SPFacebook>.Instance.userInfo.Email;
 
 						UnityEngine.Debug.Log ("OnUserDataLoaded 1");
+						SPFacebook.Instance.userInfo.OnProfileImageLoaded-=onProfileImageLoaded;
 						SPFacebook.Instance.userInfo.OnProfileImageLoaded+=onProfileImageLoaded;
 						SPFacebook.Instance.userInfo.LoadProfileImage (FB_ProfileImageSize.large);
                 

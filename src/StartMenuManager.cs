@@ -140,14 +140,15 @@ public class StartMenuManager : MonoBehaviour
     public void OnFacebookLoginClick()
     {
         addLoadign();
-        // The handler is added on every click and never removed here, so repeated clicks stack
-        // onfacebookLogin calls.
+        // Removed first so repeated clicks keep a single onfacebookLogin handler.
+        SPFacebook.OnAuthCompleteAction -= onfacebookLogin;
         SPFacebook.OnAuthCompleteAction += onfacebookLogin;
         FacebookManager.instance.Connect();
     }
 
     public void onfacebookLogin(FB_LoginResult result)
     {
+        SPFacebook.OnAuthCompleteAction -= onfacebookLogin;
         Debug.Log("[FBM] startmenumanager onfacebookLogin");
         if (Singleton<SPFacebook>.Instance.IsLoggedIn)
         {
@@ -172,17 +173,13 @@ public class StartMenuManager : MonoBehaviour
 
 	private IEnumerator loginFB()
 	{
-		string tok = Singleton<SPFacebook>.Instance.FB.AccessToken;
-		Debug.Log (tok);
-
         bool isconnected = false;
 		// Keeps polling the connection every half second until one check succeeds; each failed
 		// check also shows the connection error popup.
 		while(!isconnected)
         {
-            // The check runs as its own coroutine and sets the flag through the callback, so the
-            // loop only sees success on a later pass.
-            StartCoroutine(checkInternetConnection((bool isConnected) => {
+            // Each check ends before the next starts, so requests do not pile up on a slow network.
+            yield return StartCoroutine(checkInternetConnection((bool isConnected) => {
                 Debug.Log("[start menu man] connected" + isConnected);
 
                 if (isConnected)

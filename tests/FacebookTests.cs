@@ -1,4 +1,8 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using Facebook.Unity;
+using GameAnalyticsSDK;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -8,6 +12,23 @@ namespace Tests
     public class FacebookTests
     {
         const string Login = "click StartMenuManager.OnFacebookLoginClick";
+
+        // What the game writes to the device log while the commands run.
+        static string Logged(Run run, params string[] lines)
+        {
+            TextWriter error = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try
+            {
+                run.Do(lines);
+            }
+            finally
+            {
+                Console.SetError(error);
+            }
+            return log.ToString();
+        }
 
         [Fact]
         public void FacebookLoginReachesTheMainMenuAsThatUser()
@@ -58,6 +79,30 @@ namespace Tests
             PlayFabServer.Account account = Assert.Single(PlayFabServer.Accounts);
             Assert.Equal(Engine.DeviceId, account.CustomId);
             Assert.Null(account.FacebookToken);
+        }
+
+        [Fact]
+        public void TheAccessTokenStaysOutOfTheDeviceLog()
+        {
+            Assert.DoesNotContain(FacebookStandIn.AccessToken, Logged(new Run(), Login, "wait 5"));
+        }
+
+        [Fact]
+        public void ALoginAfterACancelledOneSignsInOnce()
+        {
+            Run run = new Run();
+            run.Do("set facebook cancel", Login, "wait 2", "set facebook succeed", Login, "wait 5");
+            Assert.Single(GameAnalytics.Events, e => e == "Design ERROR:PlayFabCode:LoginFacebook:1001:400");
+        }
+
+        [Fact]
+        public void AfterLogoutTheNextLoginRunsOnceAndLoadsThePictureOnce()
+        {
+            Run run = new Run();
+            run.Do(Login, "wait 5", "click MainPanelHandler.OnOptionsClick", "wait 1", "click OptionMenuManager.onlogout", "wait 3");
+            string log = Logged(run, Login, "wait 5");
+            Assert.Single(Regex.Matches(log, "onfacebookLogin true"));
+            Assert.Single(Regex.Matches(log, "LoadProfileImage"));
         }
     }
 }
