@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using PlayFab.Json;
 
 
@@ -230,22 +231,22 @@ public class DataManager : MonoBehaviour
             // down and need timeUp and timeDown. Any other type reads only position and scale.
             if(data.type == 1)
             {
-                data.speed = float.Parse(data_array["speed"] as string);
-                data.waitTime = float.Parse(data_array["waitTime"] as string);
-                data.tox = float.Parse(data_array["tox"] as string);
-                data.toy = float.Parse(data_array["toy"] as string);
-                data.toz = float.Parse(data_array["toz"] as string);
+                data.speed = float.Parse(data_array["speed"] as string, CultureInfo.InvariantCulture);
+                data.waitTime = float.Parse(data_array["waitTime"] as string, CultureInfo.InvariantCulture);
+                data.tox = float.Parse(data_array["tox"] as string, CultureInfo.InvariantCulture);
+                data.toy = float.Parse(data_array["toy"] as string, CultureInfo.InvariantCulture);
+                data.toz = float.Parse(data_array["toz"] as string, CultureInfo.InvariantCulture);
             }
             if(data.type == 2)
             {
-                data.timeUp = float.Parse(data_array["timeUp"]as string);
-                data.timeDown = float.Parse(data_array["timeDown"]as string);
+                data.timeUp = float.Parse(data_array["timeUp"]as string, CultureInfo.InvariantCulture);
+                data.timeDown = float.Parse(data_array["timeDown"]as string, CultureInfo.InvariantCulture);
             }
-            data.x = float.Parse(data_array["x"] as string);
-            data.y = float.Parse(data_array["y"] as string);
-            data.z = float.Parse(data_array["z"] as string);
-            data.scaleX = float.Parse(data_array["scaleX"]as string);
-            data.scaleY = float.Parse(data_array["scaleY"]as string);
+            data.x = float.Parse(data_array["x"] as string, CultureInfo.InvariantCulture);
+            data.y = float.Parse(data_array["y"] as string, CultureInfo.InvariantCulture);
+            data.z = float.Parse(data_array["z"] as string, CultureInfo.InvariantCulture);
+            data.scaleX = float.Parse(data_array["scaleX"]as string, CultureInfo.InvariantCulture);
+            data.scaleY = float.Parse(data_array["scaleY"]as string, CultureInfo.InvariantCulture);
             // Z scale is always 1; only X and Y come from the data.
             data.scaleZ = 1;
             // An unknown base id leaves baseData null instead of throwing.
@@ -509,7 +510,7 @@ public class DataManager : MonoBehaviour
             JsonObject tutorial_array = tutorialArray[cont] as JsonObject;
             string name = tutorial_array["name"] as string;
             // Bundle versions are compared as floats, for example "1.2" is lower than "1.3".
-            float version = float.Parse(tutorial_array["android"] as string);
+            float version = float.Parse(tutorial_array["android"] as string, CultureInfo.InvariantCulture);
             LoadAssetBundles.AssetBundleVersion.Add(name,version);
 
         }
@@ -739,7 +740,7 @@ public class DataManager : MonoBehaviour
             data.combo = new float[5];
             for(int i=0 ;i < 5;i++)
             {
-                data.combo[i] =float.Parse(target_array["combo"+(i+1)] as string);
+                data.combo[i] =float.Parse(target_array["combo"+(i+1)] as string, CultureInfo.InvariantCulture);
             }
             data.rangepoint = new Range[6];
             for(int i = 0 ;i < 6;i++)
@@ -749,7 +750,7 @@ public class DataManager : MonoBehaviour
                 {
                     // Range strings are "min;max"; for example "10;25.5" gives Range(10, 25.5).
                     // "null" gives Range(0, 0).
-                    data.rangepoint[i] = new Range(float.Parse(range_array.Split(new char [] {';'})[0]),float.Parse(range_array.Split(new char [] {';'})[1]));
+                    data.rangepoint[i] = new Range(float.Parse(range_array.Split(new char [] {';'})[0], CultureInfo.InvariantCulture),float.Parse(range_array.Split(new char [] {';'})[1], CultureInfo.InvariantCulture));
 
                 }else{
                     data.rangepoint[i] = new Range(0f,0f);
@@ -853,25 +854,25 @@ public class DataManager : MonoBehaviour
                 }
                 if(data.type == 1)
                 {
-                    data.speed = float.Parse(data_array["speed"] as string);
-                    data.waitTime = float.Parse(data_array["waitTime"] as string);
-                    data.tox = float.Parse(data_array["tox"] as string);
-                    data.toy = float.Parse(data_array["toy"] as string);
-                    data.toz = float.Parse(data_array["toz"] as string);
+                    data.speed = float.Parse(data_array["speed"] as string, CultureInfo.InvariantCulture);
+                    data.waitTime = float.Parse(data_array["waitTime"] as string, CultureInfo.InvariantCulture);
+                    data.tox = float.Parse(data_array["tox"] as string, CultureInfo.InvariantCulture);
+                    data.toy = float.Parse(data_array["toy"] as string, CultureInfo.InvariantCulture);
+                    data.toz = float.Parse(data_array["toz"] as string, CultureInfo.InvariantCulture);
                 }
                 if(data.type == 2)
                 {
                     // Key names are lowercase in this path (timeup, scalex) and camelCase in
                     // parseLevelData (timeUp, scaleX), so the two JSON sources are not
                     // interchangeable.
-                    data.timeUp = float.Parse(data_array["timeup"]as string);
-                    data.timeDown = float.Parse(data_array["timedown"]as string);
+                    data.timeUp = float.Parse(data_array["timeup"]as string, CultureInfo.InvariantCulture);
+                    data.timeDown = float.Parse(data_array["timedown"]as string, CultureInfo.InvariantCulture);
                 }
-                data.x = float.Parse(data_array["x"] as string);
-                data.y = float.Parse(data_array["y"] as string);
-                data.z = float.Parse(data_array["z"] as string);
-                data.scaleX = float.Parse(data_array["scalex"]as string);
-                data.scaleY = float.Parse(data_array["scaley"]as string);
+                data.x = float.Parse(data_array["x"] as string, CultureInfo.InvariantCulture);
+                data.y = float.Parse(data_array["y"] as string, CultureInfo.InvariantCulture);
+                data.z = float.Parse(data_array["z"] as string, CultureInfo.InvariantCulture);
+                data.scaleX = float.Parse(data_array["scalex"]as string, CultureInfo.InvariantCulture);
+                data.scaleY = float.Parse(data_array["scaley"]as string, CultureInfo.InvariantCulture);
                 data.scaleZ = 1;
                 if(TargetBaseData.objectList.ContainsKey(data.baseDataId))
                 {
@@ -913,18 +914,18 @@ public class DataManager : MonoBehaviour
             JsonObject data_array = SightArray[cont] as JsonObject;
             data.id = data_array["id"] as string;
             data.icon = data_array["icon"] as string;
-            data.center_x = float.Parse(data_array["center_x"]as string);
-            data.center_y = float.Parse(data_array["center_y"]as string);
-            data.zoom = float.Parse(data_array["zoom"]as string);
+            data.center_x = float.Parse(data_array["center_x"]as string, CultureInfo.InvariantCulture);
+            data.center_y = float.Parse(data_array["center_y"]as string, CultureInfo.InvariantCulture);
+            data.zoom = float.Parse(data_array["zoom"]as string, CultureInfo.InvariantCulture);
             data.scopeicon = data_array["scopeicon"]as string;
 			// Muzzle data is all or nothing: if muzleicon is present, the position and time keys
 			// must be present too.
 			if(data_array.ContainsKey("muzleicon"))
 			{
 				data.muzleicon = data_array["muzleicon"]as string;
-				data.muzleposx = float.Parse(data_array["muzleposx"]as string);
-				data.muzleposy = float.Parse(data_array["muzleposy"]as string);
-				data.muzletime = float.Parse(data_array["muzletime"]as string);
+				data.muzleposx = float.Parse(data_array["muzleposx"]as string, CultureInfo.InvariantCulture);
+				data.muzleposy = float.Parse(data_array["muzleposy"]as string, CultureInfo.InvariantCulture);
+				data.muzletime = float.Parse(data_array["muzletime"]as string, CultureInfo.InvariantCulture);
 			}
 		
 			if (data_array.ContainsKey ("zoommasksize")) 
@@ -943,29 +944,29 @@ public class DataManager : MonoBehaviour
             WeaponPrecisionData data = new WeaponPrecisionData();
             JsonObject data_array = PrecisionArray[cont] as JsonObject;
             data.id =data_array["id"] as string;
-            data.percentage = float.Parse(data_array["percentage"] as string);
+            data.percentage = float.Parse(data_array["percentage"] as string, CultureInfo.InvariantCulture);
             // A JsonObject index lookup needs the key to exist. These != null checks only separate
             // explicit JSON nulls from values.
             if(data_array["rotationspeed"] != null)
             {
-                data.rotationspeed = float.Parse(data_array["rotationspeed"] as string);
-                data.speedClamp = float.Parse(data_array["speedclamp"] as string);
-                data.inerziaTouch = float.Parse(data_array["inerziatouch"] as string);
-                data.inerziaRelease = float.Parse(data_array["inerziarelease"] as string);
+                data.rotationspeed = float.Parse(data_array["rotationspeed"] as string, CultureInfo.InvariantCulture);
+                data.speedClamp = float.Parse(data_array["speedclamp"] as string, CultureInfo.InvariantCulture);
+                data.inerziaTouch = float.Parse(data_array["inerziatouch"] as string, CultureInfo.InvariantCulture);
+                data.inerziaRelease = float.Parse(data_array["inerziarelease"] as string, CultureInfo.InvariantCulture);
 
             }
             if(data_array.ContainsKey("ampnoisemin"))
             {
-                data.ampnoisemin = float.Parse(data_array["ampnoisemin"] as string);
-                data.ampnoisemax = float.Parse(data_array["ampnoisemax"] as string);
-                data.timenoise= float.Parse(data_array["noisemovetime"] as string);
-                data.waitnoisemin = float.Parse(data_array["waitnoisemin"] as string);
-                data.waitnoisema = float.Parse(data_array["waitnoisemax"] as string);
+                data.ampnoisemin = float.Parse(data_array["ampnoisemin"] as string, CultureInfo.InvariantCulture);
+                data.ampnoisemax = float.Parse(data_array["ampnoisemax"] as string, CultureInfo.InvariantCulture);
+                data.timenoise= float.Parse(data_array["noisemovetime"] as string, CultureInfo.InvariantCulture);
+                data.waitnoisemin = float.Parse(data_array["waitnoisemin"] as string, CultureInfo.InvariantCulture);
+                data.waitnoisema = float.Parse(data_array["waitnoisemax"] as string, CultureInfo.InvariantCulture);
 
             }
             if(data_array.ContainsKey("noisemovespeed"))
             {
-                data.speednoise = float.Parse(data_array["noisemovespeed"] as string);
+                data.speednoise = float.Parse(data_array["noisemovespeed"] as string, CultureInfo.InvariantCulture);
 
             }
             WeaponPrecisionData.objectList[data.id] = data;
@@ -980,12 +981,12 @@ public class DataManager : MonoBehaviour
             WeaponRangeData data = new WeaponRangeData();
             JsonObject data_array = RangeArray[cont] as JsonObject;
             data.id =data_array["id"] as string;
-            data.range = float.Parse(data_array["range"] as string);
+            data.range = float.Parse(data_array["range"] as string, CultureInfo.InvariantCulture);
 
             if(data_array["speedup"] != null)
             {
-                data.speedup = float.Parse(data_array["speedup"] as string);
-                data.trajectoryup = float.Parse(data_array["trajectoryshift"] as string);
+                data.speedup = float.Parse(data_array["speedup"] as string, CultureInfo.InvariantCulture);
+                data.trajectoryup = float.Parse(data_array["trajectoryshift"] as string, CultureInfo.InvariantCulture);
             }
             WeaponRangeData.objectList[data.id] = data;
         }
@@ -999,7 +1000,7 @@ public class DataManager : MonoBehaviour
             data.id =data_array["id"] as string;
             data.percentage = data_array["percentage"] as string;
             // Commas are turned into dots before parsing, so "1,5" and "1.5" both read as 1.5.
-            data.value = float.Parse((data_array["realvalue"]as string).Replace(',','.'));
+            data.value = float.Parse((data_array["realvalue"]as string).Replace(',','.'), CultureInfo.InvariantCulture);
             WeaponZoomData.objectList[data.id] = data;
         }
 
@@ -1010,7 +1011,7 @@ public class DataManager : MonoBehaviour
             WeaponReliabilityData data = new WeaponReliabilityData();
             JsonObject data_array = ReliabilityArray[cont] as JsonObject;
             data.id =data_array["id"] as string;
-            data.percentage = float.Parse(data_array["percentage"] as string);
+            data.percentage = float.Parse(data_array["percentage"] as string, CultureInfo.InvariantCulture);
             data.value = int.Parse(data_array["realvalue"]as string);
             WeaponReliabilityData.objectList[data.id] = data;
         }
@@ -1066,7 +1067,7 @@ public class DataManager : MonoBehaviour
 					if(value2cont>=1)
 					{
 					float value = -1000;
-					float.TryParse(s,out value);
+					float.TryParse(s, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
 						floatArray [value2cont - 1] = value;
 					}
 					value2cont++;
@@ -1106,17 +1107,17 @@ public class DataManager : MonoBehaviour
             }
             data.precisionmin = data_array["precisionmin"] as string;
             data.precisionmax= data_array["precisionmax"] as string;
-            data.precisionchance = float.Parse(data_array["precisionchance"] as string);
+            data.precisionchance = float.Parse(data_array["precisionchance"] as string, CultureInfo.InvariantCulture);
             data.precisionstep = int.Parse (data_array["precisionstep"] as string );
             data.precisiontotstep = int.Parse (data_array["precisiontotstep"] as string);
-            data.timemin = float.Parse (data_array["timemin"] as string);
-            data.timemax = float.Parse (data_array["timemax"] as string);
-            data.timechance = float.Parse (data_array["timechance"] as string);
-            data.timestep=float.Parse (data_array["timestep"] as string);
-            data.timetotstep = float.Parse (data_array["timetotstep"] as string);
+            data.timemin = float.Parse (data_array["timemin"] as string, CultureInfo.InvariantCulture);
+            data.timemax = float.Parse (data_array["timemax"] as string, CultureInfo.InvariantCulture);
+            data.timechance = float.Parse (data_array["timechance"] as string, CultureInfo.InvariantCulture);
+            data.timestep=float.Parse (data_array["timestep"] as string, CultureInfo.InvariantCulture);
+            data.timetotstep = float.Parse (data_array["timetotstep"] as string, CultureInfo.InvariantCulture);
             data.rangemin  = data_array["rangemin"]as string ;
             data.rangemax = data_array["rangemax"]as string ;
-            data.rangechance = float.Parse (data_array["rangechance"] as string);
+            data.rangechance = float.Parse (data_array["rangechance"] as string, CultureInfo.InvariantCulture);
             data.rangestep = int.Parse (data_array["rangestep"] as string);
             data.rangetotstep = int.Parse (data_array["rangetotstep"] as string);
             data.zoommin = data_array["zoommin"]as string;
@@ -1126,7 +1127,7 @@ public class DataManager : MonoBehaviour
             data.zoomtotstep = int.Parse (data_array["zoomtotstep"] as string);
             data.reliabilitymin = data_array["reliabilitymin"]as string;
             data.reliabilitymax = data_array["reliabilitymax"]as string;
-            data.reliabilitychance = float.Parse (data_array["reliabilitychance"] as string);
+            data.reliabilitychance = float.Parse (data_array["reliabilitychance"] as string, CultureInfo.InvariantCulture);
             data.reliabilitystep = int.Parse (data_array["reliabilitystep"] as string);
             data.reliabilitytotstep = int.Parse (data_array["reliabilitytotstep"] as string);
             data.maintenance  = int.Parse (data_array["maintenance"] as string);
@@ -1224,7 +1225,7 @@ public class DataManager : MonoBehaviour
         JsonArray dataArray = PlayFab.SimpleJson.DeserializeObject<JsonArray>(dict["TournamentData"]);
         // Only the first tournament entry is used; an empty array throws.
         JsonObject array = dataArray[0] as JsonObject;
-        TournamentData.daumultiplier = float.Parse(array["daumultiplier"] as string);
+        TournamentData.daumultiplier = float.Parse(array["daumultiplier"] as string, CultureInfo.InvariantCulture);
         TournamentData.durata = int.Parse(array["durata"] as string);
         TournamentData.startingdate = array["startingdate"] as string;
         TournamentData.maxusedstats = int.Parse(array["maxusedstats"] as string);

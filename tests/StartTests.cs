@@ -1,3 +1,4 @@
+using System.Globalization;
 using PlayFab;
 using Xunit;
 
@@ -36,6 +37,24 @@ namespace Tests
             Assert.Contains("StartMenu", shown);
             Assert.Contains("title: " + LocalizedString.GetText("lbl_title_error_version"), shown);
             Assert.False(DataManager.Instance.isDatabaseLoaded);
+        }
+
+        [Fact]
+        public void ADeviceWithADecimalCommaReadsTheTitleDatasDecimals()
+        {
+            Run run = new Run();
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("it-IT");
+            try
+            {
+                run.Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+                Assert.Equal(2.5f, WeaponZoomData.objectList["ZoomWeapon2_02"].value);
+                Assert.Equal(-0.2f, TrajectorySpeedData.objectList["Traj01"][1]);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
