@@ -113,7 +113,7 @@ public class AnaliticsManager : MonoBehaviour {
             // Each event adds a line that starts with a newline. Because index is never reset,
             // once it reaches 15 each new event drops the oldest line, so about 15 lines stay on
             // screen.
-            text += string.Format("\n Send event - " + debugEvString);
+            text += string.Format("\n Send event - {0}", debugEvString);
             index++;
             if (index >= 15)
             {

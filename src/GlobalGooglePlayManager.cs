@@ -38,6 +38,7 @@ public class GlobalGooglePlayManager : MonoBehaviour {
         #if ENABLESTORE_ANDROID
         Debug.Log("[GP] connect");
 
+        GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
         GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 
         GooglePlayConnection.Instance.Connect();
@@ -68,6 +69,7 @@ public class GlobalGooglePlayManager : MonoBehaviour {
         #if ENABLESTORE_ANDROID
         Debug.Log("[GP] unlockAchivement");
 
+        GooglePlayManager.ActionAchievementUpdated -= OnAchievementUpdated;
         GooglePlayManager.ActionAchievementUpdated += OnAchievementUpdated;
 
         if (isAutenticated)
@@ -76,6 +78,10 @@ public class GlobalGooglePlayManager : MonoBehaviour {
 
             GooglePlayManager.Instance.UnlockAchievementById(id);
             AndroidNativeUtility.HideCurrentPopup();
+        }
+        else
+        {
+            StartCoroutine(unlockAchivementRutnine(id));
         }
         #endif
     

@@ -238,11 +238,13 @@ public class PlayfabManager : MonoBehaviour
 					if (result.NewlyCreated) {
 						Debug.Log ("(new account)");
 						//new user
+						#if UNITY_ANDROID
 						string A_Imei = GetAndroidId ();
 						if (playerId == A_Imei) {
 							AnaliticsManager.SendDesignEvent ("ERROR:AndroidIDProblem:CustomID");
 
 						} 
+						#endif
 						DataManager.Instance.playerData.playerId = PlayFabId;
 						int uid = PlayerPrefs.GetInt ("userLoginId3");
 						PlayerPrefs.DeleteAll ();
@@ -603,8 +605,10 @@ public class PlayfabManager : MonoBehaviour
 					//if no data exist Create Initial values
 					DataManager.Instance.crateInitialData();
 				}else{
-					string dataString = result.Data["playerweapon"].Value;
-					DataManager.Instance.parsePlayerWeaponData(dataString);
+					if (result.Data.ContainsKey ("playerweapon")) {
+						string dataString = result.Data["playerweapon"].Value;
+						DataManager.Instance.parsePlayerWeaponData(dataString);
+					}
 
 					//acheivement
 					if (result.Data.ContainsKey ("achievement")) {
@@ -1088,9 +1092,11 @@ public class PlayfabManager : MonoBehaviour
 			};
 			PlayFabClientAPI.UpdateUserTitleDisplayName (request, 
 				results => {
+					iscallingUpdateuserdataname = false;
 					Debug.Log ("UpdateUserTitleDisplayName");
 				}, 
 				(error) => {
+					iscallingUpdateuserdataname = false;
 					AnaliticsManager.SendDesignEvent ("ERROR:PlayFabHttp:SetUserName:" + error.HttpCode + ":" + (int)error.Error);
 					AnaliticsManager.SendDesignEvent ("ERROR:PlayFabCode:SetUserName:" + (int)error.Error + ":" + error.HttpCode);
 					if (error.HttpCode == 503 || error.HttpCode == 504) {
@@ -1307,7 +1313,7 @@ public class PlayfabManager : MonoBehaviour
 		var request = new ExecuteCloudScriptRequest()
 		{
 			FunctionName = "GetTournamentLeaderboard",
-			FunctionParameter = new { MaxResultsCount = MaxResultsCount, StatisticNames = statsName,PlayFabId= PlayFabId,StartPosition= "0" },
+			FunctionParameter = new { MaxResultsCount = MaxResultsCount, StatisticNames = statsName,PlayFabId= PlayFabId,StartPosition= StartPosition.ToString () },
 			RevisionSelection=CloudScriptRevisionOption.Latest,
 		};
 		PlayFabClientAPI.ExecuteCloudScript(request,
