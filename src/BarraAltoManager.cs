@@ -15,9 +15,6 @@ public class BarraAltoManager : MonoBehaviour
     int CoinsPrecedenti;
     int BuksPrecedenti;
 
-    float quantoAumenta;
-    float quantoDiminuisce;
-
     // Use this for initialization
     void Start()
     {
@@ -60,7 +57,7 @@ public class BarraAltoManager : MonoBehaviour
         {
             // The stored value is updated right after a coroutine starts, so each change starts
             // exactly one animation. A new change during a running animation starts a second
-            // coroutine on the same label.
+            // coroutine on the same label, and the earlier one stops at its next step.
             if (CoinsPrecedenti != DataManager.Instance.playerData.curr1)
             {
                 if (DataManager.Instance.playerData.curr1 < CoinsPrecedenti)
@@ -126,7 +123,7 @@ public class BarraAltoManager : MonoBehaviour
     /// </summary>
     IEnumerator counter(UILabel _label, int da, int a)
     {
-        float partenza, arrivo, quanto;
+        float partenza, arrivo, quanto, quantoAumenta;
 
         partenza = da;
         arrivo = a;
@@ -142,6 +139,7 @@ public class BarraAltoManager : MonoBehaviour
                 _label.text = string.Empty + ((int)partenza);
 
                 yield return new WaitForSeconds(0.01f);
+                if (a != (_label == lblCoin ? CoinsPrecedenti : BuksPrecedenti)) yield break;
             }
             // The float steps can overshoot the target, so the final exact value is written once
             // the loop ends.
@@ -174,6 +172,7 @@ public class BarraAltoManager : MonoBehaviour
                 }
                 _label.text = string.Empty + da;
                 yield return null;
+                if (a != (_label == lblCoin ? CoinsPrecedenti : BuksPrecedenti)) yield break;
             }
         }
         // Stops the loop sound that matches the label that finished, then removes a coin animation
@@ -200,7 +199,7 @@ public class BarraAltoManager : MonoBehaviour
     /// </summary>
     IEnumerator counterBack(UILabel _label, int da, int a)
     {
-        float partenza, arrivo, quanto;
+        float partenza, arrivo, quanto, quantoDiminuisce;
 
         partenza = da;
         arrivo = a;
@@ -216,6 +215,7 @@ public class BarraAltoManager : MonoBehaviour
                 _label.text = string.Empty + ((int)partenza);
 
                 yield return new WaitForSeconds(0.01f);
+                if (a != (_label == lblCoin ? CoinsPrecedenti : BuksPrecedenti)) yield break;
             }
             partenza = arrivo;
             _label.text = string.Empty + ((int)partenza);
@@ -242,6 +242,7 @@ public class BarraAltoManager : MonoBehaviour
                 }
                 _label.text = string.Empty + da;
                 yield return null;
+                if (a != (_label == lblCoin ? CoinsPrecedenti : BuksPrecedenti)) yield break;
             }
         }
 

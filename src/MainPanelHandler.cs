@@ -32,9 +32,11 @@ public class MainPanelHandler : MonoBehaviour
     void OnEnable()
     {
 
-        // Found by name each time the panel is enabled. It stays null if no active object is named
-        // "btn_free", and Update then throws.
-        btnFree = GameObject.Find("btn_free");
+        // Found by name until found once, since Update may have hidden it and the lookup finds
+        // only active objects. It stays null if no active object is named "btn_free", and Update
+        // then throws.
+        if (btnFree == null)
+            btnFree = GameObject.Find("btn_free");
         // Reset each time the panel is shown, so a tutorial click blocked earlier works again.
         canclick = true;
 
