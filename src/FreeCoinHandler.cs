@@ -99,13 +99,15 @@ public class FreeCoinHandler : MonoBehaviour
 
     void CheckAdsCollDown()
     {
-        // Showing the button also resets the watched-ad count, starting a new sequence.
+        // Showing the button after a full sequence, once its cooldown is over, resets the
+        // watched-ad count, starting a new sequence.
         if (TimerManager.instance.isTimerExpired("Ads_FreeCoins") && HZIncentivizedAd.IsAvailable() && AdsData.objectList["Ads_FreeCoins"].sequence != 0)
         {
             AdsBtn.SetActive(true);
     
             AdsCoolDown = false;
-            PlayerPrefs.SetInt("Ads_FreeCoins", 0);
+            if (PlayerPrefs.GetInt("Ads_FreeCoins") >= AdsData.objectList["Ads_FreeCoins"].sequence)
+                PlayerPrefs.SetInt("Ads_FreeCoins", 0);
            
         }
         else

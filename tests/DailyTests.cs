@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using Heyzap;
 using PlayFab;
 using UnityEngine;
@@ -38,6 +39,8 @@ namespace Tests
             Assert.Contains("pnl_Free_Coin/lblFreeCoinTimeLbl: Collect", run.Do("click MainPanelHandler.OnFreeCoinClick", "wait 1", "show"));
             run.Do("click FreeCoinHandler.FreeCoinBtn", "wait 1", "click FreeCoinHandler.FreeCoinBtn", "wait 1");
             Assert.Equal(coins, PlayFabServer.LoggedIn.Currency["01"]);
+            // Closing the coins' pop-up asks a player not yet registered for push notifications.
+            Assert.Contains("pnl_PushPopUp/lblTitle: " + LocalizedString.GetText("lbl_push1_title"), run.Do("click PopUpCURHandler.OnCloseBtn", "show"));
 
             // The next game asks the server how long is left since that claim: an hour now.
             PlayFabServer.SetTitleData("FreeCoins", "[{\"quantity\":\"200\",\"time\":\"3600\"}]");
@@ -57,6 +60,20 @@ namespace Tests
             Assert.Contains("incentivized:free_coins", HeyzapAds.Shown);
 
             new Run("video-device-1", freshServer: false).Do("click StartMenuManager.onLoginGuestClick", "wait 5", "click MainPanelHandler.OnFreeCoinClick", "wait 1");
+            Assert.False(MainMenuManager.instance.pnl_Free_Coin.GetComponent<FreeCoinHandler>().AdsBtn.activeSelf);
+        }
+
+        [Fact]
+        public void VideosWatchedBeforeThePopUpIsReopenedCountTowardsTheCooldown()
+        {
+            new Run("video-device-2").Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            // Two videos make a sequence here.
+            PlayFabServer.SetTitleData("Ads", Regex.Replace(PlayFabServer.TitleData["Ads"], "(Ads_FreeCoins[^}]*\"sequence\": ?\")1", "${1}2"));
+            Run run = new Run("video-device-2", freshServer: false);
+            TutorialManager.completeTutorial();
+            run.Do("click StartMenuManager.onLoginGuestClick", "wait 5", "click MainPanelHandler.OnFreeCoinClick", "wait 1", "tap AdsBtn", "wait 1",
+                "click FreeCoinHandler.CloseBtn", "click MainPanelHandler.OnFreeCoinClick", "wait 1", "tap AdsBtn", "wait 1");
+            Assert.Equal(2, AdsData.objectList["Ads_FreeCoins"].sequence);
             Assert.False(MainMenuManager.instance.pnl_Free_Coin.GetComponent<FreeCoinHandler>().AdsBtn.activeSelf);
         }
     }
