@@ -80,16 +80,16 @@ public class TornamentManager : MonoBehaviour
 	{
 		DateTime startData;
 
-		// If the start date fails to parse, startData stays DateTime.MinValue and the round index
-		// becomes very large.
-		DateTime.TryParse(TournamentData.startingdate, out startData);
+		// The start date is read the same on every device. If it fails to parse, startData stays
+		// DateTime.MinValue and the round index becomes very large.
+		DateTime.TryParse(TournamentData.startingdate, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startData);
 
 		TimeSpan difference = DateTime.Now.ToUniversalTime() - startData;
 		Debug.Log("currentTournament " + difference.TotalSeconds / TournamentData.durata);
 
-		// The round index is elapsed seconds divided by the round length in seconds; the cast
-		// applies before the division, so it truncates, e.g. 250000 / 86400 gives 2.
-		int currentglobalStatus = (int)difference.TotalSeconds / TournamentData.durata;
+		// The round index is elapsed seconds divided by the round length in seconds, truncated,
+		// e.g. 250000 / 86400 gives 2.
+		int currentglobalStatus = (int)(difference.TotalSeconds / TournamentData.durata);
 
 		// The index is padded to three digits, so round 2 is the prefix plus "002".
 		return TournamentData.TurnemtStatName + currentglobalStatus.ToString("D3");

@@ -401,10 +401,11 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
                 PlayerHolder.GetComponent<PositionTabHandler>().lblPlayerName.text = PlayerData.Instance.name;
                 PlayerHolder.GetComponent<PositionTabHandler>().lblPlayerScore.text = leaderboard.playerScore.ToString();
                 PlayerHolder.GetComponent<PositionTabHandler>().lblPlayerLavel.text = string.Empty + PlayerData.Instance.level;
-                // The badge stays 0 unless playerPosition is 0, in which case it becomes 1.
-                if (leaderboard.playerPosition == 0)
+                // The badge shows the player's rank, set above when the player's row was loaded; it
+                // stays 0 when the player has no rank.
+                if (leaderboard.playerPosition != 0)
                 {
-                    playerPositionBadge = leaderboard.playerPosition + 1;
+                    playerPositionBadge = leaderboard.playerPosition;
                 }
                 PlayerHolder.GetComponent<PositionTabHandler>().setBadgePosition(playerPositionBadge);
                 PlayerHolder.GetComponent<PositionTabHandler>().btnInfo.SetActive(false);

@@ -65,9 +65,10 @@ public class TournamentManager : MonoBehaviour
 		// wrong phone time cannot shift the countdown.
 		DateTime serverTime = TournamentData.serverDate;
 		DateTime startOfTournament;
-		// If startingdate fails to parse, startOfTournament stays DateTime.MinValue and every end
-		// time below is computed from year 1.
-		DateTime.TryParse(TournamentData.startingdate, out startOfTournament);
+		// startingdate is read the same on every device (month first, as the default). If it fails
+		// to parse, startOfTournament stays DateTime.MinValue and every end time below is computed
+		// from year 1.
+		DateTime.TryParse(TournamentData.startingdate, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out startOfTournament);
 
 		// End of the whole cycle of maxusedstats tournaments. For example, 3 stats with durata
 		// 86400 gives start + 259200 s.
@@ -147,9 +148,8 @@ public class TournamentManager : MonoBehaviour
     public void LoadTournamentPlayerData()
     {
 
-        // Reads the "tournamentStats" key; SaveTournamentPlayerData writes "TournamentStats", with
-        // a capital T.
-        PlayfabManager.Instance.LoadPlayerData("tournamentStats", ParseTournamentPlayerData);
+        // Reads the "TournamentStats" key that SaveTournamentPlayerData writes.
+        PlayfabManager.Instance.LoadPlayerData("TournamentStats", ParseTournamentPlayerData);
     }
 	/// <summary>
 	/// Fa il Parsing dei dati di Tournament dal Player
@@ -159,13 +159,12 @@ public class TournamentManager : MonoBehaviour
     {
 
 
-        // Both fields must be present and sent as strings: a missing key or a non-string value
-        // makes int.Parse throw.
+        // Both fields must be present: a missing key makes the parsing throw.
         JsonObject books = PlayFab.SimpleJson.DeserializeObject<JsonObject>(results);
 
 
-        TournamentData.StatCurrentPlayer = int.Parse(books["statCurrent"] as string);
-        TournamentData.LastPlayerDau = int.Parse(books["LastPlayerDau"] as string);
+        TournamentData.StatCurrentPlayer = int.Parse(books["statCurrent"].ToString());
+        TournamentData.LastPlayerDau = int.Parse(books["LastPlayerDau"].ToString());
     }
 	/// <summary>
 	/// Salva i dati di Tournament dal Player

@@ -113,12 +113,11 @@ public class TournamentPopUpHandler : MonoBehaviour
 			string testo__02 = LocalizedString.GetText("lbl_pop_tr_text02");
 			lbl_text_02.text = testo__02;
 
-            bucksReward.gameObject.SetActive(true);
-            coinsReward.gameObject.SetActive(true);
+            bucksReward.gameObject.SetActive(int.Parse(premio.awardedbucks) != 0);
+            coinsReward.gameObject.SetActive(int.Parse(premio.awardedcoin) != 0);
             lbl_text_02.gameObject.SetActive(true);
 
-            // A label for an amount of 0 is left with its previous text, though it is still
-            // active.
+            // A label for an amount of 0 is hidden, as nothing is granted for it.
             if (int.Parse(premio.awardedbucks) != 0)
             {
                 bucksReward.text = "+"+premio.awardedbucks;

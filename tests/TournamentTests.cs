@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PlayFab;
 using Xunit;
@@ -94,6 +95,40 @@ namespace Tests
             Assert.Equal(ranks(0, 20), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
             Assert.Equal(ranks(0, 25), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
             Assert.Equal(ranks(0, 25), rows(run.Do("drag scrollBar 1", "wait 2", "show")));
+        }
+
+        [Fact]
+        public void ThePlayersTournamentDataIsReadBackAsSaved()
+        {
+            Run run = Player("tournament-data");
+            int id = TournamentData.StatCurrentPlayer, players = TournamentData.TournamentCurrentDAU;
+            run.Do("click TournamentManager.SaveTournamentPlayerData", "wait 1");
+            TournamentData.StatCurrentPlayer = TournamentData.LastPlayerDau = -1;
+            run.Do("click TournamentManager.LoadTournamentPlayerData", "wait 1");
+            Assert.Equal(id, TournamentData.StatCurrentPlayer);
+            Assert.Equal(players, TournamentData.LastPlayerDau);
+        }
+
+        [Fact]
+        public void ADayFirstDeviceCountsDownToTheServersTournamentEnd()
+        {
+            PlayFabServer.Reset();
+            PlayFabServer.SetTitleData("TournamentData", "[{\"daumultiplier\": \"1\", \"durata\": \"86400\", \"startingdate\": \"01/05/2026 02:00:00 AM\", \"maxusedstats\": \"5\"}]");
+            new Run("tournament-culture", false).Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+            TutorialManager.completeTutorial();
+            Run run = new Run("tournament-culture", false);
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("en-GB");
+            try
+            {
+                run.Do("click StartMenuManager.onLoginGuestClick", "wait 5");
+                double left = 86400 - (PlayFabServer.Now - new DateTime(2026, 1, 5, 2, 0, 0)).TotalSeconds % 86400;
+                Assert.InRange(TimerManager.instance.getDuration("tournamentTimer"), left - 10, left + 2);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
     }
 }
