@@ -11,9 +11,9 @@ public class DetectDevice : MonoBehaviour
         float ResY = Screen.height / Screen.dpi;
 
         double DiagonalDevice = Math.Sqrt (Math.Pow (ResX, 2) + Math.Pow (ResY, 2));
-        // Dpi cancels out: a 1080x1920 portrait screen gives 1.78 and counts as a phone, while any
-        // landscape screen gives less than 1.
-        float ProportionDevice = ResY / ResX;
+        // Taken from the pixels, as dpi would cancel out (and is 0 where unknown): a 1080x1920
+        // portrait screen gives 1.78 and counts as a phone, while any landscape screen gives less than 1.
+        float ProportionDevice = (float)Screen.height / Screen.width;
 		
 		//1.4 XCode = 4.5 / 3.21
         if (ProportionDevice < 1.4f)

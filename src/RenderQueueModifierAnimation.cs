@@ -48,7 +48,7 @@ public class RenderQueueModifierAnimation : MonoBehaviour
 			foreach (Renderer r in _renderers) {
 				r.material.renderQueue = _lastQueue;
 			}
-			meshrenderer.material.renderQueue = 5;
+			meshrenderer.material.renderQueue = _lastQueue;
 				
 		}
 	}

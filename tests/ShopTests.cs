@@ -35,6 +35,14 @@ namespace Tests
         }
 
         [Fact]
+        public void TheCoinsBurstDrawsJustInFrontOfTheTopBar()
+        {
+            Run run = PastTheTutorial("shop-device-3");
+            run.Do("click MainMenuManager.gotoCoinStore", "tap btn_Coin_Store_1", "wait 0.5");
+            Assert.Equal(3001, GameObject.Find("coinParticle").GetComponent<MeshRenderer>().material.renderQueue);
+        }
+
+        [Fact]
         public void BucksArriveOnlyForAPaidPurchaseTheServerValidated()
         {
             Run run = PastTheTutorial("shop-device-2");

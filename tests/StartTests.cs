@@ -1,4 +1,5 @@
 using PlayFab;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -36,6 +37,21 @@ namespace Tests
             Assert.Contains("StartMenu", shown);
             Assert.Contains("title: " + LocalizedString.GetText("lbl_title_error_version"), shown);
             Assert.False(DataManager.Instance.isDatabaseLoaded);
+        }
+
+        [Fact]
+        public void ALandscapeScreenOfUnknownDpiGetsTheTabletLayout()
+        {
+            Screen.dpi = 0;
+            try
+            {
+                new Run().Do("wait 0.1");
+                Assert.Equal(0.9f, Object.FindObjectOfType<StartMenuManager>().loginContainer.transform.localScale.x, 3);
+            }
+            finally
+            {
+                Screen.dpi = 320f;
+            }
         }
     }
 }

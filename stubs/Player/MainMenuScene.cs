@@ -19,7 +19,8 @@ namespace Player
             main.sprFree.gameObject.AddComponent<TweenAlpha>().enabled = false;
             main.acogBtn = Obj<UICenterOnChild>("acogBtn", m.pnl_MainMenu.transform).gameObject;
             BarraAltoManager bar = Obj<BarraAltoManager>("BarraAlto", ui);
-            bar.lblCoin = Obj<UILabel>("lblCoin", Obj("btn_Coins", bar.transform).transform);
+            bar.gameObject.AddComponent<UIPanel>();
+            bar.lblCoin = Obj<UILabel>("lblCoin", Obj<UI2DSprite>("btn_Coins", bar.transform).transform);
             bar.lblBucks = Obj<UILabel>("lblBucks", Obj("btn_Bucks", bar.transform).transform);
             WeaponButtonHandler weapon = Obj<WeaponButtonHandler>("btn_Weapon", m.pnl_MainMenu.transform);
             weapon.gameObject.AddComponent<UI2DSprite>();
