@@ -50,9 +50,10 @@ public class MainMenuManager : MonoBehaviour
         instance = this;
         if (DataManager.Instance == null)
         {
-            // LoadScene only takes effect later, so the rest of Start still runs in this frame
-            // with no DataManager, and any line that touches DataManager.Instance would throw.
+            // LoadScene only takes effect later, so the rest of Start, which needs DataManager,
+            // is skipped.
             SceneManager.LoadScene("StartMenu");
+            return;
         }
 
         NavigationController.Instance.setPosition(navPosition.main);
@@ -243,6 +244,11 @@ public class MainMenuManager : MonoBehaviour
     {
     }
 
+    void OnDestroy()
+    {
+        TournamentManager.OnLoadedDaily -= onLoadDaily;
+    }
+
     /// <summary>
     /// Only "true" opens the daily panel. "false", "firstTime" and any other string do nothing.
     /// </summary>
@@ -262,7 +268,7 @@ public class MainMenuManager : MonoBehaviour
 
     /// <summary>
     /// Subscriptions are added again on every goToMain, so removing the handler here first keeps
-    /// one load from showing the reward pop-up more than once.
+    /// a later load from showing the reward pop-up again.
     /// </summary>
     public void onLoadTournament(TournamentRewardZone premio)
     {
@@ -309,7 +315,8 @@ public class MainMenuManager : MonoBehaviour
         else
         {
             // Tournament stats load on each return to the main menu, except during tutorial steps
-            // 1 and 2.
+            // 1 and 2; one subscription at a time.
+            TournamentManager.OnLoadedTournemant -= onLoadTournament;
             TournamentManager.OnLoadedTournemant += onLoadTournament;
             TournamentManager.Instance.loadTournamentStats();
         }

@@ -118,8 +118,9 @@ public class PopUpCURHandler : MonoBehaviour
 	{
 		btn_Abort.SetActive (true);
 		btn_Buy.SetActive (true);
-		// Adds abortGame without clearing, so the close button also leaves for one-vs-one from
-		// then on.
-		btn_Close.GetComponent<UIButton> ().onClick.Add (new EventDelegate (this, "abortGame"));
+		// Adds abortGame once, without clearing, so the close button also leaves for one-vs-one
+		// from then on.
+		if (!btn_Close.GetComponent<UIButton> ().onClick.Exists (d => d.target == this && d.methodName == "abortGame"))
+			btn_Close.GetComponent<UIButton> ().onClick.Add (new EventDelegate (this, "abortGame"));
 	}
 }

@@ -55,6 +55,7 @@ public class PopUpErrorHandler : MonoBehaviour {
             if (instance != null)
             {
                 instance.showErrorMessage(_title, _message, _bttonText, _detailedMessage, _messageAppend);
+                instance.btnclose.SetActive(!removeXbutton);
             }
             else
             {
@@ -65,7 +66,7 @@ public class PopUpErrorHandler : MonoBehaviour {
                 go.transform.localScale = new Vector3(1, 1, 1);
                 go.transform.localPosition = new Vector3(0, 0, 0);
                 go.GetComponent<PopUpErrorHandler>().showErrorMessage(_title, _message, _bttonText, _detailedMessage, _messageAppend);
-                go.GetComponent<PopUpErrorHandler>().btnclose.SetActive(false);
+                go.GetComponent<PopUpErrorHandler>().btnclose.SetActive(!removeXbutton);
                 go.SetActive(true);
             }
         }
