@@ -1,5 +1,6 @@
 using System.Globalization;
 using PlayFab;
+using UnityEngine;
 using Xunit;
 
 namespace Tests
@@ -54,6 +55,21 @@ namespace Tests
             finally
             {
                 CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void ALandscapeScreenOfUnknownDpiGetsTheTabletLayout()
+        {
+            Screen.dpi = 0;
+            try
+            {
+                new Run().Do("wait 0.1");
+                Assert.Equal(0.9f, Object.FindObjectOfType<StartMenuManager>().loginContainer.transform.localScale.x, 3);
+            }
+            finally
+            {
+                Screen.dpi = 320f;
             }
         }
     }
