@@ -34,7 +34,7 @@ public class GameDataManager : MonoBehaviour
 
         // Turns off the scenario camera's listener so only one listener stays active when the
         // scenes are merged.
-        if (targetCamera.GetComponent<AudioListener>())
+        if (targetCamera != null && targetCamera.GetComponent<AudioListener>())
         {
             targetCamera.GetComponent<AudioListener>().enabled = false;
             targetCamera.GetComponent<Camera>().fieldOfView = 60;

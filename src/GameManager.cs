@@ -2,6 +2,7 @@ using Facebook.Unity;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -363,8 +364,8 @@ public class GameManager : MonoBehaviour
             {
                 punteggio = replayscore;
                 // A negative replay score marks a miss, which matches the -1 that setEndTick
-                // receives for a player miss.
-                if (punteggio < 0) targetHitted = false;
+                // receives for a player miss; a timeout is a miss too, as on the player's side.
+                if (punteggio < 0 || timeout) targetHitted = false;
                 else targetHitted = true;
                 if (targetHitted)
                 {
@@ -661,8 +662,8 @@ public class GameManager : MonoBehaviour
                     }
                     // The tick value is five colon-separated numbers: two for the 2D hit point,
                     // then three for the 3D point.
-                    Shooting.hitpoint2 = new Vector2(float.Parse(shootTick.value.Split(':')[0]), float.Parse(shootTick.value.Split(':')[1]));
-                    Shooting.hitpoint3 = new Vector3(float.Parse(shootTick.value.Split(':')[2]), float.Parse(shootTick.value.Split(':')[3]), float.Parse(shootTick.value.Split(':')[4]));
+                    Shooting.hitpoint2 = new Vector2(float.Parse(shootTick.value.Split(':')[0], CultureInfo.InvariantCulture), float.Parse(shootTick.value.Split(':')[1], CultureInfo.InvariantCulture));
+                    Shooting.hitpoint3 = new Vector3(float.Parse(shootTick.value.Split(':')[2], CultureInfo.InvariantCulture), float.Parse(shootTick.value.Split(':')[3], CultureInfo.InvariantCulture), float.Parse(shootTick.value.Split(':')[4], CultureInfo.InvariantCulture));
                     replayscore = shootTick.score;
                     Shooting.Instance.Shoot();
                 }
@@ -685,7 +686,7 @@ public class GameManager : MonoBehaviour
                     pwd.reliabilityId = json["reliabilityId"] as string;
 
                     // Records without step fields keep the default steps of PlayerWeaponData.
-                    if (json["precisionStep"] != null)
+                    if (json.ContainsKey("precisionStep"))
                     {
                         pwd.precisionStep = int.Parse(json["precisionStep"] as string);
                         pwd.rangeStep = int.Parse(json["rangeStep"] as string);

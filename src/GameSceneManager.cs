@@ -25,9 +25,8 @@ public class GameSceneManager : MonoBehaviour
 
         GameObject ambiente = GameObject.Find("scenario_ambient_music");
 
-        // Looks the object up again rather than reusing ambiente, so this line runs even when
-        // ambiente is null.
-        AudioManager.instance.scenario_music = GameObject.Find("scenario_ambient_music").GetComponent<AudioSource>();
+        // A scene without the ambient music leaves no scenario music to switch on later.
+        AudioManager.instance.scenario_music = ambiente != null ? ambiente.GetComponent<AudioSource>() : null;
 
         if (ambiente != null && AudioManager.musicOn == false)
         {

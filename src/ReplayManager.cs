@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -196,7 +197,7 @@ public class ReplayManager : MonoBehaviour
 
             // Stored as "h2x:h2y:h3x:h3y:h3z", taken from the shooting hit points at the moment
             // the end tick is written.
-            _tick.value = ""+(Shooting.hitpoint2.x)+":"+ (Shooting.hitpoint2.y) + ":"+ (Shooting.hitpoint3.x)+":"+ (Shooting.hitpoint3.y) + ":"+ (Shooting.hitpoint3.z);
+            _tick.value = string.Format(CultureInfo.InvariantCulture, "{0}:{1}:{2}:{3}:{4}", Shooting.hitpoint2.x, Shooting.hitpoint2.y, Shooting.hitpoint3.x, Shooting.hitpoint3.y, Shooting.hitpoint3.z);
 
             ticklist.Add(_tick);
 
@@ -295,15 +296,15 @@ public class ReplayManager : MonoBehaviour
                 Dictionary<string,object> tickTemp = new Dictionary<string, object>();
                 tickTemp.Add("id", "" + tick.id);
                 tickTemp.Add("type", "" + tick.type);
-                // Angles are written with two decimals, so 12.3456 is stored as "12.35". Playback
-                // therefore gets rounded aim, not the exact recording.
-                tickTemp.Add("x", tick.x.ToString("F2"));
-                tickTemp.Add("y", tick.y.ToString("F2"));
-                tickTemp.Add("z", tick.z.ToString("F2"));
+                // Angles are written with two decimals and a dot, so 12.3456 is stored as "12.35".
+                // Playback therefore gets rounded aim, not the exact recording.
+                tickTemp.Add("x", tick.x.ToString("F2", CultureInfo.InvariantCulture));
+                tickTemp.Add("y", tick.y.ToString("F2", CultureInfo.InvariantCulture));
+                tickTemp.Add("z", tick.z.ToString("F2", CultureInfo.InvariantCulture));
                 tickTemp.Add("value",tick.value);
 
                 // Wind keeps three decimals, so 0.12345 becomes "0.123".
-                tickTemp.Add("wind", tick.wind.ToString("F3"));
+                tickTemp.Add("wind", tick.wind.ToString("F3", CultureInfo.InvariantCulture));
 
                 tickTemp.Add("score", tick.score);
 
@@ -582,12 +583,10 @@ public static int numerodivoltechiamato = 0;
 
                     _tick.id =int.Parse(lvlo["id"].ToString());
                     _tick.type = int.Parse(lvlo["type"].ToString());
-                    // float.Parse follows the current culture, while the text was written by
-                    // ToString("F2"), which also follows the culture. Both sides must agree on the
-                    // decimal separator.
-                    _tick.x = float.Parse(lvlo["x"].ToString());
-                    _tick.y = float.Parse(lvlo["y"].ToString());
-                    _tick.z = float.Parse(lvlo["z"].ToString());
+                    // Numbers are read with a dot, as parseTickList writes them on any device.
+                    _tick.x = Convert.ToSingle(lvlo["x"], CultureInfo.InvariantCulture);
+                    _tick.y = Convert.ToSingle(lvlo["y"], CultureInfo.InvariantCulture);
+                    _tick.z = Convert.ToSingle(lvlo["z"], CultureInfo.InvariantCulture);
 
 
                     // Missing fields keep the tickObject defaults, which are an empty value and
@@ -598,17 +597,17 @@ public static int numerodivoltechiamato = 0;
                     }
                     if (lvlo["wind"] != null)
                     {
-                        _tick.wind = float.Parse(lvlo["wind"].ToString());
+                        _tick.wind = Convert.ToSingle(lvlo["wind"], CultureInfo.InvariantCulture);
                     }
 
                     if (lvlo["score"] != null)
                     {
-                        _tick.score = float.Parse(lvlo["score"].ToString());
+                        _tick.score = Convert.ToSingle(lvlo["score"], CultureInfo.InvariantCulture);
                     }
 
                     if (lvlo["time"] != null)
                     {
-                        _tick.time = float.Parse(lvlo["time"].ToString());
+                        _tick.time = Convert.ToSingle(lvlo["time"], CultureInfo.InvariantCulture);
                     }
 
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -105,6 +106,81 @@ namespace Tests
             Assert.Equal(new[] { 2, 2, 1 }, GameManager.Instance.hitPlayerArray[0..3]);
             Assert.Equal(1, PlayerData.Instance.perfectHit);
             Assert.Equal(2, PlayerData.Instance.targhetHit);
+        }
+
+        // A scenario scene built without its own camera and ambient music.
+        [Fact]
+        public void AScenarioWithoutItsOwnCameraOrAmbientMusicStillStartsTheMatch()
+        {
+            Run run = new Run();
+            System.Action scenario = Engine.Scenes["Scenario01"];
+            Engine.Scenes["Scenario01"] = () =>
+            {
+                scenario();
+                Object.DestroyImmediate(GameObject.Find("ScenarioCamera"));
+                Object.DestroyImmediate(GameObject.Find("scenario_ambient_music"));
+            };
+            StartMatch(run);
+            Assert.Contains("Game", run.Do("scene"));
+            Shoot(run, 0.5f, 0.5f);
+            Assert.Equal(1, GameManager.Instance.hitPlayerArray[0]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // The opponent's replay: each turn a weapon record without step fields (as an older version wrote it), then a timeout.
+        [Fact]
+        public void AnOpponentsTimedOutTurnsCountAsMissesAndItsWeaponRecordsNeedNoSteps()
+        {
+            Run first = new Run("replay-writer");
+            first.Do("click StartMenuManager.onLoginGuestClick", "wait 6");
+            DataManager.Instance.CurrentScenarioData = DataManager.Instance.ScenarioDataList["ScenarioIron01"];
+            PlayerWeaponData w = DataManager.Instance.PlayerWaponDataList[PlayerWeaponData.BaseWeaponId];
+            string weapon = PlayFab.SimpleJson.SerializeObject(new Dictionary<string, object> { { "weaponId", w.weaponId }, { "maintenance", "" + w.maintenance },
+                { "precisionId", w.precisionId }, { "rangeId", w.rangeId }, { "zoomId", w.zoomId }, { "reliabilityId", w.reliabilityId } });
+            ReplayManager recorder = new GameObject("replay").AddComponent<ReplayManager>();
+            for (int turn = 0; turn < 10; turn++)
+            {
+                recorder.currentReplayDictionary[turn] = new List<tickObject> { new tickObject { type = 2, value = weapon }, new tickObject { id = 1, type = 3 } };
+            }
+            recorder.parseTickList();
+            PlayfabManager.Instance.runCloudCode("WriteReplay", new { param1 = ReplayManager.PARAM_scenary, param2 = ReplayManager.PARAM_level,
+                param3 = ReplayManager.PARAM_fileString, param4 = ReplayManager.PARAM_sha1 }, recorder.onloadfile);
+            first.Do("wait 1");
+
+            Run second = new Run("replay-reader", false);
+            StartMatch(second);
+            Assert.True(GameManager.useReplay);
+            PlayToTheEnd(second);
+            Assert.Equal(GameState.ended, GameManager.gamestate);
+            Assert.Equal(new[] { 1, 1, 1 }, GameManager.Instance.hitOpponentArray[0..3]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        // A replay recorded where the decimal mark is a comma plays where it is a dot, and the other way round.
+        [Fact]
+        public void AReplayPackedOnOneLocaleUnpacksOnAnother()
+        {
+            new Run();
+            DataManager.Instance.CurrentScenarioData = new ScenarioData { id = "ScenarioIron01" };
+            ReplayManager recorder = new GameObject("replay").AddComponent<ReplayManager>();
+            recorder.currentReplayDictionary[0] = new List<tickObject> { new tickObject { type = 1, x = 1.5f, y = 359.25f, wind = -1.25f, score = 9.5f, time = 8.75f } };
+            CultureInfo before = CultureInfo.CurrentCulture, comma = new CultureInfo("it-IT");
+            try
+            {
+                foreach ((CultureInfo packed, CultureInfo unpacked) in new[] { (CultureInfo.InvariantCulture, comma), (comma, CultureInfo.InvariantCulture) })
+                {
+                    CultureInfo.CurrentCulture = packed;
+                    recorder.parseTickList();
+                    CultureInfo.CurrentCulture = unpacked;
+                    ReplayManager.parseLoadedReplay(true, ReplayManager.PARAM_fileString);
+                    tickObject tick = ReplayManager.LoadedReplayDictionary[0][0];
+                    Assert.Equal(new[] { 1.5f, 359.25f, -1.25f, 9.5f, 8.75f }, new[] { tick.x, tick.y, tick.wind, tick.score, tick.time });
+                }
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         [Fact]
