@@ -38,8 +38,7 @@ public class Breathe : MonoBehaviour
 
         moveRate = amplitude * Mathf.Sin(cycles);
 
-        // The sine value is added to the angle each frame rather than set, so the object swings
-        // around its start angle.
-        transform.localEulerAngles += Vector3.left * moveRate;
+        // The sine value is set as the offset from the start angle, so the object swings around it.
+        transform.localEulerAngles = startRot + Vector3.left * moveRate;
     }
 }

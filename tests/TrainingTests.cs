@@ -52,6 +52,28 @@ namespace Tests
             Assert.Empty(Engine.Exceptions);
         }
 
+        // A zoomed weapon's scope sways with the breathing value around the angle it started at.
+        [Fact]
+        public void TheScopeSwaysAroundItsStartAngle()
+        {
+            Run run = AtTheChooser();
+            Object.FindObjectsOfType<Weapon_shop_Table>().First(r => r.weaponData.id == "Weap03_Acog").btn_state.OnClick();
+            run.Do("wait 4");
+            for (int i = 0; i < 60 && !(GameManager.gamestate == GameState.play && GameManager.Instance.canShoot); i++)
+            {
+                run.Do("wait 0.5");
+            }
+            Transform scope = WeaponManager.Instance.Gun.transform.Find("scope");
+            Assert.True(scope.gameObject.activeInHierarchy);
+            float start = scope.localEulerAngles.x;
+            WeaponManager.Instance.respiro = 100;
+            for (int i = 0; i < 16; i++)
+            {
+                run.Do("wait 0.25");
+                Assert.InRange(Mathf.DeltaAngle(start, scope.localEulerAngles.x), -0.11f, 0.11f);
+            }
+        }
+
         [Fact]
         public void ABrokenWeaponAsksForARepairInsteadOfStarting()
         {
