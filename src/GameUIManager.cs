@@ -404,6 +404,7 @@ public class GameUiManager : MonoBehaviour
                 distance = LocalizedString.GetText("lbl_wea_txt_03_y");
             }
             int rangeToZero = (int)WeaponManager.Instance.playerWeapon.rangeValue- (int)LevelManager.Instance.currentTarget.transform.position.z;
+            if (PlayerPrefs.GetInt("Metri") != 0) rangeToZero = (int)(rangeToZero * DataManager.Instance.yardConversione);
             lblZzeroRange.text = text + ": " + rangeToZero + " " + distance;
         }
     }

@@ -181,7 +181,7 @@ public class LookAtMouse : MonoBehaviour
         xAngle = 0.0f;
         yAngle = 0.0f;
 
-        transform.localRotation = new Quaternion(yAngle, xAngle, 0, 0);
+        transform.localRotation = Quaternion.Euler(yAngle, xAngle, 0);
 
     }
 

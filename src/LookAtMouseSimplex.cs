@@ -107,7 +107,7 @@ public class LookAtMouseSimplex : MonoBehaviour
 		
 		xAngle = 0.0f;
 		yAngle = 0.0f;
-		transform.localRotation = new Quaternion(yAngle, xAngle, 0.0f, 0.0f);
+		transform.localRotation = Quaternion.Euler(yAngle, xAngle, 0.0f);
 	}
 
 	/// <summary>

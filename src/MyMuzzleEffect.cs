@@ -38,8 +38,8 @@ public class MyMuzzleEffect : MonoBehaviour
 	public void playEffect(){
         spriteGO.SetActive(true);
         spriteGO.transform.localEulerAngles = new Vector3(0, 0, Random.value * 360);
-        // A new shot within animTime schedules another endEffect, and the earlier pending call can
-        // hide the newer flash early.
+        // A new shot within animTime drops the earlier pending endEffect, so the newer flash lasts animTime.
+        CancelInvoke("endEffect");
         Invoke("endEffect", animTime);
     }
 

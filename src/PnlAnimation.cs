@@ -105,6 +105,7 @@ public class PnlAnimation : MonoBehaviour {
                     // negative whenever this branch runs; e.g. range 300 and target at 350.7 give
                     // -50.
                     int zeroRangeValue = (int)tryWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
+                    if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
                     lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
                 }
                 else {
@@ -120,6 +121,7 @@ public class PnlAnimation : MonoBehaviour {
                 if (PlayerPrefs.GetInt("Metri") != 0)
                     text2 = LocalizedString.GetText("lbl_wea_txt_03_y");
                 int zeroRangeValue = (int)PlayerData.ecquippedWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
+                if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
                 lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
             }
             else {
@@ -136,6 +138,7 @@ public class PnlAnimation : MonoBehaviour {
                 if (PlayerPrefs.GetInt("Metri") != 0)
                     text2 = LocalizedString.GetText("lbl_wea_txt_03_y");
                 int zeroRangeValue = (int)PlayerData.ecquippedWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
+                if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
                 lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
             }
             else {
@@ -185,6 +188,8 @@ public class PnlAnimation : MonoBehaviour {
 
     public void endBeginOpponentTurnAnimation() {
         beginOpponentTurnAnim.SetActive(false);
+        missAnimation.SetActive(false);
+        timeOverAnimation.SetActive(false);
 
         GameManager.setSatate(GameState.stop);
     }
@@ -235,8 +240,8 @@ public class PnlAnimation : MonoBehaviour {
 
         missAnimation.GetComponent<TweenPosition>().ResetToBeginning();
         missAnimation.GetComponent<TweenPosition>().PlayForward();
-        // The miss and time-over banners reuse the opponent-turn end handler, which hides only the
-        // opponent banner and sets the stop state.
+        // The miss and time-over banners reuse the opponent-turn end handler, which hides them with
+        // the opponent banner and sets the stop state.
         Invoke("endBeginOpponentTurnAnimation", 2);
     }
 

@@ -103,10 +103,10 @@ public class RinculoAnimation : MonoBehaviour {
 
         float tempAmp = Mathf.Lerp(MaxWeaponValue.recoilMin, MaxWeaponValue.recoilMax, t);
         this.amplitude = tempAmp;
-        // The start angle is read now. A kick started mid-animation begins from the current tilted
-        // pose.
-        _startPosition = transform.localEulerAngles;
-        _endPosition = transform.localEulerAngles + (new Vector3(-amplitude,0,0));
+        // The start angle is read now. A kick started mid-animation keeps the rest angle of the
+        // running kick, so the tilt does not add up.
+        _startPosition = _isLerping ? (_coplete1 ? _endPosition : _startPosition) : transform.localEulerAngles;
+        _endPosition = _startPosition + (new Vector3(-amplitude,0,0));
         timeTakenDuringLerp = speed;
         _timeStartedLerping = Time.time;
 

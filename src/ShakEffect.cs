@@ -44,11 +44,10 @@ public class ShakEffect : MonoBehaviour {
 
 	public void CameraShake ()
 	{
-		// Refreshed on every call, so a call made mid-shake makes the displaced position the new
-		// rest point.
-		OriginalPosition = transform.position;
 		if (!Shake)
 		{
+			// Taken only when no shake runs, so a call made mid-shake keeps the rest point.
+			OriginalPosition = transform.position;
 			ShakeSpeed = 50;
 			Shake = true;
 		}

@@ -76,6 +76,7 @@ public class TargetObj : MonoBehaviour {
 	    targetObj.transform.localEulerAngles = new Vector3(0,0,0);
 		CancelInvoke ("nextTick");
 		CancelInvoke ("rotateTarget");
+		_isLerping = false;
 		if (type == targetType.fisso) {
 			originPosition = targetObj.transform.position;
 		} else if (type == targetType.movimento) {

@@ -179,7 +179,10 @@ public class WeaponManager : MonoBehaviour
 				scopeCameraBack = scopeCamera.transform.Find ("zoomedCameraback").GetComponent<Camera> ();
 			}
 			gunSprite = Gun.transform.Find ("scopeSprite").GetComponent<SpriteRenderer> ();
-			loadWeaponSprite (weapon, gunSprite);
+			// With no weapon set before there is no sight to load; the default stats below still apply.
+			if (weapon != null) {
+				loadWeaponSprite (weapon, gunSprite);
+			}
 			
 			
 			
