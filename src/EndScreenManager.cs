@@ -105,9 +105,9 @@ public class EndScreenManager : MonoBehaviour
         if (DataManager.Instance == null)
         {
           
-            // LoadScene only takes effect at the end of the frame, so the rest of Start still runs
-            // and reads DataManager.Instance.
+            // LoadScene only takes effect at the end of the frame, so Start stops here.
             SceneManager.LoadScene("StartMenu");
+            return;
         }
 
         // In the third tutorial state no result is shown; the screen only waits for the asset
@@ -340,7 +340,7 @@ Debug.Log ("REPLAY FILE LOADED");
             CurrentXpGained = PlayerData.XpGained(2);
             string lbl_win = LocalizedString.GetText("lbl_end_draw");
             lblResults.text = lbl_win;
-            lblCoinsValue.text = "" + CurrentPrize;
+            lblCoinsValue.text = "" + CurrentPosta;
             lblCoinsValue.gameObject.SetActive(true);
             MoneyRewardContainer.SetActive(true);
             btnContinue.SetActive(true);
@@ -443,8 +443,8 @@ Debug.Log ("REPLAY FILE LOADED");
             btnYesAds.SetActive(true);
             btnContinue.SetActive(false);
             AdsCoolDown = false;
-            // Showing the offer resets the stored view counter for this ad.
-            PlayerPrefs.SetInt("Ads_Winner", 0);
+            // Showing the offer after a full sequence resets the stored view counter for this ad.
+            if (PlayerPrefs.GetInt("Ads_Winner") >= AdsData.objectList["Ads_Winner"].sequence) PlayerPrefs.SetInt("Ads_Winner", 0);
         }
         else
         {
@@ -452,6 +452,7 @@ Debug.Log ("REPLAY FILE LOADED");
             btnYesAds.SetActive(false);
             btnContinue.SetActive(true);
             Invoke("runAnimazioneConin",0.5f);
+            StartCoroutine(riempimentoBarra());
         }
     }
 
@@ -469,11 +470,12 @@ Debug.Log ("REPLAY FILE LOADED");
             animazioneGiafatta = true;
             AnimationCoin.creaAnimationCoin(anim_start, anim_player_end, animationPanel, true, profileHolder.gameObject);
             AnimationCoin.creaAnimationCoin(anim_start, anim_opponent_end, animationPanel, true, opponentHolder.gameObject);
+            StartCoroutine(riempimentoBarra());
         }
      
     }
     /// <summary>
-    /// On a loss nothing is credited. The coins only fly to the opponent.
+    /// On a loss no coins are credited. The coins only fly to the opponent.
     /// </summary>
     private void PersoAniamtion()
     {
@@ -482,6 +484,7 @@ Debug.Log ("REPLAY FILE LOADED");
             animazioneGiafatta = true;
             StartCoroutine(counterBack(lblCoinsValue, int.Parse(lblCoinsValue.text), 0));
             AnimationCoin.creaAnimationCoin(anim_start, anim_opponent_end, animationPanel, true, opponentHolder.gameObject);
+            StartCoroutine(riempimentoBarra());
         }
     }
     /// <summary>
@@ -635,7 +638,8 @@ Debug.Log ("REPLAY FILE LOADED");
         {
             Invoke("onContinueClick", 2f);
         }
-        else
+        // Where the continue button shows, the player leaves with it.
+        else if (!btnContinue.activeSelf)
         {
             Invoke("onContinueClick", 1f);
         }
@@ -710,12 +714,13 @@ Debug.Log ("REPLAY FILE LOADED");
                     Debug.Log("block ads true");
                     pnl_blockAds.SetActive(true);
                 }
-                // A closed or failed ad does not pay out; CloseVideo runs only on the incentivized
-                // results.
+                // A closed or failed ad pays the base prize; a full view's bonus is added by its
+                // result before the payout runs.
                 if (adState.Equals("hide") || adState.Equals("failed"))
                 {
                     Debug.Log("ShowAds Closed or filed");
                     pnl_blockAds.SetActive(false);
+                    CloseVideo(false);
                     AudioManager.instance.unPausaAudio();
                 }
                 if (adState.Equals("incentivized_result_complete"))
@@ -829,14 +834,14 @@ Debug.Log ("REPLAY FILE LOADED");
     }
     /// <summary>
     /// Fills the bar one XP every 10 ms from the start value. If the gain reaches the level
-    /// threshold, it skips the animation and shows the level-up panel.
+    /// threshold below the top level, it skips the animation and shows the level-up panel.
     /// </summary>
     IEnumerator riempimentoBarra()
     {
         AudioManager.playEffectLoop("xp");
 
         int TotCurrent = CurrentXp + CurrentXpGained;
-        if (TotCurrent >= PlayerData.XpForLEvelUp()) {
+        if (TotCurrent >= PlayerData.XpForLEvelUp() && PlayerData.Instance.level < PlayerLevelData.LevelMax-1) {
             levelUpPanel.SetActive(true);
             Invoke("addXpPrice",0.2f);
         }

@@ -145,14 +145,14 @@ public class PlayerData {
 
 	/// <summary>
 	/// Carries surplus XP across several levels: 250 XP with 100 needed for the next and 120 for
-	/// the one after yields two level-ups and 30 left.
+	/// the one after yields two level-ups and 30 left. At the top level the XP is kept.
 	/// </summary>
 	public bool addXP(int ammount) {
 		bool retu = false;
 		Instance.xpPoint = Instance.xpPoint + ammount;
 
 		// Threshold is read again each pass because the level just changed.
-		while(Instance.xpPoint >= XpForLEvelUp()) {
+		while(Instance.xpPoint >= XpForLEvelUp() && Instance.level < PlayerLevelData.LevelMax-1) {
 			Instance.xpPoint = Instance.xpPoint - XpForLEvelUp();
 			Instance.level = Instance.level + 1;
 			retu = true;

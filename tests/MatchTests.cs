@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Heyzap;
 using PlayFab;
 using UnityEngine;
 using Xunit;
@@ -89,6 +90,52 @@ namespace Tests
             Assert.Contains("lblResults: " + LocalizedString.GetText("lbl_end_draw"), shown);
             Assert.Contains("MainMenu", shown);
             Assert.Equal(500, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Equal(20, PlayFabServer.LoggedIn.Statistics["xpPoint"]);
+            Assert.Empty(Engine.Exceptions);
+
+            // A third player misses every shot and loses: the loss's XP is credited too.
+            Run third = new Run("match-c", false);
+            StartMatch(third);
+            Run.PaintTargets(Color.clear);
+            PlayToTheEnd(third);
+            shown = third.Do("show", "click EndScreenManager.onContinueClick", "wait 2", "scene");
+            Assert.Contains("lblResults: " + LocalizedString.GetText("lbl_end_lose"), shown);
+            Assert.Equal(10, PlayFabServer.LoggedIn.Statistics["xpPoint"]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AWinWithNoVideoToOfferCreditsItsXpWhichAtTheTopLevelIsKept()
+        {
+            // The top level is 9 (the title's last is 10), whose threshold is 1500 XP.
+            new Run("match-top").Do("click StartMenuManager.onLoginGuestClick", "wait 6");
+            PlayFabServer.LoggedIn.Statistics["level"] = 9;
+            PlayFabServer.LoggedIn.Statistics["xpPoint"] = 1480;
+            Run run = new Run("match-top", false);
+            StartMatch(run);
+            HeyzapAds.Reset();
+            PaintTargets();
+            PlayToTheEnd(run);
+            Assert.Contains("lblResults: " + LocalizedString.GetText("lbl_end_Win"), run.Do("wait 2", "show"));
+            Assert.Equal(9, PlayFabServer.LoggedIn.Statistics["level"]);
+            Assert.Equal(1530, PlayFabServer.LoggedIn.Statistics["xpPoint"]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
+        public void AWinWhoseOfferedVideoFailsPaysThePrizeAndMovesOn()
+        {
+            Run run = new Run("match-video");
+            StartMatch(run);
+            // A video can be shown, but not the prize one.
+            HeyzapAds.Reset();
+            HZIncentivizedAd.Fetch("free_coins");
+            PaintTargets();
+            PlayToTheEnd(run);
+            string shown = run.Do("tap btnYesAds", "wait 4", "scene");
+            Assert.Contains("MainMenu", shown);
+            Assert.Equal(550, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Equal(50, PlayFabServer.LoggedIn.Statistics["xpPoint"]);
             Assert.Empty(Engine.Exceptions);
         }
 
