@@ -375,7 +375,7 @@ public class CrateHandler : MonoBehaviour
             }
 
 
-            FindObjectOfType<CratesMenuHandler>().resetAnimation();
+            MainMenuManager.instance.pnl_CratesMenu.GetComponent<CratesMenuHandler>().resetAnimation();
         }
 
 

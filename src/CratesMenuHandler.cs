@@ -160,6 +160,7 @@ public class CratesMenuHandler : MonoBehaviour {
 
                 setCrateanimation();
                 curItem.GetComponent<CrateHandler>().BuyFreeCrate();
+                CrateList.Add(curItem);
             }
         }
     }
