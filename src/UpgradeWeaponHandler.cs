@@ -57,8 +57,10 @@ public class UpgradeWeaponHandler : MonoBehaviour
 	public void setWeaponUpdate(string _ID, string upgrade)
 	{
 
-		// Clears any flash still showing from an earlier upgrade before this one starts its own.
+		// Clears any flash still showing from an earlier upgrade, and its pending hide, before
+		// this one starts its own.
 		StopAnimation();
+		CancelInvoke("StopAnimation");
 
 		AudioManager.playEffect("upgrade_weapon");
 
@@ -234,7 +236,7 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				float newChargingTime = playerWeaponData.weaponData.timemin + (playerWeaponData.timeStep * playerWeaponData.weaponData.timestep);
 				A = newChargingTime / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
 				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Charging, temp, A));
-				if (newChargingTime == playerWeaponData.weaponData.timemax)
+				if (Mathf.Round(newChargingTime * 100f) == Mathf.Round(playerWeaponData.weaponData.timemax * 100f))
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Charging.color = new Color(1.0f, 0.0f, 0.0f);
 				}

@@ -249,7 +249,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			lbl_Charging.text = "" + pwData.timeLevel + valueString;
 			brb_Charging.fillAmount = pwData.timeLevel / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
 			
-			if (pwData.timeLevel == weaponData.timemax) {
+			if (Mathf.Round (pwData.timeLevel * 100f) == Mathf.Round (weaponData.timemax * 100f)) {
 				brb_Charging.color = new Color ((float)1, 0f, 0f);
 			} else {
 				brb_Charging.color = Color.green;
@@ -272,7 +272,7 @@ public class Weapon_shop_Table : MonoBehaviour
 				lbl_Range.text = "" + range + valueString;
 			}
 			
-			brb_Range.fillAmount = WeaponRangeData.objectList [weaponData.rangemin].range / MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin;
+			brb_Range.fillAmount = WeaponRangeData.objectList [weaponData.rangemin].range / (MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin);
 			brb_Range.color = Color.green;
 			
 		} else {
@@ -302,7 +302,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			
 			valueString = LocalizedString.GetText ("lbl_wea_txt_04");
 			lbl_Zoom.text = "" + WeaponZoomData.objectList [weaponData.zoommin].percentage + valueString;
-			brb_Zoom.fillAmount = WeaponZoomData.objectList [weaponData.zoommin].value / MaxWeaponValue.ZoomMax - MaxWeaponValue.ZoomMin;
+			brb_Zoom.fillAmount = WeaponZoomData.objectList [weaponData.zoommin].value / (MaxWeaponValue.ZoomMax - MaxWeaponValue.ZoomMin);
 			brb_Zoom.color = Color.green;
 			
 		} else {
