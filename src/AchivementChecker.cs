@@ -761,8 +761,8 @@ public class AchivementChecker : MonoBehaviour
                  
             
         }
-        // The trailing '-' leaves an empty last element. It is added to lastForAchivemnts too.
-        String[] listaString = stringaUltimiAchivement.Split('-');
+        // The trailing '-' leaves an empty last element, which is dropped.
+        String[] listaString = stringaUltimiAchivement.Split(new char[] { '-' }, StringSplitOptions.RemoveEmptyEntries);
         for (int i = 0; i < listaString.Length; i++)
         {
             lastForAchivemnts.Add(listaString[i]);
