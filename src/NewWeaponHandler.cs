@@ -81,8 +81,9 @@ public class NewWeaponHandler : MonoBehaviour
 		}
 		
 		bool isCatPresent = false;
-		// Hides the equip button when the navigation stack holds a scenario of a different
-		// category than the new weapon.
+		// Shows the equip button again, then hides it when the navigation stack holds a scenario
+		// of a different category than the new weapon.
+		btnEcquip.SetActive (true);
 		for (int i = 0; i < NavigationController.Instance.ListaDiNavigazione.Count; i++) {
 			navPosition nav = NavigationController.Instance.ListaDiNavigazione [i];
 			if (nav == navPosition.teleScenario) {
