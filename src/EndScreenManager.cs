@@ -91,6 +91,10 @@ public class EndScreenManager : MonoBehaviour
     /// </summary>
     bool vistoAds = false;
     /// <summary>
+    /// Set once addXpPrice has credited this match's XP.
+    /// </summary>
+    bool xpAccreditati = false;
+    /// <summary>
     /// Step per frame of counterBack when the amount is larger than 100, so the count-down takes
     /// about 100 steps.
     /// </summary>
@@ -622,6 +626,7 @@ Debug.Log ("REPLAY FILE LOADED");
         }
 
         AudioManager.stopEffectLoop("xp");
+        xpAccreditati = true;
         // XP is added here; the bar animation before this only shows it.
         if (PlayerData.Instance.addXP(PlayerData.XpGained(xpState)))
         {
@@ -646,6 +651,15 @@ Debug.Log ("REPLAY FILE LOADED");
     }
     public void onContinueClick()
     {
+        // A tap before the payout or the XP bar has ended still credits them, once.
+        if (GameManager.gameMode == GameMode.multiplayer && !xpAccreditati)
+        {
+            if (xpState == 0) runAnimazioneConin();
+            if (xpState == 2) PareggioAnimation();
+            CancelInvoke();
+            StopAllCoroutines();
+            addXpPrice();
+        }
         AudioManager.stopEffectLoop("Added_money_Loop_Anim");
         AudioManager.stopEffectLoop("Added_banknote_Anim");
         AudioManager.stopEffectLoop("Added_money_Loop");

@@ -124,6 +124,26 @@ namespace Tests
         }
 
         [Fact]
+        public void AContinueTappedAsTheEndScreenOpensStillCreditsThePrizeAndXp()
+        {
+            Run run = new Run("match-quick");
+            StartMatch(run);
+            HeyzapAds.Reset();
+            PaintTargets();
+            for (int i = 0; i < 8 && GameManager.gamestate != GameState.ended; i++)
+            {
+                Shoot(run, 0.5f, 0.5f);
+            }
+            for (int i = 0; i < 50 && !run.Do("wait 0.1", "scene").Contains("End"); i++)
+            {
+            }
+            Assert.Contains("MainMenu", run.Do("click EndScreenManager.onContinueClick", "wait 2", "scene"));
+            Assert.Equal(550, PlayFabServer.LoggedIn.Currency["01"]);
+            Assert.Equal(50, PlayFabServer.LoggedIn.Statistics["xpPoint"]);
+            Assert.Empty(Engine.Exceptions);
+        }
+
+        [Fact]
         public void AWinWhoseOfferedVideoFailsPaysThePrizeAndMovesOn()
         {
             Run run = new Run("match-video");
