@@ -54,7 +54,7 @@ public class NewWeaponHandler : MonoBehaviour
 		weaponPrefab.GetComponent<Weapon_shop_Table> ().setState (DataManager.Instance.WeaponDataList [_ID], playerWeapon, false);
 		weaponPrefab.GetComponent<Weapon_shop_Table> ().iconRepair.gameObject.SetActive (false);
 		
-		// Adds to btn_state without clearing it, so each call adds one more useClick handler.
+		// setState above starts btn_state's click list anew, so each call leaves one useClick handler.
 		weaponPrefab.GetComponent<Weapon_shop_Table> ().btn_state.onClick.Add (new EventDelegate (this, "useClick"));
 		
 		// Each category loads its weapon art from its own bundle; any other category leaves the
