@@ -52,13 +52,13 @@ namespace Tests
             run.Do("wait 0.3", "click GameUiManager.onShootClick", "wait 1");
         }
 
-        static void PlayToTheEnd(Run run)
+        static void PlayToTheEnd(Run run, string then = "wait 3")
         {
             for (int i = 0; i < 8 && GameManager.gamestate != GameState.ended; i++)
             {
                 Shoot(run, 0.5f, 0.5f);
             }
-            run.Do("wait 3");
+            run.Do(then);
         }
 
         [Fact]
@@ -130,10 +130,7 @@ namespace Tests
             StartMatch(run);
             HeyzapAds.Reset();
             PaintTargets();
-            for (int i = 0; i < 8 && GameManager.gamestate != GameState.ended; i++)
-            {
-                Shoot(run, 0.5f, 0.5f);
-            }
+            PlayToTheEnd(run, "wait 0");
             for (int i = 0; i < 50 && !run.Do("wait 0.1", "scene").Contains("End"); i++)
             {
             }
