@@ -457,7 +457,7 @@ public class GameUiManager : MonoBehaviour
 
 		for(int i=0;i<LevelManager.Instance.targetsList.Count;i++)
 		{
-			GameObject prefab=Instantiate(pointPrefab01,new Vector3(0,0,0), Quaternion.identity) as GameObject;
+			GameObject prefab=Instantiate(pointPrefab01,new Vector3(0,0,0), Quaternion.identity);
 			// Entries start half-transparent and in the "empty" state. They are named Tar0, Tar1,
 			// ... by target index, and the grid is repositioned once after all are added.
 			prefab.transform.parent=_GridHolder01.transform;
@@ -482,7 +482,7 @@ public class GameUiManager : MonoBehaviour
 
             for (int i = 0; i < LevelManager.Instance.targetsList.Count; i++)
             {
-                GameObject prefab = Instantiate(pointPrefab02, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                GameObject prefab = Instantiate(pointPrefab02, new Vector3(0, 0, 0), Quaternion.identity);
                 prefab.transform.parent = _GridHolder02.transform;
                 prefab.GetComponent<UI2DSprite>().color = new Color(1f, 1f, 1f, 0.5f);
                 prefab.transform.localScale = new Vector3(1, 1, 1);

@@ -109,7 +109,7 @@ public class HitPointUi : MonoBehaviour {
     }
 
     public void addHole(Vector3 spritePos, float size, bool aniamtion = true) {
-        GameObject holeObj = (GameObject)Instantiate(this.holeObj);
+        GameObject holeObj = Instantiate(this.holeObj);
         holeObj.SetActive(true);
 
         // Holes are children of the target sprite so they move with it when setTagrghtePoint

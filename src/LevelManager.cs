@@ -165,7 +165,7 @@ public class LevelManager : MonoBehaviour
 						if (targetData.baseData.prefab == string.Empty) {
 								targetData.baseData.prefab = "targetTest";
 						}
-						GameObject targetGO = Instantiate (Resources.Load<GameObject> ("Prefab/Targets/target")) as GameObject;
+						GameObject targetGO = Instantiate (Resources.Load<GameObject> ("Prefab/Targets/target"));
 
 						// Only the first target starts active and becomes currentTarget.
 						// setLevelTurn switches the others on later.

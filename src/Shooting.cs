@@ -539,7 +539,7 @@ public class Shooting:MonoBehaviour
 	/// </summary>
 	public void aggiungiBuco (Vector3 pos)
 	{
-		GameObject tempbuco = Instantiate (BucoPrefab, pos, Quaternion.identity) as GameObject;
+		GameObject tempbuco = Instantiate (BucoPrefab, pos, Quaternion.identity);
 		tempbuco.name = "bucox";
 		tempbuco.SetActive (true);
 		BuchiProiettili.Add (tempbuco);
