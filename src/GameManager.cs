@@ -122,8 +122,7 @@ public class GameManager : MonoBehaviour
         // first two tutorials. Everywhere else the player starts.
         if (useReplay && gameMode == GameMode.traditional && TutorialManager.state != tutorialState.tut1 && TutorialManager.state != tutorialState.tut2)
         {
-            float temp = UnityEngine.Random.value;
-            if (temp > 0.5)
+            if (UnityEngine.Random.value > 0.5)
             {
                 playerTurn = false;
             }

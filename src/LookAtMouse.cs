@@ -246,8 +246,7 @@ public class LookAtMouse : MonoBehaviour
 
                 tempvector = LevelManager.Instance.currentTarget.transform.position - randomVector - transform.position;
 
-                Quaternion q = Quaternion.LookRotation(tempvector);
-                transform.rotation = q;
+                transform.rotation = Quaternion.LookRotation(tempvector);
 
                 xAngle = ClampAngle2(transform.localEulerAngles.x, minimumX, maximumX);
 

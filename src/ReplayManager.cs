@@ -360,11 +360,9 @@ public class ReplayManager : MonoBehaviour
         // are taken from that text, not from the raw JSON.
         jsonString = base64String;
 
-        var testing = base64String;
-
         // This unzips the text just built and logs it, so the log shows what a reader of the
         // uploaded string will get. The result is not used.
-        var data = System.Convert.FromBase64String(testing);
+        var data = System.Convert.FromBase64String(base64String);
         MemoryStream memStreamout = new MemoryStream(data);
 
 

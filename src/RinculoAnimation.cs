@@ -101,8 +101,7 @@ public class RinculoAnimation : MonoBehaviour {
         // bounds divide by zero.
         float t = (initialSpeed - MaxWeaponValue.speedRecoilMin) / (MaxWeaponValue.speedRecoilMax - MaxWeaponValue.speedRecoilMin);
 
-        float tempAmp = Mathf.Lerp(MaxWeaponValue.recoilMin, MaxWeaponValue.recoilMax, t);
-        this.amplitude = tempAmp;
+        this.amplitude = Mathf.Lerp(MaxWeaponValue.recoilMin, MaxWeaponValue.recoilMax, t);
         // The start angle is read now. A kick started mid-animation keeps the rest angle of the
         // running kick, so the tilt does not add up.
         _startPosition = _isLerping ? (_coplete1 ? _endPosition : _startPosition) : transform.localEulerAngles;
