@@ -8,10 +8,8 @@ public class BackgroundCamera : MonoBehaviour
     {
         Debug.Log("SCREEEN RATIO " + (float)Screen.width / (float)Screen.height);
         float FixedTargetRatio = (4.0f / 3.0f); //target aspectratio    
-        float FixedHFOV = 1.6f;
         //current resolution aspect ratio
         float CurrentRatio = (float)Screen.width / (float)Screen.height;  //current  aspectratio
-       float speed = 0.01f;
 
         // Scales the 60 degree field of view by 4:3 over the screen ratio. On a 16:9 screen that
         // gives 60 / 1.78 * 1.33 = 45 degrees.

@@ -233,7 +233,6 @@ public class PnlAnimation : MonoBehaviour {
 
     public void runMissAnimation() {
         missAnimation.SetActive(true);
-        UILabel lbl = missAnimation.GetComponentInChildren<UILabel>();
 
 
 
@@ -247,7 +246,6 @@ public class PnlAnimation : MonoBehaviour {
 
     public void runTimeOverAnimation() {
         timeOverAnimation.SetActive(true);
-        UILabel lbl = timeOverAnimation.GetComponentInChildren<UILabel>();
 
 
 

@@ -287,7 +287,6 @@ public class ReplayManager : MonoBehaviour
 
         Dictionary<string,object> dictionary = new Dictionary<string, object>();
         List<object> ticklistdictionary = new List<object>();
-        int _t = 0;
         foreach (List<tickObject> lista in currentReplayDictionary.Values)
         {
             List<object> ticklistTemp = new List<object>();
@@ -314,7 +313,6 @@ public class ReplayManager : MonoBehaviour
                 ticklistTemp.Add(tickTemp);
             }
             ticklistdictionary.Add(ticklistTemp);
-            _t++;
         }
 
 
