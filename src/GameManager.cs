@@ -384,10 +384,10 @@ public class GameManager : MonoBehaviour
                 if (LevelManager.Instance.currentTarget.GetComponent<TargetObj>().targetbasedata.decimalpoints >= 1) temoScore = scoreOpponent.ToString("F" + LevelManager.Instance.currentTarget.GetComponent<TargetObj>().targetbasedata.decimalpoints);
                 GameUiManager.instance.lblScoreP2.text = temoScore;
             }
-            int temp = LevelManager.Instance.currentTarget.GetComponent<TargetObj>().targetbasedata.decimalpoints;
+            int decimalPoints = LevelManager.Instance.currentTarget.GetComponent<TargetObj>().targetbasedata.decimalpoints;
             // Keep the largest number of decimal places across all the targets. gameOver rounds
             // the final scores to this many places.
-            if (GlobalVar.ScoreDecimalNumber <= temp) GlobalVar.ScoreDecimalNumber = temp;
+            if (GlobalVar.ScoreDecimalNumber <= decimalPoints) GlobalVar.ScoreDecimalNumber = decimalPoints;
             // Straighten the target and pause its motion so the hit animation shows it at rest.
             levelManager.currentTarget.transform.localEulerAngles = new Vector3(0, 0, 0);
             levelManager.currentTarget.GetComponent<TargetObj>().isPaused = true;

@@ -100,8 +100,8 @@ public class HitPointUi : MonoBehaviour {
     }
 
     public void resetHole() {
-        foreach (GameObject html in holes)
-            Destroy(html);
+        foreach (GameObject hole in holes)
+            Destroy(hole);
 
         // Destroy is deferred to frame end, so a new list is made rather than leaving destroyed
         // entries in the old one.

@@ -95,18 +95,18 @@ public class PnlAnimation : MonoBehaviour {
                 PlayerWeaponData tryWeaponData = new PlayerWeaponData(PlayerData.Instance.tryWeaponId);
                 if (LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z > tryWeaponData.rangeValue) {
                     zeroRange.SetActive(true);
-                    string text1 = LocalizedString.GetText("lbl_wea_info_03");
+                    string rangeLabel = LocalizedString.GetText("lbl_wea_info_03");
 
-                    string text2 = LocalizedString.GetText("lbl_wea_txt_03");
+                    string unit = LocalizedString.GetText("lbl_wea_txt_03");
                     if (PlayerPrefs.GetInt("Metri") != 0)
-                        text2 = LocalizedString.GetText("lbl_wea_txt_03_y");
+                        unit = LocalizedString.GetText("lbl_wea_txt_03_y");
 
                     // Both values are cut to int before subtracting, so the shown value is
                     // negative whenever this branch runs; e.g. range 300 and target at 350.7 give
                     // -50.
                     int zeroRangeValue = (int)tryWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
                     if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
-                    lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
+                    lblZzeroRange.text = rangeLabel + ": " + zeroRangeValue + " " + unit;
                 }
                 else {
                     zeroRange.SetActive(false);
@@ -114,15 +114,15 @@ public class PnlAnimation : MonoBehaviour {
             }
             else if (LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z > PlayerData.ecquippedWeaponData.rangeValue) {
                 zeroRange.SetActive(true);
-                string text1 = LocalizedString.GetText("lbl_wea_info_03");
+                string rangeLabel = LocalizedString.GetText("lbl_wea_info_03");
 
 
-                string text2 = LocalizedString.GetText("lbl_wea_txt_03");
+                string unit = LocalizedString.GetText("lbl_wea_txt_03");
                 if (PlayerPrefs.GetInt("Metri") != 0)
-                    text2 = LocalizedString.GetText("lbl_wea_txt_03_y");
+                    unit = LocalizedString.GetText("lbl_wea_txt_03_y");
                 int zeroRangeValue = (int)PlayerData.ecquippedWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
                 if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
-                lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
+                lblZzeroRange.text = rangeLabel + ": " + zeroRangeValue + " " + unit;
             }
             else {
                 zeroRange.SetActive(false);
@@ -131,15 +131,15 @@ public class PnlAnimation : MonoBehaviour {
         else {
             if (LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z > PlayerData.ecquippedWeaponData.rangeValue) {
                 zeroRange.SetActive(true);
-                string text1 = LocalizedString.GetText("lbl_wea_info_03");
+                string rangeLabel = LocalizedString.GetText("lbl_wea_info_03");
 
 
-                string text2 = LocalizedString.GetText("lbl_wea_txt_03");
+                string unit = LocalizedString.GetText("lbl_wea_txt_03");
                 if (PlayerPrefs.GetInt("Metri") != 0)
-                    text2 = LocalizedString.GetText("lbl_wea_txt_03_y");
+                    unit = LocalizedString.GetText("lbl_wea_txt_03_y");
                 int zeroRangeValue = (int)PlayerData.ecquippedWeaponData.rangeValue - (int)LevelManager.Instance.getCurrentTargetObj(GameManager.Instance.turnNumber).transform.position.z;
                 if (PlayerPrefs.GetInt("Metri") != 0) zeroRangeValue = (int)(zeroRangeValue * DataManager.Instance.yardConversione);
-                lblZzeroRange.text = text1 + ": " + zeroRangeValue + " " + text2;
+                lblZzeroRange.text = rangeLabel + ": " + zeroRangeValue + " " + unit;
             }
             else {
                 zeroRange.SetActive(false);
