@@ -44,7 +44,7 @@ public class AchivementHandler : MonoBehaviour {
 
 
             foreach (AchievementData data in AchievementData.objectList.Values) {
-                GameObject h = Instantiate(AchivementHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                GameObject h = Instantiate(AchivementHolder, new Vector3(0, 0, 0), Quaternion.identity);
                 h.gameObject.SetActive(true);
                 h.transform.parent = _Grid.transform;
                 h.transform.localScale = new Vector3(1, 1, 1);

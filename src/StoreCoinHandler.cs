@@ -39,7 +39,7 @@ public class StoreCoinHandler : MonoBehaviour {
 
             if (shopData.currency_type == "coins") {
                 Index++;
-                GameObject clone = (GameObject)Instantiate(CoinsPref);
+                GameObject clone = Instantiate(CoinsPref);
                 clone.GetComponent<ShopBtnHandler>()._ID = shopData.id;
                 // COINS_001 is the baseline pack for bonus percentages. It must be enumerated
                 // before any discounted pack; otherwise coinsmoney and coinsPrice are still 0 and

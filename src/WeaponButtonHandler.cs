@@ -77,7 +77,7 @@ public class WeaponButtonHandler : MonoBehaviour
 			
 			float percentage = (float)PlayerData.ecquippedWeaponData.maintenance / (float)WeaponData.wapons [PlayerData.ecquippedWeaponData.weaponId].maintenance;
 			
-			maintenace.color = new Color ((float)1, 0f, 0f);
+			maintenace.color = new Color (1f, 0f, 0f);
 			maintenaceBar.fillAmount = percentage;
 			
 			if (percentage > 0.5f) {

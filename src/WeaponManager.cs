@@ -375,7 +375,7 @@ public class WeaponManager : MonoBehaviour
 		float yposition = ((sightData.center_y - 256) * this.gunSprite.transform.localScale.y / 100);
 		this.gunSprite.transform.localPosition = new Vector3 (xposition, yposition, 0.35f);
 		
-		muzzle.setMuzle (sightData.muzleicon, new Vector2 (sightData.muzleposx, sightData.muzleposy), (float)sightData.muzletime);
+		muzzle.setMuzle (sightData.muzleicon, new Vector2 (sightData.muzleposx, sightData.muzleposy), sightData.muzletime);
 
 	}
 

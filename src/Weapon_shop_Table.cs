@@ -227,7 +227,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			// A red bar marks a stat that has reached the weapon's maximum level; green means it
 			// can still improve.
 			if (pwData.precisionValue == WeaponPrecisionData.objectList [weaponData.precisionmax].percentage) {
-				brb_Precision.color = new Color ((float)1, 0f, 0f);
+				brb_Precision.color = new Color (1f, 0f, 0f);
 			} else {
 				brb_Precision.color = Color.green;
 			}
@@ -250,7 +250,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			brb_Charging.fillAmount = pwData.timeLevel / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
 			
 			if (Mathf.Round (pwData.timeLevel * 100f) == Mathf.Round (weaponData.timemax * 100f)) {
-				brb_Charging.color = new Color ((float)1, 0f, 0f);
+				brb_Charging.color = new Color (1f, 0f, 0f);
 			} else {
 				brb_Charging.color = Color.green;
 			}
@@ -290,7 +290,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			brb_Range.fillAmount = pwData.rangePercentage / (MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin);
 			
 			if (pwData.rangePercentage == WeaponRangeData.objectList [weaponData.rangemax].range) {
-				brb_Range.color = new Color ((float)1, 0f, 0f);
+				brb_Range.color = new Color (1f, 0f, 0f);
 			} else {
 				brb_Range.color = Color.green;
 			}
@@ -312,7 +312,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			brb_Zoom.fillAmount = pwData.zoomValue / (MaxWeaponValue.ZoomMax - MaxWeaponValue.ZoomMin);
 			
 			if (pwData.zoomValue == WeaponZoomData.objectList [weaponData.zoommax].value) {
-				brb_Zoom.color = new Color ((float)1, 0f, 0f);
+				brb_Zoom.color = new Color (1f, 0f, 0f);
 			} else {
 				brb_Zoom.color = Color.green;
 			}
@@ -337,7 +337,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			brb_Reliability.fillAmount = pwData.reliabilityPercentage / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
 			
 			if (pwData.reliabilityValue == WeaponReliabilityData.objectList [weaponData.reliabilitymax].value) {
-				brb_Reliability.color = new Color ((float)1, 0f, 0f);
+				brb_Reliability.color = new Color (1f, 0f, 0f);
 			} else {
 				brb_Reliability.color = Color.green;
 			}
@@ -468,7 +468,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			// Upkeep fraction against the catalogue maximum, e.g. 300 of 1000 gives 0.3: yellow.
 			// Above 0.5 is green, 0.25 or less is red.
 			float tempFloat = (float)pwData.maintenance / (float)WeaponData.wapons [weaponData.id].maintenance;
-			iconRepair.color = new Color ((float)1, 0f, 0f);
+			iconRepair.color = new Color (1f, 0f, 0f);
 			repairBar.fillAmount = tempFloat;
 			if (tempFloat > 0.5f) {
 				iconRepair.color = Color.green;
@@ -593,7 +593,7 @@ public class Weapon_shop_Table : MonoBehaviour
 	public void UpdateMaintenaceGraphic ()
 	{
 		float tempFloat = (float)pwData.maintenance / (float)WeaponData.wapons [weaponData.id].maintenance;
-		iconRepair.color = new Color ((float)1, 0f, 0f);
+		iconRepair.color = new Color (1f, 0f, 0f);
 		repairBar.fillAmount = tempFloat;
 		if (tempFloat > 0.5f) {
 			iconRepair.color = Color.green;
