@@ -22,8 +22,7 @@ public class AchivementEffectHandler : MonoBehaviour {
 	/// </summary>
 	public void SetAnimation(string textIndo, string icontext)
 	{
-		ProfileHandler play = FindObjectOfType<ProfileHandler>();
-		play.SendMessage ("checkAchivement");
+		FindObjectOfType<ProfileHandler>().SendMessage ("checkAchivement");
 		InfoText.text = LocalizedString.GetText (textIndo);
 		StartCoroutine(LoadAssetBundles.insance.setSprite("icone", icontext, Icon));
 		ScaleHandler.PlayForward ();

@@ -80,7 +80,6 @@ public class NewWeaponHandler : MonoBehaviour
 			break;
 		}
 		
-		bool isCatPresent = false;
 		// Shows the equip button again, then hides it when the navigation stack holds a scenario
 		// of a different category than the new weapon.
 		btnEcquip.SetActive (true);

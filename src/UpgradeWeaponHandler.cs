@@ -74,8 +74,6 @@ public class UpgradeWeaponHandler : MonoBehaviour
 		weaponPrefab.GetComponent<Weapon_shop_Table>().setState(DataManager.Instance.WeaponDataList[_ID], playerWeaponData, false);
 		weaponPrefab.GetComponent<Weapon_shop_Table>().iconLvlUp.gameObject.SetActive(true);
 
-		var tempDataWeapon = DataManager.Instance.WeaponDataList[_ID];
-
 
 		weaponPrefab.GetComponent<Weapon_shop_Table>().btn_state.gameObject.SetActive(false);
 		weaponPrefab.GetComponent<Weapon_shop_Table>().spr_Price.enabled = false;

@@ -397,7 +397,6 @@ public class WeaponManager : MonoBehaviour
 	int debugWeaponIndex=0;
 	public void DEBUGchangeweapon(){
 		
-		WeaponData newWeapon=new WeaponData();
 		debugWeaponIndex++;
 		// Steps to the next weapon in dictionary enumeration order, wrapping back to the first.
 		if(debugWeaponIndex>=DataManager.Instance.WeaponDataList.Values.Count){

@@ -326,8 +326,7 @@ public class Weapon_shop_Table : MonoBehaviour
 			valueString = LocalizedString.GetText ("lbl_wea_txt_05");
 			lbl_Reliability.text = "" + WeaponReliabilityData.objectList [weaponData.reliabilitymin].percentage + valueString;
 
-			float num = WeaponReliabilityData.objectList [weaponData.reliabilitymin].percentage / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
-			brb_Reliability.fillAmount = num;
+			brb_Reliability.fillAmount = WeaponReliabilityData.objectList [weaponData.reliabilitymin].percentage / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
 			brb_Reliability.color = Color.green;
 			
 		} else {
