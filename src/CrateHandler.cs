@@ -124,11 +124,11 @@ public class CrateHandler : MonoBehaviour
 				PlayfabManager.Instance.getCrateOnline(setReward, PlayerData.Instance.playerId, CrateData.objectList[_ID].id);
 
                 // Local running count of crates bought, pushed to OneSignal as a tag.
-                int prova = PlayerPrefs.GetInt("numberofcrate");
-                prova++;
-                PlayerPrefs.SetInt("numberofcrate", prova);
+                int crateCount = PlayerPrefs.GetInt("numberofcrate");
+                crateCount++;
+                PlayerPrefs.SetInt("numberofcrate", crateCount);
 
-                OneSignalPushManager.sendTag("PlayerCrates", "" + prova);
+                OneSignalPushManager.sendTag("PlayerCrates", "" + crateCount);
 
             }
             else
@@ -150,11 +150,11 @@ public class CrateHandler : MonoBehaviour
 
 				PlayfabManager.Instance.getCrateOnline(setReward, PlayerData.Instance.playerId, CrateData.objectList[_ID].id);
 
-                int prova = PlayerPrefs.GetInt("numberofcrate");
-                prova++;
-                PlayerPrefs.SetInt("numberofcrate", prova);
+                int crateCount = PlayerPrefs.GetInt("numberofcrate");
+                crateCount++;
+                PlayerPrefs.SetInt("numberofcrate", crateCount);
 
-                OneSignalPushManager.sendTag("PlayerCrates", "" + prova);
+                OneSignalPushManager.sendTag("PlayerCrates", "" + crateCount);
 
             }
             else

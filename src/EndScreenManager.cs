@@ -288,27 +288,27 @@ Debug.Log ("REPLAY FILE LOADED");
             AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Consecutive, 1, string.Empty);
             // The winning margin is rounded down to a multiple of 5 for the achievement key, e.g.
             // 87.3 against 71.0 gives 16 / 5 = 3, so "15".
-            int tmp = ((int)(GlobalVar.PLAYERSCORE - (GlobalVar.OPPONENTSCORE))) / 5;
-            AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto, 1, string.Empty + (tmp * 5));
+            int fasciaScarto = ((int)(GlobalVar.PLAYERSCORE - (GlobalVar.OPPONENTSCORE))) / 5;
+            AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto, 1, string.Empty + (fasciaScarto * 5));
             switch (GameManager.categoryMode)
             {
                 case CategoryMode.acog:
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_acog, 1, string.Empty);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Scenario_Y_acog, 1, DataManager.Instance.CurrentScenarioData.id);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Consecutive_acog, 1, string.Empty);
-                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_acog, 1, string.Empty + (tmp * 5));
+                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_acog, 1, string.Empty + (fasciaScarto * 5));
                     break;
                 case CategoryMode.iron:
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_iron, 1, string.Empty);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Scenario_Y_iron, 1, DataManager.Instance.CurrentScenarioData.id);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Consecutive_iron, 1, string.Empty);
-                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_iron, 1, string.Empty + (tmp * 5));
+                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_iron, 1, string.Empty + (fasciaScarto * 5));
                     break;
                 case CategoryMode.tele:
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_tele, 1, string.Empty);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Scenario_Y_tele, 1, DataManager.Instance.CurrentScenarioData.id);
                     AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_Consecutive_tele, 1, string.Empty);
-                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_tele, 1, string.Empty + (tmp * 5));
+                    AchivementChecker.instance.SetValue(AchievementTipe.Vinto_X_Sfide_con_Z_Scarto_tele, 1, string.Empty + (fasciaScarto * 5));
                     break;
                 default:
                     break;

@@ -58,12 +58,12 @@ public class StoreBucksHandler : MonoBehaviour
                 {
                     curr.GetComponent<ShopBtnHandler>().Sconto.SetActive(true);
 
-                    float a = item.quantity / BucksPrice;
-                    float b = _idBPackage / BucksPriceBasePacckage;
+                    float rapporto1 = item.quantity / BucksPrice;
+                    float rapporto2 = _idBPackage / BucksPriceBasePacckage;
 
-                    float c = a / b - 1;
-                    float d = Mathf.RoundToInt(100 * c);
-                    int pct = int.Parse(d.ToString());
+                    float differenza = rapporto1 / rapporto2 - 1;
+                    float risultato = Mathf.RoundToInt(100 * differenza);
+                    int pct = int.Parse(risultato.ToString());
                     curr.GetComponent<ShopBtnHandler>().lblSconto.text = "+" + pct + "%";
                 }
                 else

@@ -122,8 +122,8 @@ public class StoreWeaponHandler : MonoBehaviour {
     		// is still added.
     		int iCen = i - 1;
     		int iCen2 = i + 1;
-    		int t2 = 1;
-    		int t3 = 1;
+    		int rowBelow = 1;
+    		int rowAbove = 1;
     		if (iCen > 0) {
     			weap = wL[iCen];
     			listItemp = NGUITools.AddChild(gridWeapon.gameObject, weaponShopTableCellPrefab);
@@ -131,7 +131,7 @@ public class StoreWeaponHandler : MonoBehaviour {
     			weapTablep = listItemp.GetComponent<Weapon_shop_Table>();
     			listItemp.transform.localPosition = new Vector3(0, 160, 0);
     
-    			t3++;
+    			rowAbove++;
     			iCen--;
     			listItemp.SetActive(true);
     			listItemp.name = weap.id;
@@ -151,7 +151,7 @@ public class StoreWeaponHandler : MonoBehaviour {
     			listItemp = NGUITools.AddChild(gridWeapon.gameObject, weaponShopTableCellPrefab);
     			weapTablep = listItemp.GetComponent<Weapon_shop_Table>();
     			listItemp.transform.localPosition = new Vector3(0, -160, 0);
-    			t2++;
+    			rowBelow++;
     			iCen2++;
     			listItemp.SetActive(true);
     			listItemp.name = weap.id;
@@ -170,8 +170,8 @@ public class StoreWeaponHandler : MonoBehaviour {
     			weap = wL[iCen2];
     			listItemp = NGUITools.AddChild(gridWeapon.gameObject, weaponShopTableCellPrefab);
     			iCen2++;
-    			listItemp.transform.localPosition = new Vector3(0, (-(t2) * 160), 0);
-    			t2++;
+    			listItemp.transform.localPosition = new Vector3(0, (-(rowBelow) * 160), 0);
+    			rowBelow++;
     			listItemp.SetActive(true);
     			weapTablep = listItemp.GetComponent<Weapon_shop_Table>();
     			listItemp.name = weap.id;
@@ -188,9 +188,9 @@ public class StoreWeaponHandler : MonoBehaviour {
     		while (iCen >= 0) {
     			weap = wL[iCen];
     			listItemp = NGUITools.AddChild(gridWeapon.gameObject, weaponShopTableCellPrefab);
-    			listItemp.transform.localPosition = new Vector3(0, ((t3) * 160), 0);
+    			listItemp.transform.localPosition = new Vector3(0, ((rowAbove) * 160), 0);
     			iCen--;
-    			t3++;
+    			rowAbove++;
     			listItemp.SetActive(true);
     			weapTablep = listItemp.GetComponent<Weapon_shop_Table>();
     			listItemp.name = weap.id;

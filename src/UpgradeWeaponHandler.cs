@@ -90,7 +90,7 @@ public class UpgradeWeaponHandler : MonoBehaviour
 			playerWeaponData.state = Weapon_shop_Table.State.lvlupCurrent;
 		}
 
-		float temp;
+		float DA;
 		float A;
 		string txtWeaponStats;
 		string txtWeaponquality;
@@ -105,11 +105,11 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				lastValue = playerWeaponData.precisionValue;
 				// Bar fill is value divided by the stat's min-to-max span, e.g. 40 over a span of
 				// 80 gives 0.5.
-				temp =  lastValue / (MaxWeaponValue.PrecisionMax - MaxWeaponValue.PrecisionMin);
+				DA =  lastValue / (MaxWeaponValue.PrecisionMax - MaxWeaponValue.PrecisionMin);
 
 				playerWeaponData.precisionStep++;
 				A = playerWeaponData.precisionValue/ (MaxWeaponValue.PrecisionMax - MaxWeaponValue.PrecisionMin);
-				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Precision, temp, A));
+				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Precision, DA, A));
 
 				// Exact float equality with the table maximum turns the bar red once the stat has
 				// reached its cap.
@@ -121,7 +121,7 @@ public class UpgradeWeaponHandler : MonoBehaviour
 
 				txtWeaponStats = LocalizedString.GetText("lbl_wea_txt_05");
 				weaponPrefab.GetComponent<Weapon_shop_Table>().lbl_Precision.text = "" + playerWeaponData.precisionValue + "" + txtWeaponStats;
-				Debug.Log("da " + temp + " a " + A);
+				Debug.Log("da " + DA + " a " + A);
 				Debug.Log("newDataWeapon.precisionValue " + playerWeaponData.precisionValue + " lastValue " + lastValue);
 
 				txtWeaponquality = LocalizedString.GetText("prf_m05");
@@ -138,17 +138,17 @@ public class UpgradeWeaponHandler : MonoBehaviour
 
 			case "Range":
 				lastValue = playerWeaponData.rangeValue;
-				temp = lastValue / (MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin);
+				DA = lastValue / (MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin);
 
 				playerWeaponData.rangeStep++;
 				A = playerWeaponData.rangeValue / (MaxWeaponValue.RangeMax - MaxWeaponValue.RangeMin);
-				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Range, temp, A));
+				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Range, DA, A));
 				if (playerWeaponData.rangeValue == WeaponRangeData.objectList[playerWeaponData.weaponData.rangemax].range)
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Range.color = new Color(1.0f, 0.0f, 0.0f);
 				}
 				float range = playerWeaponData.rangeValue;
-				float A2 = playerWeaponData.rangeValue - lastValue;
+				float rangeGain = playerWeaponData.rangeValue - lastValue;
 				// The Metri preference picks the unit: 0 shows the range as stored, any other
 				// value converts both the total and the gain with yardConversione and floors them.
 				if (PlayerPrefs.GetInt("Metri") == 0)
@@ -159,12 +159,12 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				{
 					txtWeaponStats = LocalizedString.GetText("lbl_wea_txt_03_y");
 					range = Mathf.Floor(range * DataManager.Instance.yardConversione);
-					A2 = Mathf.Floor(A2 * DataManager.Instance.yardConversione);
+					rangeGain = Mathf.Floor(rangeGain * DataManager.Instance.yardConversione);
 				}
 				weaponPrefab.GetComponent<Weapon_shop_Table>().lbl_Range.text = "" + range + "" + txtWeaponStats;
 				txtWeaponquality = LocalizedString.GetText("lbl_wea_info_03");
-				infoLabel.text = txtWeaponquality + " +" + A2 + "" + txtWeaponStats;
-				Debug.Log("da " + temp + " a " + A);
+				infoLabel.text = txtWeaponquality + " +" + rangeGain + "" + txtWeaponStats;
+				Debug.Log("da " + DA + " a " + A);
 				Debug.Log("newDataWeapon.rangevalue " + playerWeaponData.rangeValue + " lastValue " + lastValue);
 
 				rangeFlash.gameObject.SetActive(true);
@@ -175,18 +175,18 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				break;
 			case "Zoom":
 				lastValue = playerWeaponData.zoomValue;
-				temp = lastValue / ((float)MaxWeaponValue.ZoomMax - (float)MaxWeaponValue.ZoomMin);
+				DA = lastValue / ((float)MaxWeaponValue.ZoomMax - (float)MaxWeaponValue.ZoomMin);
 
 				playerWeaponData.zoomStep++;
 				A = playerWeaponData.zoomValue / ((float)MaxWeaponValue.ZoomMax - (float)MaxWeaponValue.ZoomMin);
-				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Zoom, temp, A));
+				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Zoom, DA, A));
 				if (playerWeaponData.zoomValue == WeaponZoomData.objectList[playerWeaponData.weaponData.zoommax].value)
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Zoom.color = new Color(1.0f, 0.0f, 0.0f);
 				}
 				txtWeaponStats = LocalizedString.GetText("lbl_wea_txt_04");
 				weaponPrefab.GetComponent<Weapon_shop_Table>().lbl_Zoom.text = "" + playerWeaponData.zoomPercentage + "" + txtWeaponStats;
-				Debug.Log("da " + temp + " a " + A);
+				Debug.Log("da " + DA + " a " + A);
 				Debug.Log("newDataWeapon.zoomValue " + playerWeaponData.zoomValue + " lastValue " + lastValue);
 				txtWeaponquality = LocalizedString.GetText("lbl_wea_info_04");
                 // Rounding the difference in hundredths and dividing back by 100 keeps float noise
@@ -203,18 +203,18 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				break;
 			case "Reliability":
 				lastValue = playerWeaponData.reliabilityPercentage;
-				temp = lastValue / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
+				DA = lastValue / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
 
 				playerWeaponData.reliabilityStep++;
 				A = playerWeaponData.reliabilityPercentage / (MaxWeaponValue.ReliabilityMax - MaxWeaponValue.ReliabilityMin);
-				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Reliability, temp, A));
+				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Reliability, DA, A));
 				if (playerWeaponData.reliabilityPercentage == WeaponReliabilityData.objectList[playerWeaponData.weaponData.reliabilitymax].percentage)
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Reliability.color = new Color(1.0f, 0.0f, 0.0f);
 				}
 				txtWeaponStats = LocalizedString.GetText("lbl_wea_txt_05");
 				weaponPrefab.GetComponent<Weapon_shop_Table>().lbl_Reliability.text = "" + playerWeaponData.reliabilityPercentage + "" + txtWeaponStats;
-				Debug.Log("da " + temp + " a " + A);
+				Debug.Log("da " + DA + " a " + A);
 				Debug.Log("newDataWeapon.reliabilityValue " + playerWeaponData.reliabilityPercentage + " lastValue " + lastValue);
 				txtWeaponquality = LocalizedString.GetText("lbl_wea_info_05");
 				infoLabel.text = txtWeaponquality + " +" + (playerWeaponData.reliabilityPercentage - lastValue) + "" + txtWeaponStats;
@@ -228,19 +228,19 @@ public class UpgradeWeaponHandler : MonoBehaviour
 				// Charging time is not stored on the player data; it is rebuilt as timemin +
 				// timeStep * timestep, e.g. 2 + 3 * 0.5 = 3.5.
 				lastValue = playerWeaponData.weaponData.timemin + (playerWeaponData.timeStep * playerWeaponData.weaponData.timestep);
-				temp = lastValue / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
+				DA = lastValue / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
 
 				playerWeaponData.timeStep++;
 				float newChargingTime = playerWeaponData.weaponData.timemin + (playerWeaponData.timeStep * playerWeaponData.weaponData.timestep);
 				A = newChargingTime / (MaxWeaponValue.TimeMax - MaxWeaponValue.TimeMin);
-				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Charging, temp, A));
+				StartCoroutine(AnimazioneBarra(weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Charging, DA, A));
 				if (Mathf.Round(newChargingTime * 100f) == Mathf.Round(playerWeaponData.weaponData.timemax * 100f))
 				{
 					weaponPrefab.GetComponent<Weapon_shop_Table>().brb_Charging.color = new Color(1.0f, 0.0f, 0.0f);
 				}
 				txtWeaponStats = LocalizedString.GetText("lbl_wea_txt_02");
 				weaponPrefab.GetComponent<Weapon_shop_Table>().lbl_Charging.text = "" + newChargingTime + "" + txtWeaponStats;
-				Debug.Log("da " + temp + " a " + A);
+				Debug.Log("da " + DA + " a " + A);
 				Debug.Log("newDataWeapon.precisionValue " + playerWeaponData.precisionValue + " lastValue " + lastValue);
 				txtWeaponquality = LocalizedString.GetText("lbl_wea_info_02");
 				infoLabel.text = txtWeaponquality + " +" + (newChargingTime - lastValue) + "" + txtWeaponStats;
