@@ -146,9 +146,9 @@ public class AchivementTableHandler : MonoBehaviour
 		
 		AnaliticsManager.SendDesignEvent ("USERPROFILE:AchievementRedeem:" + tempData.id);
 
-		WriteClientPlayerEventRequest LeaderRes = new WriteClientPlayerEventRequest();
-		LeaderRes.EventName = "raldavia_achievement_redeem";
-		LeaderRes.Body = new Dictionary<string, object>
+		WriteClientPlayerEventRequest eventRequest = new WriteClientPlayerEventRequest();
+		eventRequest.EventName = "raldavia_achievement_redeem";
+		eventRequest.Body = new Dictionary<string, object>
 		{
 			{ "id", tempData.id },
 			{ "coins", tempData.rewardcoins },
@@ -180,7 +180,7 @@ public class AchivementTableHandler : MonoBehaviour
 
 		// The PlayStream event is sent after the money is added, and its result is only logged, so
 		// a failed send leaves the reward in place.
-		PlayFabClientAPI.WritePlayerEvent(LeaderRes, (result) =>
+		PlayFabClientAPI.WritePlayerEvent(eventRequest, (result) =>
 		                                  {
 			Debug.Log("Playstream event OK");
 		}, (error) =>

@@ -18,7 +18,7 @@ public class StoreBucksHandler : MonoBehaviour
     {
         
         int counterBucks = 0;
-        int _idBPackage = 1;
+        int quantityBasePackage = 1;
         float BucksPriceBasePacckage = 2.99f;
         float BucksPrice = 1.99f;
 
@@ -45,7 +45,7 @@ public class StoreBucksHandler : MonoBehaviour
 
                         if (item.id == "BUCKS_001")
                         {
-                            _idBPackage = item.quantity;
+                            quantityBasePackage = item.quantity;
                             BucksPriceBasePacckage = GlobalStoreManager.storePriceOnlyList[item.store_google];
                         }
                     }
@@ -59,7 +59,7 @@ public class StoreBucksHandler : MonoBehaviour
                     curr.GetComponent<ShopBtnHandler>().Sconto.SetActive(true);
 
                     float rapporto1 = item.quantity / BucksPrice;
-                    float rapporto2 = _idBPackage / BucksPriceBasePacckage;
+                    float rapporto2 = quantityBasePackage / BucksPriceBasePacckage;
 
                     float differenza = rapporto1 / rapporto2 - 1;
                     float risultato = Mathf.RoundToInt(100 * differenza);
