@@ -21,7 +21,7 @@ public class DontDestroyonload2 : MonoBehaviour
         if (!instnce)
         {
             // obj must be set in the inspector, or Instantiate fails.
-            GameObject go = (GameObject)Instantiate(obj);
+            GameObject go = Instantiate(obj);
             go.transform.parent = transform;
 
             isInitialized = true;

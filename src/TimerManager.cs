@@ -305,7 +305,7 @@ public class TimerManager : MonoBehaviour {
 
 						// Each final failure subscribes the handler again before the popup is
 						// shown.
-						PopUpErrorHandler.onErrorActionClick += new PopUpErrorHandler.OnErrorActionClick(PopUpErrorHandler.OnConnectionErrorActionClick);
+						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 				
 						PopUpErrorHandler.ShowErrorMessage("lbl_title_error_connection","lbl_message_error_connection","lbl_button_error_connection",string.Empty,string.Empty);
 
