@@ -210,8 +210,7 @@ public class DataManager : MonoBehaviour
     {
         Debug.Log(leveljson);
         LevelData leveldata = new LevelData();
-        Dictionary<string,object>dict = new Dictionary<string, object>();
-        dict = PlayFab.SimpleJson.DeserializeObject<Dictionary<string,object>>(leveljson);
+        Dictionary<string,object>dict = PlayFab.SimpleJson.DeserializeObject<Dictionary<string,object>>(leveljson);
         leveldata.levelId = int.Parse(dict["levelId"].ToString());
         JsonArray datalist = dict["targets"] as JsonArray;
         for(int cont = 0 ; cont< (dict["targets"] as JsonArray).Count;cont++)
@@ -399,7 +398,6 @@ public class DataManager : MonoBehaviour
     {
         if (isSuccess)
         {
-            TextAsset obj = Resources.Load<TextAsset>("titledata");
             JsonObject DB = PlayFab.SimpleJson.DeserializeObject<JsonObject>(file);
 
             Dictionary<string, string> dict = new Dictionary<string, string>();

@@ -15,8 +15,7 @@ public class GlobalVar {
     {
         get
         {
-            float temp = PlayerPrefs.GetFloat("contentClientVersion");
-            return temp;
+            return PlayerPrefs.GetFloat("contentClientVersion");
         }
         set
         {
@@ -31,8 +30,7 @@ public class GlobalVar {
     {
         get
         {
-            string temp = PlayerPrefs.GetString("localContent");
-            return temp;
+            return PlayerPrefs.GetString("localContent");
         }
         set
         {

@@ -131,8 +131,6 @@ public class TimerManager : MonoBehaviour {
 		long currentTime = DateTime.Now.ToUniversalTime().Ticks;
 		PlayerPrefs.SetString("freeCoinDate2",string.Empty+currentTime);
 
-		long storedTime = Convert.ToInt64(PlayerPrefs.GetString("freeCoinDate2"));
-
 		// time is multiplied by 60, so 5 gives a 300-second timer.
 		AddTimer("freeCoinTimer", FreeCoins.freeCoin.time*60);
 	}
@@ -211,7 +209,6 @@ public class TimerManager : MonoBehaviour {
   	/// </summary>
   	public float getDuration(string name) {
   		if (timersDictionary.ContainsKey(name)) {
-    	DateTime timer = new DateTime();
     	Timer timerExists = timersDictionary[name];
       		return timerExists.last;
     	}
