@@ -475,25 +475,25 @@ public class DataManager : MonoBehaviour
         Debug.Log("Achivement");
         // Replaces the whole achievement table. Player achievement state must be applied after
         // this, through parseAchievementData, or it is lost.
-        JsonArray tutorialArray = PlayFab.SimpleJson.DeserializeObject<JsonArray >(dict["Achievements"]);
+        JsonArray achievementArray = PlayFab.SimpleJson.DeserializeObject<JsonArray >(dict["Achievements"]);
         AchievementData.objectList = new Dictionary<string, AchievementData>();
-        for(int cont = 0 ; cont < tutorialArray.Count;cont++)
+        for(int cont = 0 ; cont < achievementArray.Count;cont++)
         {
             AchievementData data = new AchievementData();
-            JsonObject tutorial_array = tutorialArray[cont] as JsonObject;
-            data.id = tutorial_array["id"] as string;
-            data.name = tutorial_array["name"] as string;
-            data.icon = tutorial_array["icon"] as string;
-            data.desclocked = tutorial_array["desclocked"] as string;
-            data.descunlocked = tutorial_array["descunlocked"] as string;
-            data.category = tutorial_array["category"] as string;
-            data.quantity = int.Parse(tutorial_array["quantity"] as string);
-            data.rewardcoins = int.Parse(tutorial_array["rewardcoins"] as string);
-            data.rewardbucks = int.Parse(tutorial_array["rewardbucks"] as string);
-            data.playstore = tutorial_array["playstore"] as string;
-            data.appstore = tutorial_array["appstore"] as string;
-            data.params1 = tutorial_array["params1"] as string;
-            data.weaponcat = tutorial_array["weaponcat"] as string;
+            JsonObject achievement_array = achievementArray[cont] as JsonObject;
+            data.id = achievement_array["id"] as string;
+            data.name = achievement_array["name"] as string;
+            data.icon = achievement_array["icon"] as string;
+            data.desclocked = achievement_array["desclocked"] as string;
+            data.descunlocked = achievement_array["descunlocked"] as string;
+            data.category = achievement_array["category"] as string;
+            data.quantity = int.Parse(achievement_array["quantity"] as string);
+            data.rewardcoins = int.Parse(achievement_array["rewardcoins"] as string);
+            data.rewardbucks = int.Parse(achievement_array["rewardbucks"] as string);
+            data.playstore = achievement_array["playstore"] as string;
+            data.appstore = achievement_array["appstore"] as string;
+            data.params1 = achievement_array["params1"] as string;
+            data.weaponcat = achievement_array["weaponcat"] as string;
             // Add throws on a duplicate achievement id, which aborts the rest of the config parse.
             AchievementData.objectList.Add(data.id, data);
         }
@@ -501,14 +501,14 @@ public class DataManager : MonoBehaviour
 
     public void parseAssetBundleData(Dictionary<string,string> dict)
     {
-        JsonArray tutorialArray = PlayFab.SimpleJson.DeserializeObject<JsonArray >(dict["AssetBundles"]);
+        JsonArray bundleArray = PlayFab.SimpleJson.DeserializeObject<JsonArray >(dict["AssetBundles"]);
         LoadAssetBundles.AssetBundleVersion = new Dictionary <string, float>();
-        for(int cont = 0 ; cont < tutorialArray.Count;cont++)
+        for(int cont = 0 ; cont < bundleArray.Count;cont++)
         {
-            JsonObject tutorial_array = tutorialArray[cont] as JsonObject;
-            string name = tutorial_array["name"] as string;
+            JsonObject bundle_array = bundleArray[cont] as JsonObject;
+            string name = bundle_array["name"] as string;
             // Bundle versions are compared as floats, for example "1.2" is lower than "1.3".
-            float version = float.Parse(tutorial_array["android"] as string, CultureInfo.InvariantCulture);
+            float version = float.Parse(bundle_array["android"] as string, CultureInfo.InvariantCulture);
             LoadAssetBundles.AssetBundleVersion.Add(name,version);
 
         }
@@ -580,9 +580,9 @@ public class DataManager : MonoBehaviour
         {
             FreeCoins.freeCoin = new FreeCoins();
 
-            JsonObject crate_array = freecoinsArray[cont] as JsonObject;
-            FreeCoins.freeCoin.quantity = int.Parse(crate_array["quantity"] as string);
-            FreeCoins.freeCoin.time = int.Parse(crate_array["time"] as string);
+            JsonObject freecoin_array = freecoinsArray[cont] as JsonObject;
+            FreeCoins.freeCoin.quantity = int.Parse(freecoin_array["quantity"] as string);
+            FreeCoins.freeCoin.time = int.Parse(freecoin_array["time"] as string);
 
         }
 
@@ -594,24 +594,24 @@ public class DataManager : MonoBehaviour
         for(int cont = 0 ; cont < shopArray.Count;cont++)
         {
             CreditShopData data = new CreditShopData();
-            JsonObject crate_array = shopArray[cont] as JsonObject;
-            data.id = crate_array["id"] as string;
-            data.icon = crate_array["icon"] as string;
-            data.quantity = int.Parse(crate_array["quantity"] as string);
-            data.currency_type = crate_array["currency_type"] as string;
-            data.store_apple = crate_array["storeapple"] as string;
-            data.store_google = crate_array["storegoogle"] as string;
+            JsonObject shop_array = shopArray[cont] as JsonObject;
+            data.id = shop_array["id"] as string;
+            data.icon = shop_array["icon"] as string;
+            data.quantity = int.Parse(shop_array["quantity"] as string);
+            data.currency_type = shop_array["currency_type"] as string;
+            data.store_apple = shop_array["storeapple"] as string;
+            data.store_google = shop_array["storegoogle"] as string;
             // An empty price is stored as 0. A missing key gives null, which is not empty, so
             // int.Parse(null) throws.
-            if(crate_array["pricevalue"] as string != string.Empty)
+            if(shop_array["pricevalue"] as string != string.Empty)
             {
-                data.price_value = int.Parse(crate_array["pricevalue"] as string);
+                data.price_value = int.Parse(shop_array["pricevalue"] as string);
             }else{
                 data.price_value = 0;
             }
             // Any showdiscount value other than "0", including a missing one, turns the discount
             // flag on.
-            if (crate_array["showdiscount"]as string != "0")
+            if (shop_array["showdiscount"]as string != "0")
             {
                 data.discount_discount = true;
             }
@@ -650,13 +650,13 @@ public class DataManager : MonoBehaviour
         JsonArray dailyArray = PlayFab.SimpleJson.DeserializeObject <JsonArray >(dict["DailyBonus"]);
         for(int cont = 0 ; cont < dailyArray.Count;cont++)
         {
-            JsonObject ads_array = dailyArray[cont] as JsonObject;
+            JsonObject daily_array = dailyArray[cont] as JsonObject;
             DailyBonusData data = new DailyBonusData();
-            data.id = ads_array["id"] as string;
-            data.menuicon = ads_array["menuicon"] as string;
-            data.type = ads_array["type"] as string;
-            data.quantity = int.Parse(ads_array["quantity"] as string);
-            data.crateid = ads_array["crateid"]as string;
+            data.id = daily_array["id"] as string;
+            data.menuicon = daily_array["menuicon"] as string;
+            data.type = daily_array["type"] as string;
+            data.quantity = int.Parse(daily_array["quantity"] as string);
+            data.crateid = daily_array["crateid"]as string;
             DailyBonusData.objectList[data.id] = data;
         }
 
