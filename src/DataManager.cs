@@ -1233,12 +1233,12 @@ public class DataManager : MonoBehaviour
         for (int i = 0; i < rewardArray.Count; i++)
         {
             JsonObject rewardAobj = rewardArray[i] as JsonObject;
-            TournamentRewardZone temp = new TournamentRewardZone();
-            temp.id = rewardAobj["id"] as string;
-            temp.players = float.Parse(rewardAobj["players"].ToString());
-            temp.awardedcoin = rewardAobj["awardedcoin"] as string;
-            temp.awardedbucks = rewardAobj["awardedbucks"] as string;
-            TournamentRewardZone.objectList.Add(temp);
+            TournamentRewardZone zone = new TournamentRewardZone();
+            zone.id = rewardAobj["id"] as string;
+            zone.players = float.Parse(rewardAobj["players"].ToString());
+            zone.awardedcoin = rewardAobj["awardedcoin"] as string;
+            zone.awardedbucks = rewardAobj["awardedbucks"] as string;
+            TournamentRewardZone.objectList.Add(zone);
         }
     }
 

@@ -45,9 +45,9 @@ public class LocalizedString {
 		// through th at column 13.
 		string[] languages = {"en", "it", "fr", "de", "es", "pt-br", "tr", "ru", "ja", "ko", "zh-Hant", "th", };
 		
-		TextAsset URLS = (TextAsset)Resources.Load(file, typeof(TextAsset));
+		TextAsset textAsset = (TextAsset)Resources.Load(file, typeof(TextAsset));
 		
-		if ( URLS == null ) {
+		if ( textAsset == null ) {
 			Debug.Log (file+" file not found.");
 			return false;
 		}
@@ -69,7 +69,7 @@ public class LocalizedString {
 			langCol++;
 		}
 		
-		StringReader reader = new StringReader (URLS.text);   
+		StringReader reader = new StringReader (textAsset.text);   
         string line;
         // Only leading and trailing spaces and double quotes are trimmed.
         char[] whitespace = new char[] { ' ', '"' };

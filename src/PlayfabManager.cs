@@ -756,9 +756,9 @@ public class PlayfabManager : MonoBehaviour
 		PlayFabClientAPI.GetTitleData(request, result => 
 			{
 				Dictionary<string, string> data = result.Data;
-				string data2 = data[key];
+				string value = data[key];
 				if ( callbackMethod != string.Empty){
-					DataManager.Instance.SendMessage(callbackMethod,data2);
+					DataManager.Instance.SendMessage(callbackMethod,value);
 				}
 			},
 			(error) => {
