@@ -208,7 +208,7 @@ public class PlayfabManager : MonoBehaviour
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 						AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-					} else if ((int)error.Error == 1002) {
+					} else if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned",string.Empty," (Server ID: "+playerId+")");
@@ -310,7 +310,7 @@ public class PlayfabManager : MonoBehaviour
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 						AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-					} else if ((int)error.Error == 1002) {
+					} else if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned",string.Empty," (Server ID: "+playerId+")");
@@ -394,14 +394,14 @@ public class PlayfabManager : MonoBehaviour
 					PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 					PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 					AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-				} else if ((int)error.Error == 1001) {
+				} else if (error.Error == PlayFabErrorCode.AccountNotFound) {
 					///NON AUTORIZZATO
 					//provo a rifarlo come account nuovo
 					executeloginGuest(true);
 				} else {
 					SA.Common.Pattern.Singleton<SPFacebook>.Instance.Logout ();
 
-					if ((int)error.Error == 1002) {
+					if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned");
