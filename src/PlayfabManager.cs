@@ -1130,23 +1130,23 @@ public class PlayfabManager : MonoBehaviour
 
 
 				Debug.Log ("selected opponent : " + item.PlayFabId);
-				OpponentData tmp = new OpponentData ();
+				OpponentData opponent = new OpponentData ();
 				if (item.DisplayName == null) {
-					tmp.name = "Guest-" + item.PlayFabId;
+					opponent.name = "Guest-" + item.PlayFabId;
 				} else
-					tmp.name = item.DisplayName;
+					opponent.name = item.DisplayName;
 				
-				tmp.playfabId = item.PlayFabId;
-				DataManager.Instance.CurrentOpponentData = tmp;
+				opponent.playfabId = item.PlayFabId;
+				DataManager.Instance.CurrentOpponentData = opponent;
 
 				runCloudCode("getOpponentStats",new {opponentid = item.PlayFabId},parseOpponetndata);
 			} else {
 				//ci sono solo io contro me stesso
 				Debug.Log ("CI SONO SOLO IO");
-				OpponentData tmp = new OpponentData ();
-				tmp.name = DataManager.Instance.playerData.name; //io
-				tmp.playfabId = DataManager.Instance.playerData.playerId;
-				DataManager.Instance.CurrentOpponentData = tmp;
+				OpponentData opponent = new OpponentData ();
+				opponent.name = DataManager.Instance.playerData.name; //io
+				opponent.playfabId = DataManager.Instance.playerData.playerId;
+				DataManager.Instance.CurrentOpponentData = opponent;
 
 				DataManager.Instance.isOpponentSelected = true;
 			}
@@ -1240,9 +1240,9 @@ public class PlayfabManager : MonoBehaviour
 		};
 		PlayFabClientAPI.ExecuteCloudScript(request,
 			result => {
-				LeaderboardData tmp = parseLeaderboardResults (result.FunctionResult.ToString ());
+				LeaderboardData leaderboard = parseLeaderboardResults (result.FunctionResult.ToString ());
 				if (callBack != null)
-					callBack.Invoke (tmp);
+					callBack.Invoke (leaderboard);
 			}, 
 			error => {
 				AnaliticsManager.SendDesignEvent ("ERROR:PlayFabHttp:ExecuteScript:" + error.HttpCode + ":" + (int)error.Error);
@@ -1318,9 +1318,9 @@ public class PlayfabManager : MonoBehaviour
 		};
 		PlayFabClientAPI.ExecuteCloudScript(request,
 			result => {
-				LeaderboardData tmp = parseLeaderboardResults (result.FunctionResult.ToString ());
+				LeaderboardData leaderboard = parseLeaderboardResults (result.FunctionResult.ToString ());
 				if (callBack != null)
-					callBack.Invoke (tmp);
+					callBack.Invoke (leaderboard);
 			}, 
 			error => {
 				AnaliticsManager.SendDesignEvent ("ERROR:PlayFabHttp:ExecuteScript:" + error.HttpCode + ":" + (int)error.Error);
