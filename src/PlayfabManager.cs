@@ -208,7 +208,7 @@ public class PlayfabManager : MonoBehaviour
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 						AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-					} else if ((int)error.Error == 1002) {
+					} else if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned",string.Empty," (Server ID: "+playerId+")");
@@ -310,7 +310,7 @@ public class PlayfabManager : MonoBehaviour
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 						AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-					} else if ((int)error.Error == 1002) {
+					} else if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned",string.Empty," (Server ID: "+playerId+")");
@@ -394,14 +394,14 @@ public class PlayfabManager : MonoBehaviour
 					PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnConnectionErrorActionClick;
 					PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection", "lbl_message_error_connection", "lbl_button_error_connection");
 					AnaliticsManager.SendDesignEvent ("ERROR:ConnectionError:PlayFab");
-				} else if ((int)error.Error == 1001) {
+				} else if (error.Error == PlayFabErrorCode.AccountNotFound) {
 					///NON AUTORIZZATO
 					//provo a rifarlo come account nuovo
 					executeloginGuest(true);
 				} else {
 					SA.Common.Pattern.Singleton<SPFacebook>.Instance.Logout ();
 
-					if ((int)error.Error == 1002) {
+					if (error.Error == PlayFabErrorCode.AccountBanned) {
 						//ban
 						PopUpErrorHandler.onErrorActionClick += PopUpErrorHandler.OnCriticalErrorActionClick;
 						PopUpErrorHandler.ShowErrorMessage ("lbl_title_error_connection_playfab", "lbl_message_error_login_banned", "lbl_button_error_login_banned");
@@ -756,9 +756,9 @@ public class PlayfabManager : MonoBehaviour
 		PlayFabClientAPI.GetTitleData(request, result => 
 			{
 				Dictionary<string, string> data = result.Data;
-				string data2 = data[key];
+				string value = data[key];
 				if ( callbackMethod != string.Empty){
-					DataManager.Instance.SendMessage(callbackMethod,data2);
+					DataManager.Instance.SendMessage(callbackMethod,value);
 				}
 			},
 			(error) => {
@@ -1130,23 +1130,23 @@ public class PlayfabManager : MonoBehaviour
 
 
 				Debug.Log ("selected opponent : " + item.PlayFabId);
-				OpponentData tmp = new OpponentData ();
+				OpponentData opponent = new OpponentData ();
 				if (item.DisplayName == null) {
-					tmp.name = "Guest-" + item.PlayFabId;
+					opponent.name = "Guest-" + item.PlayFabId;
 				} else
-					tmp.name = item.DisplayName;
+					opponent.name = item.DisplayName;
 				
-				tmp.playfabId = item.PlayFabId;
-				DataManager.Instance.CurrentOpponentData = tmp;
+				opponent.playfabId = item.PlayFabId;
+				DataManager.Instance.CurrentOpponentData = opponent;
 
 				runCloudCode("getOpponentStats",new {opponentid = item.PlayFabId},parseOpponetndata);
 			} else {
 				//ci sono solo io contro me stesso
 				Debug.Log ("CI SONO SOLO IO");
-				OpponentData tmp = new OpponentData ();
-				tmp.name = DataManager.Instance.playerData.name; //io
-				tmp.playfabId = DataManager.Instance.playerData.playerId;
-				DataManager.Instance.CurrentOpponentData = tmp;
+				OpponentData opponent = new OpponentData ();
+				opponent.name = DataManager.Instance.playerData.name; //io
+				opponent.playfabId = DataManager.Instance.playerData.playerId;
+				DataManager.Instance.CurrentOpponentData = opponent;
 
 				DataManager.Instance.isOpponentSelected = true;
 			}
@@ -1240,9 +1240,9 @@ public class PlayfabManager : MonoBehaviour
 		};
 		PlayFabClientAPI.ExecuteCloudScript(request,
 			result => {
-				LeaderboardData tmp = parseLeaderboardResults (result.FunctionResult.ToString ());
+				LeaderboardData leaderboard = parseLeaderboardResults (result.FunctionResult.ToString ());
 				if (callBack != null)
-					callBack.Invoke (tmp);
+					callBack.Invoke (leaderboard);
 			}, 
 			error => {
 				AnaliticsManager.SendDesignEvent ("ERROR:PlayFabHttp:ExecuteScript:" + error.HttpCode + ":" + (int)error.Error);
@@ -1318,9 +1318,9 @@ public class PlayfabManager : MonoBehaviour
 		};
 		PlayFabClientAPI.ExecuteCloudScript(request,
 			result => {
-				LeaderboardData tmp = parseLeaderboardResults (result.FunctionResult.ToString ());
+				LeaderboardData leaderboard = parseLeaderboardResults (result.FunctionResult.ToString ());
 				if (callBack != null)
-					callBack.Invoke (tmp);
+					callBack.Invoke (leaderboard);
 			}, 
 			error => {
 				AnaliticsManager.SendDesignEvent ("ERROR:PlayFabHttp:ExecuteScript:" + error.HttpCode + ":" + (int)error.Error);
