@@ -159,7 +159,7 @@ public class DailyHandler : MonoBehaviour
     void chooseReward()
     {
         numberofspin = PlayerData.Instance.NumberOfSpin;
-        PlayfabManager.Instance.runCloudCode("DailyCloud", new en<int, string>(numberofspin, PlayerData.Instance.playerId), RewardReady);
+        PlayfabManager.Instance.runCloudCode("DailyCloud", new { numberofspin, PlayerData.Instance.playerId }, RewardReady);
     }
 
     public void RewardReady(string result)

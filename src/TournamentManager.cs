@@ -218,7 +218,7 @@ public class TournamentManager : MonoBehaviour
         }
 
         // The backend call receives the player id and the points; its result is only logged.
-        PlayfabManager.Instance.runCloudCode("saveTournamentStats", new eo<string, int>(PlayerData.Instance.playerId, point), saveTournamentStatsResults);
+        PlayfabManager.Instance.runCloudCode("saveTournamentStats", new { PlayerData.Instance.playerId, point }, saveTournamentStatsResults);
     }
 
     public void saveTournamentStatsResults(string results)
@@ -231,7 +231,7 @@ public class TournamentManager : MonoBehaviour
     /// </summary>
     public void checkDailyLogin()
     {
-        PlayfabManager.Instance.runCloudCode("checkDailyLogin", new ep<string>(PlayerData.Instance.playerId), daylyLoginResults);
+        PlayfabManager.Instance.runCloudCode("checkDailyLogin", new { PlayerData.Instance.playerId }, daylyLoginResults);
     }
 
     public void daylyLoginResults(string results)
@@ -250,7 +250,7 @@ public class TournamentManager : MonoBehaviour
     {
         // The result goes to loadTournamentResults, which always ends by starting the timer and
         // raising OnLoadedTournemant.
-        PlayfabManager.Instance.runCloudCode("loadTournamentStats", new ep<string>(PlayerData.Instance.playerId), loadTournamentResults);
+        PlayfabManager.Instance.runCloudCode("loadTournamentStats", new { PlayerData.Instance.playerId }, loadTournamentResults);
 
     }
 
@@ -497,7 +497,7 @@ public class TournamentManager : MonoBehaviour
                     // The order matters: the id must be set before StatCurrentPlayer copies it and
                     // before the save, or the reward check would run again on the next load.
                     TournamentData.TournamentId = TournamentData.currentTurnamentId;                                                                                                              //setto il tornement Id dalle info nel cloud
-                    PlayfabManager.Instance.runCloudCode("resetDAU", new eq<int>(TournamentData.currentTurnamentId), null);                                                                                     // resetto la lista dei player per il nuovo torneo
+                    PlayfabManager.Instance.runCloudCode("resetDAU", new { tournamentId = TournamentData.currentTurnamentId }, null);                                                                                     // resetto la lista dei player per il nuovo torneo
                     TournamentData.StatCurrentPlayer = TournamentData.TournamentId;                                                                                                                 // assegno all'utente il valore dello Stat relativo al nuovo torneo
                     SaveTournamentPlayerData();                                                                                                                     // Salvo le nuove Stats del player relative al torneo
 
