@@ -79,7 +79,7 @@ public class AnimationCoin : MonoBehaviour {
 	}
 
 	public static void createPartcleCoin(GameObject parent, Vector3 position){
-		GameObject coinParticle = Instantiate(Resources.Load<GameObject>("Prefab/coinParticle")) as GameObject;
+		GameObject coinParticle = Instantiate(Resources.Load<GameObject>("Prefab/coinParticle"));
 		coinParticle.SetActive (true);
 		coinParticle.transform.position = position;
 		coinParticle.name = "coinParticle";
@@ -90,7 +90,7 @@ public class AnimationCoin : MonoBehaviour {
 	}
 
 	public static void createPartclebuks(GameObject parent, Vector3 position){
-		GameObject coinParticle = Instantiate(Resources.Load<GameObject>("Prefab/bucksParticle")) as GameObject;
+		GameObject coinParticle = Instantiate(Resources.Load<GameObject>("Prefab/bucksParticle"));
 		coinParticle.SetActive (true);
 		coinParticle.transform.position = position;
 		coinParticle.name = "bucksParticle";

@@ -217,7 +217,7 @@ public class MainMenuManager : MonoBehaviour
                         // Reads the last entry of the navigation list, so the list must never be
                         // empty here. On the main page, Back asks before quitting instead of going
                         // back.
-                        if ((navPosition)NavigationController.Instance.ListaDiNavigazione[NavigationController.Instance.ListaDiNavigazione.Count - 1] == navPosition.main)
+                        if (NavigationController.Instance.ListaDiNavigazione[NavigationController.Instance.ListaDiNavigazione.Count - 1] == navPosition.main)
                         {
                             if (pnl_GenericPopUp.activeInHierarchy)
                             {

@@ -109,7 +109,7 @@ public class OneVsOneHandler : MonoBehaviour
                     continue;
                 }
                 {                  
-                    GameObject scenarioContainer = (GameObject)Instantiate(scenarioContainerPrefab);
+                    GameObject scenarioContainer = Instantiate(scenarioContainerPrefab);
                     // facciamo il reparent dello scenario
                     ExtensionMethods.reparent(scenarioContainer.transform, scenarioGrid.transform);
                     // otteniamo il gameObject per alimentarlo di dati...

@@ -37,7 +37,7 @@ public class PopUpErrorHandler : MonoBehaviour {
             else
             {
                 GameObject go =
-                    GameObject.Instantiate(Resources.Load<GameObject>("Prefab/pnl_Error_Allert")) as GameObject;
+                    GameObject.Instantiate(Resources.Load<GameObject>("Prefab/pnl_Error_Allert"));
 
                 go.transform.parent = GameObject.FindObjectOfType<UIRoot>().transform;
                 go.transform.localScale = new Vector3(1, 1, 1);
@@ -60,7 +60,7 @@ public class PopUpErrorHandler : MonoBehaviour {
             else
             {
                 GameObject go =
-                    GameObject.Instantiate(Resources.Load<GameObject>("Prefab/pnl_Error_Allert")) as GameObject;
+                    GameObject.Instantiate(Resources.Load<GameObject>("Prefab/pnl_Error_Allert"));
 
                 go.transform.parent = GameObject.FindObjectOfType<UIRoot>().transform;
                 go.transform.localScale = new Vector3(1, 1, 1);

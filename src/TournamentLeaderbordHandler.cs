@@ -331,7 +331,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             bool putPosition = false;
             foreach (OpponentData opponent in leaderboard.leaderboardList)
             {
-                _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
                 _element.transform.parent = _Grid.transform;
                 _element.transform.localScale = new Vector3(1, 1, 1);
                 _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
@@ -487,7 +487,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
 
         foreach (OpponentData opponent in leaderboard.leaderboardList)
         {
-            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
             _element.transform.parent = _Grid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
@@ -771,7 +771,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
                     }
                 }
             }
-            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
             _element.transform.parent = _Grid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
@@ -827,7 +827,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             {
                 zoneSopra = TournamentRewardZone.objectList[i - 1];
             }
-            _element = (GameObject)GameObject.Instantiate(InfoTableCell);
+            _element = GameObject.Instantiate(InfoTableCell);
             _element.transform.parent = InfoGrid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             // forelement keeps the lower bound of this zone, which is the previous zone's

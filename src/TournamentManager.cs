@@ -99,7 +99,7 @@ public class TournamentManager : MonoBehaviour
 
 			// The extra 2 seconds let the timer end just after the server end time, so the reload
 			// that follows sees the new tournament.
-			TimerManager.instance.AddTimer("tournamentTimer", (int)localNotificationEndTime + 2);
+			TimerManager.instance.AddTimer("tournamentTimer", localNotificationEndTime + 2);
 		}
 		else
 		{
@@ -111,7 +111,7 @@ public class TournamentManager : MonoBehaviour
 				localNotificationEndTime = TournamentData.durata;
 
 			Debug.Log("aggiungo timer tournament " + localNotificationEndTime);
-			TimerManager.instance.AddTimer("tournamentTimer", (int)localNotificationEndTime + 2);
+			TimerManager.instance.AddTimer("tournamentTimer", localNotificationEndTime + 2);
 		}
 
 		// This is never 0 or less after the clamps above unless durata itself is 0 or less.
@@ -124,7 +124,7 @@ public class TournamentManager : MonoBehaviour
 				SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.CancelLocalNotification(PlayerPrefs.GetInt("notification_tournamentend_id"), true);
 
 			int notificationId = SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(LocalizedString.GetText("title_notification_tournamentend"),
-				LocalizedString.GetText("message_notification_tournamentend"), (int)localNotificationEndTime);
+				LocalizedString.GetText("message_notification_tournamentend"), localNotificationEndTime);
 			// The id is stored so that the next initialization can cancel this notification.
 			PlayerPrefs.SetInt("notification_tournamentend_id", notificationId);
 		}
