@@ -7,10 +7,6 @@ public class DetectDevice : MonoBehaviour
     {
 		try
 		{
-        float ResX = Screen.width / Screen.dpi;
-        float ResY = Screen.height / Screen.dpi;
-
-        double DiagonalDevice = Math.Sqrt (Math.Pow (ResX, 2) + Math.Pow (ResY, 2));
         // Taken from the pixels, as dpi would cancel out (and is 0 where unknown): a 1080x1920
         // portrait screen gives 1.78 and counts as a phone, while any landscape screen gives less than 1.
         float ProportionDevice = (float)Screen.height / Screen.width;

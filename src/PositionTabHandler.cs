@@ -152,13 +152,7 @@ public class PositionTabHandler : MonoBehaviour
 
 	public void setPosition(int pos)
 	{
-		bool isPlayer = false;
-		if (DATA.playfabId == PlayerData.Instance.playerId)
-		{
-			isPlayer = true;
-		}
-		int temppos = pos;
-		setBadgePosition (temppos);
+		setBadgePosition (pos);
 	}
 
 	//eventi triggerati dai button	

@@ -27,9 +27,7 @@ public class ProfileHandler : MonoBehaviour {
 
 		if(DataManager.Instance.isUserInfoLoaded)
 		{
-			float temp;
-			temp = (float) PlayerData.Instance.xpPoint / (float) PlayerData.XpForLEvelUp();
-			xpBar.fillAmount =temp;
+			xpBar.fillAmount = (float) PlayerData.Instance.xpPoint / (float) PlayerData.XpForLEvelUp();
 		}
 
 		checkAchivement();

@@ -382,7 +382,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             // holder shows the player's own data instead.
             if (leaderboard.topPlayer != null)
             {
-                int position = leaderboard.topPlayer.chartPosition;
                 PlayerHolder.GetComponent<PositionTabHandler>().SetHolder(leaderboard.topPlayer);
                 if (leaderboard.topPlayer.playfabId == PlayerData.Instance.playerId)
                 {
@@ -551,7 +550,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
 
     void updateTopPosition(OpponentData topPlayer)
     {
-        int position = topPlayer.chartPosition;
         PlayerHolder.GetComponent<PositionTabHandler>().SetHolder(topPlayer);
         if (topPlayer.playfabId == PlayerData.Instance.playerId)
         {
@@ -754,7 +752,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
         Debug.Log("Dimensione Leaderbord " + leaderboard.leaderboardList.Count);
 
         GameObject _element;
-        OpponentData Ultimo = null;
         foreach (OpponentData opponent in leaderboard.leaderboardList)
         {
             // When the player's own row appears in a new page, the pinned holder is updated and
@@ -777,7 +774,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
             correctPositionProssime = opponent.chartPosition + 1;
             _element.GetComponent<PositionTabHandler>().setPosition(opponent.chartPosition + 1);
-            Ultimo = opponent;
             _element.name = opponent.chartPosition.ToString("D4");
             _element.GetComponent<UIDragScrollView>().scrollView = _Scroll;
             listaEntry.Add(_element);
