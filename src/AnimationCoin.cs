@@ -40,19 +40,19 @@ public class AnimationCoin : MonoBehaviour {
 		coinMov.transform.parent = parent.transform;
 		coinMov.transform.localPosition = Vector3.zero;
 		coinMov.transform.localScale = new Vector3(1,1,1);
-		AnimationCoin coinMov2 = coinMov.GetComponent<AnimationCoin> ();
-		coinMov2.ShowParticle = showParticle;
-		coinMov2.from = _from;
-		coinMov2.to = _to;
+		AnimationCoin coinAnim = coinMov.GetComponent<AnimationCoin> ();
+		coinAnim.ShowParticle = showParticle;
+		coinAnim.from = _from;
+		coinAnim.to = _to;
 		// An explicit animposition wins, then the wallet button found by name.
 		if (animposition) {
-			coinMov2.positionParticle = animposition.transform.position;
+			coinAnim.positionParticle = animposition.transform.position;
 		} else if (GameObject.Find ("btn_Coins")) {
-			coinMov2.positionParticle = GameObject.Find ("btn_Coins").transform.position;
+			coinAnim.positionParticle = GameObject.Find ("btn_Coins").transform.position;
 		}
 	
 		coinMov.SetActive (true);
-		coinMov2.setAnimation ();
+		coinAnim.setAnimation ();
 	}
 
 	public static void creaAnimationBucks(GameObject _from,GameObject _to, GameObject parent,bool showParticle = true, GameObject animposition = null){
@@ -63,19 +63,19 @@ public class AnimationCoin : MonoBehaviour {
 		bucksMov.transform.parent = parent.transform;
 		bucksMov.transform.localPosition = Vector3.zero;
 		bucksMov.transform.localScale = new Vector3(1,1,1);
-		AnimationCoin bucksMov2 = bucksMov.GetComponent<AnimationCoin> ();
-		bucksMov2.ShowParticle = showParticle;
-		bucksMov2.from = _from;
-		bucksMov2.to = _to;
+		AnimationCoin bucksAnim = bucksMov.GetComponent<AnimationCoin> ();
+		bucksAnim.ShowParticle = showParticle;
+		bucksAnim.from = _from;
+		bucksAnim.to = _to;
 
 		if (animposition) {
-			bucksMov2.positionParticle = animposition.transform.position;
+			bucksAnim.positionParticle = animposition.transform.position;
 		} else if (GameObject.Find ("btn_Bucks")) {
-			bucksMov2.positionParticle = GameObject.Find ("btn_Bucks").transform.position;
+			bucksAnim.positionParticle = GameObject.Find ("btn_Bucks").transform.position;
 		}
 	
 		bucksMov.SetActive (true);
-		bucksMov2.setAnimation ();
+		bucksAnim.setAnimation ();
 	}
 
 	public static void createPartcleCoin(GameObject parent, Vector3 position){

@@ -55,14 +55,14 @@ public class PnlSettingsHandler : MonoBehaviour {
         float newValue = v * 100f;
         // The inverse of abilita: slider 0.6 gives 60 - 50 = 10. Casting to int truncates toward
         // zero.
-        float newValue1 = newValue - 50f;
+        float windPower = newValue - 50f;
 
-        windLbl.text = string.Empty + ((int)newValue1);
+        windLbl.text = string.Empty + ((int)windPower);
 
         // The flag pref marks the debug value as set by the developer, next to the stored value.
         PlayerPrefs.SetInt("isdebugWind", 1);
-        PlayerPrefs.SetFloat("debugwind", (int)newValue1);
-        LevelManager.Instance.setWindPower((int)newValue1);
+        PlayerPrefs.SetFloat("debugwind", (int)windPower);
+        LevelManager.Instance.setWindPower((int)windPower);
     }
 
     public void onTargetScaleSliderChange() {

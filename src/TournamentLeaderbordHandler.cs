@@ -437,8 +437,8 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
              
             // playerPosition is 1-based here, matching the cumulative bounds below. If no entry
             // matches the player it keeps whatever value the LeaderboardData already held.
-            int val = leaderboard.playerPosition;
-            float a = 0;
+            int playerPosition = leaderboard.playerPosition;
+            float numofplayers = 0;
 
             foreach (TournamentRewardZone zones in TournamentRewardZone.objectList)
             {
@@ -446,8 +446,8 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
                 // rounded up, and the sizes add up into a running rank bound. Example: DAU 1000,
                 // multiplier 1, zones of 1% and 5% give bounds 10 and 60, so rank 7 lands in the
                 // first zone and rank 40 in the second.
-                a = a + Mathf.CeilToInt(zones.players * (TournamentData.TournamentDAU * TournamentData.daumultiplier) / 100f);
-                if (val <= a)
+                numofplayers = numofplayers + Mathf.CeilToInt(zones.players * (TournamentData.TournamentDAU * TournamentData.daumultiplier) / 100f);
+                if (playerPosition <= numofplayers)
                 {
                     lblBucksPrize.text = zones.awardedbucks;
                     lblCoinsPrize.text = zones.awardedcoin;
