@@ -90,13 +90,13 @@ public class AnimationCoin : MonoBehaviour {
 	}
 
 	public static void createPartclebuks(GameObject parent, Vector3 position){
-		GameObject coinParticle = Instantiate(Resources.Load<GameObject>("Prefab/bucksParticle"));
-		coinParticle.SetActive (true);
-		coinParticle.transform.position = position;
-		coinParticle.name = "bucksParticle";
-		coinParticle.transform.parent = parent.transform;
-		coinParticle.transform.localScale = new Vector3(1,1,1);
-		coinParticle.GetComponent<ParticleSortLayerScript>().widgetRender = parent.GetComponent<UIWidget>();
+		GameObject bucksParticle = Instantiate(Resources.Load<GameObject>("Prefab/bucksParticle"));
+		bucksParticle.SetActive (true);
+		bucksParticle.transform.position = position;
+		bucksParticle.name = "bucksParticle";
+		bucksParticle.transform.parent = parent.transform;
+		bucksParticle.transform.localScale = new Vector3(1,1,1);
+		bucksParticle.GetComponent<ParticleSortLayerScript>().widgetRender = parent.GetComponent<UIWidget>();
 	}
 
 	public void setAnimation(){
