@@ -331,7 +331,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             bool putPosition = false;
             foreach (OpponentData opponent in leaderboard.leaderboardList)
             {
-                _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+                _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
                 _element.transform.parent = _Grid.transform;
                 _element.transform.localScale = new Vector3(1, 1, 1);
                 _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
@@ -382,7 +382,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             // holder shows the player's own data instead.
             if (leaderboard.topPlayer != null)
             {
-                int position = leaderboard.topPlayer.chartPosition;
                 PlayerHolder.GetComponent<PositionTabHandler>().SetHolder(leaderboard.topPlayer);
                 if (leaderboard.topPlayer.playfabId == PlayerData.Instance.playerId)
                 {
@@ -438,8 +437,8 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
              
             // playerPosition is 1-based here, matching the cumulative bounds below. If no entry
             // matches the player it keeps whatever value the LeaderboardData already held.
-            int val = leaderboard.playerPosition;
-            float a = 0;
+            int playerPosition = leaderboard.playerPosition;
+            float numofplayers = 0;
 
             foreach (TournamentRewardZone zones in TournamentRewardZone.objectList)
             {
@@ -447,8 +446,8 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
                 // rounded up, and the sizes add up into a running rank bound. Example: DAU 1000,
                 // multiplier 1, zones of 1% and 5% give bounds 10 and 60, so rank 7 lands in the
                 // first zone and rank 40 in the second.
-                a = a + Mathf.CeilToInt(zones.players * (TournamentData.TournamentDAU * TournamentData.daumultiplier) / 100f);
-                if (val <= a)
+                numofplayers = numofplayers + Mathf.CeilToInt(zones.players * (TournamentData.TournamentDAU * TournamentData.daumultiplier) / 100f);
+                if (playerPosition <= numofplayers)
                 {
                     lblBucksPrize.text = zones.awardedbucks;
                     lblCoinsPrize.text = zones.awardedcoin;
@@ -487,7 +486,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
 
         foreach (OpponentData opponent in leaderboard.leaderboardList)
         {
-            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
             _element.transform.parent = _Grid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
@@ -551,7 +550,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
 
     void updateTopPosition(OpponentData topPlayer)
     {
-        int position = topPlayer.chartPosition;
         PlayerHolder.GetComponent<PositionTabHandler>().SetHolder(topPlayer);
         if (topPlayer.playfabId == PlayerData.Instance.playerId)
         {
@@ -754,7 +752,6 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
         Debug.Log("Dimensione Leaderbord " + leaderboard.leaderboardList.Count);
 
         GameObject _element;
-        OpponentData Ultimo = null;
         foreach (OpponentData opponent in leaderboard.leaderboardList)
         {
             // When the player's own row appears in a new page, the pinned holder is updated and
@@ -771,13 +768,12 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
                     }
                 }
             }
-            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity) as GameObject;
+            _element = Instantiate(PrefabHolder, new Vector3(0, 0, 0), Quaternion.identity);
             _element.transform.parent = _Grid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             _element.GetComponent<PositionTabHandler>().SetHolder(opponent);
             correctPositionProssime = opponent.chartPosition + 1;
             _element.GetComponent<PositionTabHandler>().setPosition(opponent.chartPosition + 1);
-            Ultimo = opponent;
             _element.name = opponent.chartPosition.ToString("D4");
             _element.GetComponent<UIDragScrollView>().scrollView = _Scroll;
             listaEntry.Add(_element);
@@ -827,7 +823,7 @@ public class TournamentLeaderbordHandler : MonoBehaviour {
             {
                 zoneSopra = TournamentRewardZone.objectList[i - 1];
             }
-            _element = (GameObject)GameObject.Instantiate(InfoTableCell);
+            _element = GameObject.Instantiate(InfoTableCell);
             _element.transform.parent = InfoGrid.transform;
             _element.transform.localScale = new Vector3(1, 1, 1);
             // forelement keeps the lower bound of this zone, which is the previous zone's
