@@ -99,7 +99,7 @@ public class TournamentManager : MonoBehaviour
 
 			// The extra 2 seconds let the timer end just after the server end time, so the reload
 			// that follows sees the new tournament.
-			TimerManager.instance.AddTimer("tournamentTimer", (int)localNotificationEndTime + 2);
+			TimerManager.instance.AddTimer("tournamentTimer", localNotificationEndTime + 2);
 		}
 		else
 		{
@@ -111,7 +111,7 @@ public class TournamentManager : MonoBehaviour
 				localNotificationEndTime = TournamentData.durata;
 
 			Debug.Log("aggiungo timer tournament " + localNotificationEndTime);
-			TimerManager.instance.AddTimer("tournamentTimer", (int)localNotificationEndTime + 2);
+			TimerManager.instance.AddTimer("tournamentTimer", localNotificationEndTime + 2);
 		}
 
 		// This is never 0 or less after the clamps above unless durata itself is 0 or less.
@@ -124,7 +124,7 @@ public class TournamentManager : MonoBehaviour
 				SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.CancelLocalNotification(PlayerPrefs.GetInt("notification_tournamentend_id"), true);
 
 			int notificationId = SA.Common.Pattern.Singleton<AndroidNotificationManager>.Instance.ScheduleLocalNotification(LocalizedString.GetText("title_notification_tournamentend"),
-				LocalizedString.GetText("message_notification_tournamentend"), (int)localNotificationEndTime);
+				LocalizedString.GetText("message_notification_tournamentend"), localNotificationEndTime);
 			// The id is stored so that the next initialization can cancel this notification.
 			PlayerPrefs.SetInt("notification_tournamentend_id", notificationId);
 		}
@@ -436,23 +436,23 @@ public class TournamentManager : MonoBehaviour
                         float CheckHalfPlayers = 0;
 
                         Debug.Log("controla leaderbord e premio TournamentData.TournamentDAU "+TournamentData.TournamentDAU+"  TournamentData.LastPlayerDau "+ TournamentData.LastPlayerDau+"  TournamentData.playerPosition "+PlayerPosizione);
-                        foreach (var premio2 in TournamentRewardZone.objectList)
+                        foreach (var zona in TournamentRewardZone.objectList)
                         {
                             // Each zone covers players percent of the previous tournament's player
                             // count, rounded up. For example, 10% of 95 players with a multiplier
                             // of 1 gives 10 ranks, so the first zone covers the 0-based positions 0 to 9.
-                            CheckHalfPlayers += Mathf.CeilToInt(premio2.players * (TournamentData.LastPlayerDau * TournamentData.daumultiplier) / 100f);
+                            CheckHalfPlayers += Mathf.CeilToInt(zona.players * (TournamentData.LastPlayerDau * TournamentData.daumultiplier) / 100f);
 
                             if (PlayerPosizione < CheckHalfPlayers)
                             {
-                                Debug.Log("trovato  premio "+ premio2.players);
-                                premio = premio2;
+                                Debug.Log("trovato  premio "+ zona.players);
+                                premio = zona;
                                 break;
                             }
                             else
                             {
                                 premio = null;
-                                Debug.Log("posizione "+PlayerPosizione+ " non e nei % " + premio2.players+" di TournamentData.TournamentDAU "+TournamentData.TournamentDAU+"  TournamentData.LastPlayerDau "+TournamentData.LastPlayerDau);
+                                Debug.Log("posizione "+PlayerPosizione+ " non e nei % " + zona.players+" di TournamentData.TournamentDAU "+TournamentData.TournamentDAU+"  TournamentData.LastPlayerDau "+TournamentData.LastPlayerDau);
 
                             }
                         }
